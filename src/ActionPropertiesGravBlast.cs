@@ -1,0 +1,5 @@
+/// <summary>
+/// Adds nothing to the base properties.
+/// </summary>
+public class ActionPropertiesGravBlast : ActionProperties {
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ConditionBattleOver : Condition
+{
+	public override bool Met(BasicSequence sequence, Basic injectedObject = null)
+	{
+		return BasicManager<BattleManager>.instance.CurrentBattle == null ||
+		       (BasicManager<BattleManager>.instance.CurrentBattle != null &&
+		        BasicManager<BattleManager>.instance.CurrentBattle.IsOver());
+	}
+}

@@ -1,0 +1,36 @@
+using FMODUnity;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ConditionModuleInBackpack : Condition
+{
+
+	public Basic moduleReference;
+
+	public override bool Met(BasicSequence sequence, Basic injectedObject = null)
+	{
+		if (moduleReference)
+		{
+			if (moduleReference is Module reference)
+			{
+				return (reference.Owner() is Backpack);
+			}
+
+			if (moduleReference is IObjectReference)
+			{
+				return (((moduleReference as IObjectReference).GetReference(sequence) as Module).Owner() is Backpack);
+			}
+			Debug.LogWarning("[ConditionModuleInBackpack] Module reference is neither a module nor an ObjectReference");
+			return false;
+		}
+
+		if (injectedObject)
+			if (injectedObject is Module module)
+			{
+				return module.Owner() is Backpack;
+			}
+		
+		Debug.LogWarning("[ConditionModuleInBackpack] Has Neither injected nor referenced target");
+		return false;
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// Displays the name of the represented entity
+public class DisplayNameEntity : DisplayName
+{
+
+}

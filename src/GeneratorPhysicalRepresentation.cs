@@ -1,0 +1,10 @@
+using CodeControl;
+using UnityEngine;
+
+/// <summary>
+/// Generator module visual; adds nothing to the base.
+/// </summary>
+public class GeneratorPhysicalRepresentation : ModulePhysicalRepresentation
+{
+    
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.Serialization;
+
+public class HappeningRepresentationUILeftSide : UIElement, IRepresentation
+{    
+    [FormerlySerializedAs("representationConfig")] [SerializeField] private RepresentationConfig _representationConfig;
+    public RepresentationConfig RepresentationConfig => _representationConfig;
+    public IRepresentable RepresentedObject => RepresentationConfig.IRepresentable;
+
+    public override void Start()
+    {
+        base.Start();
+        // The false argument keeps the local transform instead of the world position, so the
+        // element keeps its layout values on the canvas.
+        transform.SetParent(ScreenManager.instance.eventScreenRight.screenHalfCanvas.transform, false);
+    }
+
+    public override void OnDestroy()
+    {
+        base.OnDestroy();
+        RemoveFromRepresentations();
+    }
+    
+    public void RemoveFromRepresentations()
+    {
+        // Unlike HappeningRepresentationUI, there is no null check here, so a config must be
+        // assigned.
+        RepresentationConfig.RemoveRepresentation(this);
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// Runs the linked abilities after each infliction, with the infliction as the sequence.
+/// </summary>
+public class HookActionsAfterInfliction : HookMulti
+{
+	public override void Start()
+	{
+		base.Start();
+		BasicManager<HookManager>.instance.afterInfliction.AddListener(Trigger);
+	}
+
+	public virtual void Trigger(InflictionSequence inflictionSequence)
+	{
+		base.Trigger(inflictionSequence);
+	}
+
+	protected override void OnDisable()
+	{
+		base.OnDisable();
+		if (BasicManager<HookManager>.IsInstanceValid)
+		{
+			BasicManager<HookManager>.instance.afterInfliction.RemoveListener(Trigger);
+		}
+	}
+}

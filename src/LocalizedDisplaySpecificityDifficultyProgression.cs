@@ -1,0 +1,26 @@
+/// <summary>
+/// Shows the progression text of the current difficulty, keyed by its list index.
+/// </summary>
+public class LocalizedDisplaySpecificityDifficultyProgression : LocalizedDisplaySpecificity
+{
+	/// <summary>
+	/// E.g. index 3 gives "progression-difficulty-3"; a configuration missing from the list gives
+	/// -1.
+	/// </summary>
+	public override string SpecificLocalizedStringID => "progression-difficulty-" + BasicManager<DifficultyManager>.instance.DifficultyConfigurations.IndexOf(BasicManager<DifficultyManager>.instance.CurrentDifficultyConfiguration);
+
+	public override void Start()
+	{
+		base.Start();
+		BasicManager<DifficultyManager>.instance.DifficultyChanged += _localizedDisplay.RefreshDisplayText;
+	}
+
+	public override void OnDestroy()
+	{
+		base.OnDestroy();
+		if (BasicManager<DifficultyManager>.IsInstanceValid)
+		{
+			BasicManager<DifficultyManager>.instance.DifficultyChanged -= _localizedDisplay.RefreshDisplayText;
+		}
+	}
+}

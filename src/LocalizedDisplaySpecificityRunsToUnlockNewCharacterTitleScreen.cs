@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds no behaviour beyond the base class.
+/// </summary>
+public class LocalizedDisplaySpecificityRunsToUnlockNewCharacterTitleScreen : LocalizedDisplaySpecificity
+{
+}

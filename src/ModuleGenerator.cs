@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Common base for modules that generate values.
+/// </summary>
+public abstract class ModuleGenerator : Module
+{
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker subclass with no behavior of its own.
+/// </summary>
+public class ModulePassive : Module
+{
+
+}

@@ -1,0 +1,22 @@
+using ASL;
+
+/// <summary>
+/// Gives the colour of a jack, given directly or through one reference resolved with a null
+/// sequence.
+/// </summary>
+public class ReferenceJackColor : Basic
+{
+    public Basic jackReference;
+
+    public JackColor GetColor()
+    {
+        var color = jackReference as Jack;
+        if (color != null) return color.colorConfig.Color;
+
+        if (jackReference as IObjectReference != null)
+            return ((jackReference as IObjectReference).GetReference(null) as Jack).colorConfig.Color;
+
+        // Only reached when jackReference is neither a Jack nor a reference.
+        return JackColor.universal;
+    }
+}

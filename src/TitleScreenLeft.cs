@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Relies entirely on ScreenHalf behaviour.
+/// </summary>
+public class TitleScreenLeft : ScreenHalf
+{
+}
