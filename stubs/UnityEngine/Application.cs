@@ -1,0 +1,105 @@
+// Stand-in for UnityEngine (engine core): the running player: its data folder (PROGRAM_DATA_PATH overrides it), version, platform and quit request.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform
+    {
+        WindowsPlayer = 2,
+        OSXPlayer = 1,
+        LinuxPlayer = 13,
+        WindowsEditor = 7,
+        OSXEditor = 0,
+        LinuxEditor = 16
+    }
+
+    public enum NetworkReachability
+    {
+        NotReachable,
+        ReachableViaCarrierDataNetwork,
+        ReachableViaLocalAreaNetwork
+    }
+
+    public static class Application
+    {
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+        public static event LogCallback logMessageReceived;
+
+        public static event Action quitting;
+
+        /// <summary>True once the game has asked to quit; the host stops stepping the loop then.</summary>
+        public static bool QuitRequested { get; private set; }
+
+        public static string persistentDataPath
+        {
+            get
+            {
+                string path = Environment.GetEnvironmentVariable("PROGRAM_DATA_PATH");
+                if (string.IsNullOrEmpty(path))
+                {
+                    path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Program");
+                }
+                Directory.CreateDirectory(path);
+                return path;
+            }
+        }
+
+        public static string dataPath
+        {
+            get { return AppContext.BaseDirectory; }
+        }
+
+        public static string version
+        {
+            get { return typeof(Application).Assembly.GetName().Version.ToString(3); }
+        }
+
+        public static RuntimePlatform platform
+        {
+            get { return RuntimePlatform.LinuxPlayer; }
+        }
+
+        public static bool isPlaying
+        {
+            get { return true; }
+        }
+
+        public static bool isEditor
+        {
+            get { return false; }
+        }
+
+        public static int targetFrameRate { get; set; } = -1;
+
+        public static NetworkReachability internetReachability
+        {
+            get { return NetworkReachability.NotReachable; }
+        }
+
+        public static void OpenURL(string url)
+        {
+            Debug.Log("OpenURL: " + url);
+        }
+
+        public static void Quit()
+        {
+            if (!QuitRequested)
+            {
+                QuitRequested = true;
+                quitting?.Invoke();
+            }
+        }
+
+        public static void Quit(int exitCode)
+        {
+            Quit();
+        }
+
+        internal static void RaiseLog(string condition, string stackTrace, LogType type)
+        {
+            logMessageReceived?.Invoke(condition, stackTrace, type);
+        }
+    }
+}
