@@ -1,0 +1,36 @@
+using Xunit;
+
+public class DataObjectTests
+{
+    [Fact]
+    public void DeserializeFromText_ReadsModuleWithJacksAndSettings()
+    {
+        const string xml = @"<?xml version=""1.0"" encoding=""utf-8""?>
+<Module ID=""7"" Code=""module-battery"" FileName=""battery"">
+  <Settings><CannotBeTrashed>true</CannotBeTrashed></Settings>
+  <TradingConfig><Rarity>rare</Rarity><PriceModifier>3</PriceModifier></TradingConfig>
+  <InputJacks>
+    <Jack ID=""1""><Color>red</Color></Jack>
+  </InputJacks>
+  <OutputJacks>
+    <Jack ID=""2""><Color>blue</Color></Jack>
+    <Jack ID=""3""><Color>green</Color></Jack>
+  </OutputJacks>
+</Module>";
+
+        var module = DataObject.DeserializeFromText(xml, typeof(DataObjectModule)) as DataObjectModule;
+
+        Assert.NotNull(module);
+        Assert.Equal(7, module.id);
+        Assert.Equal("module-battery", module.code);
+        Assert.Equal("battery", module.fileName);
+        Assert.True(module.Settings.CannotBeTrashed);
+        Assert.False(module.Settings.CannotBeSalvaged);
+        Assert.Equal(ModuleRarity.rare, module.TradingConfig.rarity);
+        Assert.Equal(3, module.TradingConfig.priceModifier);
+        Assert.Equal(new[] { 1 }, module.InputJacks.ConvertAll(j => j.id));
+        Assert.Equal(new[] { "blue", "green" }, module.OutputJacks.ConvertAll(j => j.Color));
+        Assert.Null(module.ModuleDurability);
+        Assert.Empty(module.StatusEffects);
+    }
+}
