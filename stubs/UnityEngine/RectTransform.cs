@@ -19,23 +19,23 @@ namespace UnityEngine
 
         public Vector2 offsetMin
         {
-            get { return anchoredPosition - Vector2.Scale(sizeDelta, pivot); }
+            get { return anchoredPosition - new Vector2(sizeDelta.x * pivot.x, sizeDelta.y * pivot.y); }
             set
             {
                 Vector2 offset = value - offsetMin;
                 sizeDelta -= offset;
-                anchoredPosition += Vector2.Scale(offset, Vector2.one - pivot);
+                anchoredPosition += new Vector2(offset.x * (1f - pivot.x), offset.y * (1f - pivot.y));
             }
         }
 
         public Vector2 offsetMax
         {
-            get { return anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot); }
+            get { return anchoredPosition + new Vector2(sizeDelta.x * (1f - pivot.x), sizeDelta.y * (1f - pivot.y)); }
             set
             {
                 Vector2 offset = value - offsetMax;
                 sizeDelta += offset;
-                anchoredPosition += Vector2.Scale(offset, pivot);
+                anchoredPosition += new Vector2(offset.x * pivot.x, offset.y * pivot.y);
             }
         }
 
@@ -54,11 +54,12 @@ namespace UnityEngine
 
         public void GetWorldCorners(Vector3[] fourCornersArray)
         {
-            Rect r = rect;
-            fourCornersArray[0] = TransformPoint(new Vector3(r.xMin, r.yMin, 0f));
-            fourCornersArray[1] = TransformPoint(new Vector3(r.xMin, r.yMax, 0f));
-            fourCornersArray[2] = TransformPoint(new Vector3(r.xMax, r.yMax, 0f));
-            fourCornersArray[3] = TransformPoint(new Vector3(r.xMax, r.yMin, 0f));
+            float left = -pivot.x * sizeDelta.x, bottom = -pivot.y * sizeDelta.y;
+            float right = left + sizeDelta.x, top = bottom + sizeDelta.y;
+            fourCornersArray[0] = TransformPoint(new Vector3(left, bottom, 0f));
+            fourCornersArray[1] = TransformPoint(new Vector3(left, top, 0f));
+            fourCornersArray[2] = TransformPoint(new Vector3(right, top, 0f));
+            fourCornersArray[3] = TransformPoint(new Vector3(right, bottom, 0f));
         }
     }
 }
