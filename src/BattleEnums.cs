@@ -25,15 +25,6 @@ public enum InflictionTransformation
     damage, healing, gravpos, gravneg, power
 }
 
-public enum LootGrade
-{
-    /// <summary>
-    /// Ordered best first. special, gold and silver match the thresholds in BattleRatingConditions,
-    /// and bronze has none.
-    /// </summary>
-    special, gold, silver, bronze
-}
-
 public enum SequencePhase
 {
     waiting, active, finished

@@ -5,13 +5,6 @@ using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
 
-public enum BattlePhase
-{
-	beforeBattle,
-	duringBattle,
-	afterBattle
-}
-
 public class BattleSequence : LevelSequence, ISerializable
 {
 	[SerializeField] [FormerlySerializedAs("battle")] private LevelContentBattle _battle;

@@ -53,11 +53,6 @@ public enum RunScope
     TwoChapters, ThreeChapters
 }
 
-public enum SceneType
-{
-    permanent, chapterBackdrop, other
-}
-
 public enum UnlockMode
 {
     AllUnlocked, Unlocks

@@ -95,7 +95,7 @@ public class ModuleModificationDisplay : LocalizedDisplaySpecificity, ISubordina
     {
         // While any status effect applies, the text is rescrambled every physics step. This
         // overrides whatever GrabLocalizedString returned.
-        if (Module.StatusEffectBucket.IsAffected != AffectedStatus.NotAffected)
+        if (Module.StatusEffectBucket.IsAffected != StatusAffection.none)
         {
             _localizedDisplay.display.text = ExtensionMethods.RandomLetter() + "" +
                                              ExtensionMethods.RandomLetter();
@@ -115,7 +115,7 @@ public class ModuleModificationDisplay : LocalizedDisplaySpecificity, ISubordina
         Animator.SetBool("isModifying", Module.modificationConfig.IsModifying);
         Animator.SetInteger("totalModificationValue", Module.modificationConfig.TotalModification);
         Animator.SetInteger("modificationBonus", Module.modificationConfig.ModificationBonus());
-        Animator.SetBool("afflictedByStatus", Module.StatusEffectBucket.IsAffected != AffectedStatus.NotAffected);
+        Animator.SetBool("afflictedByStatus", Module.StatusEffectBucket.IsAffected != StatusAffection.none);
         Animator.SetBool("hasJackThatIsNotWiredThrough", Module.ModuleWiring.HasJackThatIsNotWiredThrough());
         Animator.SetBool("isDestroyed", Module.ModuleDurability.IsDestroyed);
     }

@@ -75,7 +75,7 @@ public class ModulePlasmaDisplay : BasicDisplay, ISubordinateUI, IHasAnimator
         Animator.SetBool("alwaysShowCharge", alwaysShowCharge);
         Animator.SetBool("willBeFired", Module.ModuleAbility.WillBeFiredThisTurn());
         Animator.SetBool("isModifying", Module.modificationConfig.IsModifying);
-        Animator.SetBool("afflictedByStatus", Module.StatusEffectBucket.IsAffected != AffectedStatus.NotAffected);
+        Animator.SetBool("afflictedByStatus", Module.StatusEffectBucket.IsAffected != StatusAffection.none);
         Animator.SetBool("flicker", Module.ModuleWiring.HasJackThatIsNotWiredThrough());
         Animator.SetBool("isDestroyed", Module.ModuleDurability.IsDestroyed);
     }

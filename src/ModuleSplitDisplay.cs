@@ -68,7 +68,7 @@ public class ModuleSplitDisplay : BasicDisplay, IHasAnimator
         // this turn.
         Animator.SetBool("willBeFired", Module.ModuleAbility.WillBeFiredThisTurn() || Module.IsQueryingForTarget());
         Animator.SetBool("isModifying", Module.modificationConfig.IsModifying);
-        Animator.SetBool("afflictedByStatus", Module.StatusEffectBucket.IsAffected != AffectedStatus.NotAffected);
+        Animator.SetBool("afflictedByStatus", Module.StatusEffectBucket.IsAffected != StatusAffection.none);
         Animator.SetBool("hasJackThatIsNotWiredThrough", Module.ModuleWiring.HasJackThatIsNotWiredThrough());
         Animator.SetBool("isDestroyed", Module.ModuleDurability.IsDestroyed);
     }

@@ -34,14 +34,14 @@ public class PlayerCharacterConfiguration : CharacterConfiguration
 
     public bool IsLocked()
     {
-        // Base unlock mode checks legality only. Any other mode also requires the current cycle to
+        // AllUnlocked mode checks legality only. Any other mode also requires the current cycle to
         // list this character as unlocked. When there is no current cycle, only legality counts.
         switch(BasicManager<ScopeManager>.instance.UnlockMode)
         {
-            case CharacterUnlockMode.base_unlock_state:
+            case UnlockMode.AllUnlocked:
                 return !IsLegal(); 
             
-            case CharacterUnlockMode.unlockable:
+            case UnlockMode.Unlocks:
             default:
                 return !IsLegal() || (BasicManager<ProgressionManager>.instance.CurrentCycle
                                   && ! BasicManager<ProgressionManager>.instance.CurrentCycle.CycleData.UnlockedCharacters.Contains(this));

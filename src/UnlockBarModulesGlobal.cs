@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using TMPro;
 
 /// <summary>
-/// Bar with one pip per global module unlock requirement, hidden under the currentMasters module
+/// Bar with one pip per global module unlock requirement, hidden under the Demo module
 /// scope.
 /// </summary>
 public class UnlockBarModulesGlobal : UnlockBarModulesAbstract
@@ -13,7 +13,7 @@ public class UnlockBarModulesGlobal : UnlockBarModulesAbstract
 
     public override bool IsVisible()
     {
-        return BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.ModuleScope != ModuleScope.currentMasters;
+        return BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.ModuleScope != GameScope.Demo;
     }
     
     /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Shows the description of the previewed character only outside the campaign, in Unlocks mode, and
+/// Shows the description of the previewed character only outside the demo, in Unlocks mode, and
 /// once that character is unlocked.
 /// </summary>
 public class UnlockScreenNewlyUnlockedCharacterDescription : LocalizedDisplaySpecificity
@@ -11,7 +11,7 @@ public class UnlockScreenNewlyUnlockedCharacterDescription : LocalizedDisplaySpe
 
     public override bool IsVisible()
     {
-        return BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.ModuleScope != ModuleScope.Campaign &&
+        return BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.ModuleScope != GameScope.Demo &&
                 BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.Unlocks &&
                 this.Character != null && !Character.IsLocked();
     }
