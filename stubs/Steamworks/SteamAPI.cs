@@ -1,6 +1,7 @@
-// Stand-in for Steamworks.NET: a running Steam client kept in this process; SteamManager reports it initialised, SteamAPI delivers queued callbacks on RunCallbacks.
+// Stand-in for Steamworks.NET: a running Steam client kept in this process; SteamManager reports it initialised, SteamAPI delivers queued callbacks on RunCallbacks, which runs each frame of the loop.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Steamworks
 {
@@ -13,6 +14,12 @@ namespace Steamworks
     public static class SteamAPI
     {
         private static readonly Queue<Action> s_pending = new Queue<Action>();
+
+        /// <summary>The running client's callbacks are run each frame, as the game's Steam manager does in Update.</summary>
+        static SteamAPI()
+        {
+            EngineLoop.AfterUpdate += RunCallbacks;
+        }
 
         /// <summary>Delivers every callback queued so far to the live Callback handles of its type.</summary>
         public static void RunCallbacks()
