@@ -13,7 +13,7 @@ namespace Steamworks
 
     public static class SteamAPI
     {
-        private static readonly Queue<Action> s_pending = new Queue<Action>();
+        private static readonly Queue<Action> _pending = new Queue<Action>();
 
         /// <summary>The running client's callbacks are run each frame, as the game's Steam manager does in Update.</summary>
         static SteamAPI()
@@ -24,16 +24,16 @@ namespace Steamworks
         /// <summary>Delivers every callback queued so far to the live Callback handles of its type.</summary>
         public static void RunCallbacks()
         {
-            int count = s_pending.Count;
+            int count = _pending.Count;
             for (int i = 0; i < count; i++)
             {
-                s_pending.Dequeue()();
+                _pending.Dequeue()();
             }
         }
 
         internal static void Post<T>(T param)
         {
-            s_pending.Enqueue(() => Callback<T>.Dispatch(param));
+            _pending.Enqueue(() => Callback<T>.Dispatch(param));
         }
     }
 
@@ -44,7 +44,7 @@ namespace Steamworks
     {
         public delegate void DispatchDelegate(T param);
 
-        private static readonly List<WeakReference<Callback<T>>> s_handles = new List<WeakReference<Callback<T>>>();
+        private static readonly List<WeakReference<Callback<T>>> _handles = new List<WeakReference<Callback<T>>>();
 
         private readonly DispatchDelegate _func;
 
@@ -56,14 +56,14 @@ namespace Steamworks
         public static Callback<T> Create(DispatchDelegate func)
         {
             var callback = new Callback<T>(func);
-            s_handles.Add(new WeakReference<Callback<T>>(callback));
+            _handles.Add(new WeakReference<Callback<T>>(callback));
             return callback;
         }
 
         internal static void Dispatch(T param)
         {
-            s_handles.RemoveAll(handle => !handle.TryGetTarget(out _));
-            foreach (var handle in s_handles.ToArray())
+            _handles.RemoveAll(handle => !handle.TryGetTarget(out _));
+            foreach (var handle in _handles.ToArray())
             {
                 if (handle.TryGetTarget(out var callback))
                 {

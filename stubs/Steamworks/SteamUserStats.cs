@@ -14,8 +14,8 @@ namespace Steamworks
 
     public static class SteamUserStats
     {
-        private static readonly Dictionary<string, int> s_stats = new Dictionary<string, int>();
-        private static readonly Dictionary<string, bool> s_achievements = new Dictionary<string, bool>();
+        private static readonly Dictionary<string, int> _stats = new Dictionary<string, int>();
+        private static readonly Dictionary<string, bool> _achievements = new Dictionary<string, bool>();
 
         private static ulong GameID => (ulong)new CGameID(SteamUtils.GetAppID());
 
@@ -34,25 +34,25 @@ namespace Steamworks
         /// <summary>A stat never set reads as 0, as a stat the app defines does before its first store.</summary>
         public static bool GetStat(string pchName, out int pData)
         {
-            s_stats.TryGetValue(pchName, out pData);
+            _stats.TryGetValue(pchName, out pData);
             return true;
         }
 
         public static bool SetStat(string pchName, int nData)
         {
-            s_stats[pchName] = nData;
+            _stats[pchName] = nData;
             return true;
         }
 
         public static bool GetAchievement(string pchName, out bool pbAchieved)
         {
-            s_achievements.TryGetValue(pchName, out pbAchieved);
+            _achievements.TryGetValue(pchName, out pbAchieved);
             return true;
         }
 
         public static bool SetAchievement(string pchName)
         {
-            s_achievements[pchName] = true;
+            _achievements[pchName] = true;
             return true;
         }
     }
