@@ -1,2 +1,7 @@
-// Stand-in for Code Control: the game imports this namespace but uses none of its types.
-namespace CodeControl { }
+// Stand-in for Code Control: the game imports this namespace but uses none of its types; an empty namespace is not seen from another assembly, so it holds one internal type.
+namespace CodeControl
+{
+    internal static class NamespaceMarker
+    {
+    }
+}

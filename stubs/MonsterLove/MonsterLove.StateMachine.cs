@@ -1,2 +1,7 @@
-// Stand-in for MonsterLove StateMachine: the game imports this namespace but uses none of its types.
-namespace MonsterLove.StateMachine { }
+// Stand-in for MonsterLove StateMachine: the game imports this namespace but uses none of its types; an empty namespace is not seen from another assembly, so it holds one internal type.
+namespace MonsterLove.StateMachine
+{
+    internal static class NamespaceMarker
+    {
+    }
+}

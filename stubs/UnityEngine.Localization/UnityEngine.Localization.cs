@@ -1,2 +1,7 @@
-// Stand-in for Unity Localization: the game imports this namespace but uses none of its types.
-namespace UnityEngine.Localization { }
+// Stand-in for Unity Localization: the game imports this namespace but uses none of its types; an empty namespace is not seen from another assembly, so it holds one internal type.
+namespace UnityEngine.Localization
+{
+    internal static class NamespaceMarker
+    {
+    }
+}

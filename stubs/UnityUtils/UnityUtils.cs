@@ -1,2 +1,7 @@
-// Stand-in for UnityUtils: the game imports this namespace but uses none of its types.
-namespace UnityUtils { }
+// Stand-in for UnityUtils: the game imports this namespace but uses none of its types; an empty namespace is not seen from another assembly, so it holds one internal type.
+namespace UnityUtils
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
