@@ -46,7 +46,7 @@ namespace DG.Tweening
     }
 
     /// <summary>
-    /// Steps the top-level tweens once per frame, after Update, with the scaled frame time.
+    /// Steps the top-level tweens once per frame, before Update, with the scaled frame time.
     /// </summary>
     internal static class TweenRunner
     {
@@ -58,7 +58,7 @@ namespace DG.Tweening
             if (!_hooked)
             {
                 _hooked = true;
-                EngineLoop.AfterUpdate += Step;
+                EngineLoop.BeforeUpdate += Step;
             }
             _tweens.Add(tween);
         }
