@@ -58,7 +58,7 @@ public class AITargetingPreferenceSetTimelinePlacementGlobalDamage : AITargeting
             // 2, adds 4.
             targetQueryInstruction.ApplyDesirability(this, GetDesirability() * (endangeredCharactersProjected - endangeredCharactersInitial));
         }
-        else if (projectedOutcome == ProjectedOutcome.decrease && endangeredCharactersProjected < endangeredCharactersInitial)
+        else if (projectedOutcome == ProjectedOutcome.reduce && endangeredCharactersProjected < endangeredCharactersInitial)
         {
             targetQueryInstruction.LogLine("Endangered " + squadType.ToString() + " before: " + endangeredCharactersInitial.ToString() + ", after: " + endangeredCharactersProjected.ToString(), LogType.status);
             // The decrease case is the mirror image: 3 before and 1 after, with desirability 2,

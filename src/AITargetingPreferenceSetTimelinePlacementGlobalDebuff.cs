@@ -46,7 +46,7 @@ public class AITargetingPreferenceSetTimelinePlacementGlobalDebuff : AITargeting
             targetQueryInstruction.LogLine("Endangered " + squadType.ToString() + " before: " + endangeredCharactersInitial.ToString() + ", after: " + endangeredCharactersProjected.ToString(), LogType.status);
             targetQueryInstruction.ApplyDesirability(this, GetDesirability() * (endangeredCharactersProjected - endangeredCharactersInitial));
         }
-        else if (projectedOutcome == ProjectedOutcome.decrease && endangeredCharactersProjected < endangeredCharactersInitial)
+        else if (projectedOutcome == ProjectedOutcome.reduce && endangeredCharactersProjected < endangeredCharactersInitial)
         {
             targetQueryInstruction.LogLine("Endangered " + squadType.ToString() + " before: " + endangeredCharactersInitial.ToString() + ", after: " + endangeredCharactersProjected.ToString(), LogType.status);
             // Scales with the change: 4 endangered before and 2 after, with desirability 1.5, adds

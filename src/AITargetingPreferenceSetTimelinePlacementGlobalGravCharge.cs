@@ -45,7 +45,7 @@ public class AITargetingPreferenceSetTimelinePlacementGlobalGravCharge : AITarge
 
         // Positive keeps only characters whose AI config benefits from positive charge; any other
         // attitude keeps those without an AI config or whose config does not benefit.
-        if (attitude == AttitudeGravCharge.positive)
+        if (attitude == AttitudeGravCharge.wantsGravCharge)
         {
             characters = characters.Where(x => x.AIConfig() && x.AIConfig().BenefitsFromReceivingPositiveCharge()).ToList();
         }
@@ -67,7 +67,7 @@ public class AITargetingPreferenceSetTimelinePlacementGlobalGravCharge : AITarge
             // GetDesirability(0) * 2.
             targetQueryInstruction.ApplyDesirability(this, GetDesirability(0) * (countingAfterAbility - countingBeforeAbility));
         }
-        else if (projectedOutcome == ProjectedOutcome.decrease && countingAfterAbility < countingBeforeAbility)
+        else if (projectedOutcome == ProjectedOutcome.reduce && countingAfterAbility < countingBeforeAbility)
         {
             targetQueryInstruction.LogLine("Inflicted " + attitude.ToString() + " before: " + countingBeforeAbility + ", after: " + countingAfterAbility, LogType.status);
             targetQueryInstruction.ApplyDesirability(this, GetDesirability(0) * (countingBeforeAbility - countingAfterAbility));

@@ -53,7 +53,7 @@ public class AITargetingPreferenceSetTimelinePlacementGlobalHealing : AITargetin
             // decrease adds GetDesirability(0) * 2.
             targetQueryInstruction.ApplyDesirability(this, GetDesirability(0) * (countingAfterAbility - countingBeforeAbility));
         }
-        else if (projectedOutcome == ProjectedOutcome.decrease && countingAfterAbility < countingBeforeAbility)
+        else if (projectedOutcome == ProjectedOutcome.reduce && countingAfterAbility < countingBeforeAbility)
         {
             targetQueryInstruction.LogLine("Benefitting " + squadType.ToString() + " before: " + countingBeforeAbility + ", after: " + countingAfterAbility, LogType.status);
             targetQueryInstruction.ApplyDesirability(this, GetDesirability(0) * (countingBeforeAbility - countingAfterAbility));

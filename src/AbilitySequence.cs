@@ -88,7 +88,7 @@ public class AbilitySequence : BasicSequence
         if (Combatant is Character character && character.IsEnemy())
         {
             character.RepresentationConfig.CreateWorldMessage(
-                key: "name-" + Ability.AbilityCarrier.Code,
+                message: "name-" + Ability.AbilityCarrier.Code,
                 messageType: MessageType.action);
         }
         

@@ -74,7 +74,7 @@ public class AbilitySequenceModularRackFire : AbilitySequence
         Turn().turnOrderConfig.SaveTurnOrderBefore();
 
         // Focus rack owner
-        ModularScreen.instance.focusConfig.Focus(ModuleRack.Owner as ICombatant, breakOut: true);
+        ModularScreen.instance.focusConfig.Focus(ModuleRack.Owner as ICombatant, ignoreTimer: true);
 
         // Cancel any in-progress wiring operations on the affected rack
         ModularScreen.instance.wiringController.CancelCurrentWiringOperation();
@@ -234,7 +234,7 @@ public class AbilitySequenceModularRackFire : AbilitySequence
         AddSubSequence(firingConflictQuery);
         firingConflictQuery.ConflictingModules = conflictingModules.Select(x => x.Module).ToList();
                 
-        ModularScreen.instance.focusConfig.Focus(ModuleRack.Owner as ICombatant, breakOut: true);
+        ModularScreen.instance.focusConfig.Focus(ModuleRack.Owner as ICombatant, ignoreTimer: true);
         yield return StartCoroutine(firingConflictQuery.Resolve());
         
         if (firingConflictQuery.TargetedModule)

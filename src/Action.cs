@@ -32,7 +32,7 @@ public class Action : ActionAbstract
         {
             // Projection checks its own condition set instead of the execution conditions from the
             // base class.
-            case ActionFactuality.IfInProjection:
+            case ActionFactuality.projection:
                 return ConditionsForProjection().Met(sequence);
             default:
                 return base.CanBeExecuted(factuality, sequence);

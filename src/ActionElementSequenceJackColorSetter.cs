@@ -25,7 +25,7 @@ public class ActionElementSequenceJackColorSetter : ActionElementSequence
 
         // In any other mode newColor keeps whatever value it already holds, so a preset colour is
         // applied as is.
-        if (ColorSetter().mode == JackColorSetMode.random)
+        if (ColorSetter().mode == JackColorSetMode.referencedColor)
         {
             // Only references that resolve to something are candidates; the chosen jack's colour
             // is copied, so an empty candidate list leaves nothing to pick from.

@@ -21,11 +21,11 @@ public class ActionElementSequenceModification : ActionElementSequence
     protected override IEnumerator Content()
     {
         // Affect Charge
-        LogLine(message: "Modify Charge from " + charge.GetValue().ToString() + " by " + TotalModification.ToString(), LogType.status);
+        LogLine(newLine: "Modify Charge from " + charge.GetValue().ToString() + " by " + TotalModification.ToString(), LogType.status);
         // Example: a charge of 3 with a total modification of -2 becomes 1; the log lines record
         // the value before and after.
         charge.SetValue(charge.GetValue() + TotalModification);
-        LogLine(message: "to " + charge.GetValue().ToString(), LogType.status);
+        LogLine(newLine: "to " + charge.GetValue().ToString(), LogType.status);
         // IsModifying stays true only for the timing wait and is cleared before sub-sequences run.
         ModificationConfig.IsModifying = true;
         if (Timing().beforeResolution > 0f)

@@ -46,7 +46,7 @@ public class ActionElementSequenceModuleCreation : ActionElementSequence
         // squad even when a rack was set.
         if (TargetRack && TargetRack.HasEmptySocket(_createdModule))
         {
-            _createdModule.SocketPlacement.SetToRack(TargetRack, preferedPositionZaltavelal: ModuleSocketPlacement.PreferedPositionZaltavelal.center, automaticIndexSelection: true, playPlacedAnimation: true);
+            _createdModule.SocketPlacement.SetToRack(TargetRack, zaltavelalPosition: ModuleSocketPlacement.PreferedPositionZaltavelal.center, playSound: true);
         }
         else
         {

@@ -16,7 +16,7 @@ public class ActionElementSequenceModuleDestruction : ActionElementSequence
 
         // Wires are removed before the destroyed flag and the hook, so listeners see a module
         // already unwired.
-        Module.ModuleWiring.RemoveAllWires(wiresSourcePreviouslyBroken: true);
+        Module.ModuleWiring.RemoveAllWires(playSounds: true);
 
         Module.ModuleDurability.IsDestroyed = true;
 

@@ -35,7 +35,7 @@ public class ActionElementSequenceModuleDuplication : ActionElementSequence
         // otherwise to the player squad.
         if (_moduleToBeDuplicated.SocketPlacement.Rack.HasEmptySocket(_duplicatedModule))
         {
-            _duplicatedModule.SocketPlacement.SetToRack(_moduleToBeDuplicated.SocketPlacement.Rack, preferedPositionZaltavelal: ModuleSocketPlacement.PreferedPositionZaltavelal.center, automaticIndexSelection: true, playPlacedAnimation: true);
+            _duplicatedModule.SocketPlacement.SetToRack(_moduleToBeDuplicated.SocketPlacement.Rack, zaltavelalPosition: ModuleSocketPlacement.PreferedPositionZaltavelal.center, playSound: true);
         }
         else
         {

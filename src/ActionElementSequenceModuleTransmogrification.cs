@@ -49,7 +49,7 @@ public class ActionElementSequenceModuleTransmogrification : ActionElementSequen
         // The drop is rolled before destruction, yet the replacement is made only after the old
         // module is gone.
         _dropOperation.Perform();
-        _moduleToBeTransmogrified.ModuleWiring.RemoveAllWires(wiresSourcePreviouslyBroken: true);
+        _moduleToBeTransmogrified.ModuleWiring.RemoveAllWires(playSounds: true);
         BasicManager<HookManager>.instance.beforeModuleDestruction.Invoke(this, _moduleToBeTransmogrified);
         // Sub-sequences resolve before the destroyed flag and again after removal, picking up
         // anything queued by the hooks.

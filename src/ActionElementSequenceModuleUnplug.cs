@@ -37,7 +37,7 @@ public class ActionElementSequenceModuleUnplug : ActionElementSequence
         // The reference is assumed to be a module; any other Basic fails at the wiring call.
         Module module = reference as Module;
 
-        module.ModuleWiring.RemoveAllWires(wiresSourcePreviouslyBroken: true);
+        module.ModuleWiring.RemoveAllWires(playSounds: true);
         ModuleAbilityWithToggle withToggle = module.ModuleAbility as ModuleAbilityWithToggle;
         if (withToggle != null)
         {

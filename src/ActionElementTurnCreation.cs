@@ -13,12 +13,12 @@ public class ActionElementTurnCreation : ActionElementQueuedSubsequence {
         Basic timeStepRef = this.targetQueryElementTimeStep.GetReference(sequence);
 
         if (!timeStepRef) {
-            Debug.LogError($"[{nameof(ActionElementNaturalDisasterCreationFromPrefab)}] No target timestep", this);
+            Debug.LogError($"[{nameof(ActionElementTurnCreation)}] No target timestep", this);
             return 0;
         }
 
         if (!(timeStepRef is TimeStep)) {
-            Debug.LogError($"[{nameof(ActionElementNaturalDisasterCreationFromPrefab)}] Target timestep is not a timestep", this);
+            Debug.LogError($"[{nameof(ActionElementTurnCreation)}] Target timestep is not a timestep", this);
             return 0;
         }
 

@@ -263,7 +263,7 @@ public class BattleTurnTimeData
             CreationTime == otherTimeData.CreationTime;
     }
 
-    public int Time(bool addAbilityExhaustion, bool addCurrentGravCharge, IEnumerable<InflictionCharge> projectedInflictions = null)
+    public int Time(bool addAbilityExhaustion = true, bool addCurrentGravCharge = true, IEnumerable<InflictionCharge> projectedInflictions = null)
     {
         return CappedTime(UncappedTime(addAbilityExhaustion, addCurrentGravCharge, projectedInflictions));
     }

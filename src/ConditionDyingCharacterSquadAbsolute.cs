@@ -15,8 +15,8 @@ public class ConditionDyingCharacterSquadAbsolute : Condition {
     /// <returns></returns>
     private Squad GetSquad()
     {
-        // Any choice other than squadPlayer maps to the current battle's enemy squad.
-        if (squad == SquadChoiceAbsolute.squadPlayer)
+        // Any choice other than playerSquad maps to the current battle's enemy squad.
+        if (squad == SquadChoiceAbsolute.playerSquad)
             return BasicManager<RunManager>.instance.currentRun.playerSquad;
         else
             return BasicManager<BattleManager>.instance.CurrentBattle.EnemySquad;

@@ -49,7 +49,7 @@ public class ConditionSquadRelative : Condition
             case SquadChoice.alliedSquad:
             squad = hasSquad.Squad;
             break;
-            case SquadChoice.opponentSquad:
+            case SquadChoice.enemySquad:
             // The opponent squad is asked of the current battle, so this only works while a battle
             // runs.
             squad = BasicManager<BattleManager>.instance.CurrentBattle.RivalSquad(hasSquad.Squad);

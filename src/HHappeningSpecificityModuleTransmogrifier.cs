@@ -122,8 +122,8 @@ public class HHappeningSpecificityModuleTransmogrifier : HappeningSpecificityMod
 		{
 			moduleDropOperation = new ModuleDropOperation(
 				moduleToTransform.ModuleTrading.TreasureClass,
-				ModuleDropOperation.RandomModuleRarity(),
-				ModuleDropOperation.ListWithRandomModuleDropSlot(),
+				ModuleDropOperation.RandomModuleRarity(1f, 0.56f),
+				ModuleDropOperation.ListWithRandomModuleDropSlot(0.33f, 0.33f, 0.33f),
 				new List<ModuleConfiguration>() { moduleToTransform.Configuration }
 				, false
 				);

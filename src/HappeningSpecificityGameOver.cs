@@ -39,7 +39,7 @@ public class HappeningSpecificityGameOver : HappeningSpecificity, IHasModuleRack
         // An empty socket clears any earlier salvage, so only the module left at exit is kept.
         if (this.ModuleRack.Sockets[0].Module)
         {
-            BasicManager<ModuleSalvageManager>.instance.SalvageModule(this.ModuleRack.Sockets[0].Module);
+            BasicManager<ModuleSalvageManager>.instance.SalvageModule(this.ModuleRack.Sockets[0].Module, true);
         }
         else
         {
@@ -51,7 +51,7 @@ public class HappeningSpecificityGameOver : HappeningSpecificity, IHasModuleRack
     {
         base.Enter();
 
-        if (BasicManager<ScopeManager>.instance.ContentScope == ScopeManager.Scope.demo)
+        if (BasicManager<ScopeManager>.instance.ContentScope == ContentScope.Demo)
         {
             _buttonContinueToUnlocks.SetActive(false);
             _buttonBackToCharacterSelection.SetActive(true);
@@ -102,7 +102,7 @@ public class HappeningSpecificityGameOver : HappeningSpecificity, IHasModuleRack
         // Salvage must happen before the demo branch destroys the run.
         this.SalvageModule();
         
-        if (BasicManager<ScopeManager>.instance.ContentScope == ScopeManager.Scope.demo)
+        if (BasicManager<ScopeManager>.instance.ContentScope == ContentScope.Demo)
         {
             BasicManager<ScreenManager>.instance.StartCoroutine(BasicManager<ScreenManager>.instance.LoadTitleLandscape());
             BasicManager<RunManager>.instance.DestroyCurrentRun();

@@ -87,7 +87,7 @@ public class HappeningSpecificityModifierUpgrader : HappeningSpecificityModuleSt
         this._upgradedModule.StatusEffectBucket.IsAffected = StatusAffection.buffed;
         yield return BasicManager<TimingManager>.instance.WaitForSeconds(1f);
         var modifier = BasicManager<StatusEffectsFactory>.instance.InstantiateStatusEffect(this._statusUpgrade);
-        this._upgradedModule.StatusEffectBucket.AttachStatusEffect(modifier);
+        this._upgradedModule.StatusEffectBucket.AttachStatusEffect(modifier, false);
         // Raised after attaching so listeners see the new modifier.
         this._upgradedModule.modificationConfig.ModificationChanged.Invoke();
         this.Status = HappeningStationStatus.hasBeenUsed;

@@ -126,7 +126,7 @@ public class HappeningSpecificitySlopperJacksonJoin : HappeningSpecificity
 			}
 
 			StatusEffect newStatusEffectLockedStartingModule = BasicManager<StatusEffectsFactory>.instance.InstantiateStatusEffect(_statusEffectConfigStartingModule);
-			_moduleAccumulator.StatusEffectBucket.AttachStatusEffect(newStatusEffectLockedStartingModule);
+			_moduleAccumulator.StatusEffectBucket.AttachStatusEffect(newStatusEffectLockedStartingModule, false);
 		}
 	}
 
@@ -160,7 +160,7 @@ public class HappeningSpecificitySlopperJacksonJoin : HappeningSpecificity
 		// Lock the transferred module on exit with the starting-module lock effect so it stays
 		// with its new owner.
 		StatusEffect newStatusEffectLockedStartingModule = BasicManager<StatusEffectsFactory>.instance.InstantiateStatusEffect("status-modulelock-startingmodule");
-		_transferableModule.StatusEffectBucket.AttachStatusEffect(newStatusEffectLockedStartingModule);
+		_transferableModule.StatusEffectBucket.AttachStatusEffect(newStatusEffectLockedStartingModule, false);
 		
 		_transferableModule.SocketPlacement.ChangedRack.RemoveListener(OnTransferableModuleRackChange);
 	}

@@ -151,7 +151,7 @@ public class InflictionProjectionManager : BasicManager<InflictionProjectionMana
                                     // The target is taken from the projected reference of the
                                     // group's target source, not from any selection the player has
                                     // made.
-                                    infliction.Target = (z.targetSource as IObjectReference).GetProjectedReference() as IInflictable;
+                                    infliction.Target = (z.targetSource as IObjectReference).GetProjectedReference(null) as IInflictable;
                                     _projectedNonTargetedInflictions.Add(infliction);
                                 }
                             }

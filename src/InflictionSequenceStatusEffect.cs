@@ -71,7 +71,7 @@ public class InflictionSequenceStatusEffect : InflictionSequence
 		IInflictable target = Target();
 		if (target is IHasStatusEffects statusEffectTarget)
 		{
-			if (Infliction.InflictionMode == InflictionMode.addition)
+			if (Infliction.InflictionMode == StatusEffectInflictionMode.application)
 			{
 				ApplyStatusEffect(statusEffectTarget);
 			}

@@ -227,9 +227,8 @@ public class InputManager : BasicManager<InputManager>
     {
         var screenMode = ScreenManager.instance.CurrentScreenLayout.screenModeRight;
 
-        // Game input is disabled while the right-hand screen shows credits, settings or feedback,
-        // or nothing at all.
-        if (screenMode is ScreenModeRight.credits or ScreenModeRight.none or ScreenModeRight.settings or ScreenModeRight.feedback)
+        // Game input is disabled while the right-hand screen shows credits, settings or feedback.
+        if (screenMode is ScreenModeRight.credits or ScreenModeRight.settings or ScreenModeRight.feedback)
         {
             GameActionMap.Disable();
         }

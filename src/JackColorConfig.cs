@@ -41,8 +41,8 @@ public class JackColorConfig : BasicConfig
 
     public bool ColorMatch(JackColor otherColor)
     {
-        // none and viral act as wildcards on either side; any other pair must be equal.
-        return otherColor == JackColor.none || Color == JackColor.none || otherColor == JackColor.viral || Color == JackColor.viral || Color == otherColor;
+        // universal and viral act as wildcards on either side; any other pair must be equal.
+        return otherColor == JackColor.universal || Color == JackColor.universal || otherColor == JackColor.viral || Color == JackColor.viral || Color == otherColor;
     }
 
     public void EstablishColorFromData(string colorString, ICombatant combatant)

@@ -85,7 +85,7 @@ public class LocalizedDisplaySpecificityCampStructureRequirements : LocalizedDis
 		{
 			// Scopes below early access get the demo message; otherwise the early-access message
 			// is used.
-			if (CampStructure.Configuration.EarliestLegalScope < ProjectScope.earlyaccess)
+			if (CampStructure.Configuration.EarliestLegalScope < GameScope.FullGame)
 			{
 				return "scope-notpartofdemo".Localize();
 			}

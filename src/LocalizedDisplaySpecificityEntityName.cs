@@ -13,7 +13,7 @@ public class LocalizedDisplaySpecificityEntityName : LocalizedDisplaySpecificity
 {
     [FormerlySerializedAs("superordinateRepresentation")] 
     [SerializeField] private BasicVisual _superordinateRepresentation;
-    public IRepresentation SuperordinateRepresentation => _superordinateRepresentation;
+    public IRepresentation SuperordinateRepresentation => _superordinateRepresentation as IRepresentation;
     
     public IRepresentable RepresentedObject => SuperordinateRepresentation.RepresentedObject;
 

@@ -12,7 +12,7 @@ public class LocalizedDisplaySpecificityEntityShortName : LocalizedDisplaySpecif
 {
     [FormerlySerializedAs("superordinateRepresentation")] 
     [SerializeField] private BasicVisual _superordinateRepresentation;
-    public IRepresentation SuperordinateRepresentation => _superordinateRepresentation;
+    public IRepresentation SuperordinateRepresentation => _superordinateRepresentation as IRepresentation;
     
     public IRepresentable RepresentedObject => SuperordinateRepresentation.RepresentedObject;
     /// <summary>

@@ -9,7 +9,7 @@ public class LocalizedDisplaySpecificityExhaustion : LocalizedDisplaySpecificity
 {
     [FormerlySerializedAs("superordinateRepresentation")] 
     [UnityEngine.SerializeField] private BasicVisual _superordinateRepresentation;
-    public IRepresentation SuperordinateRepresentation => _superordinateRepresentation;
+    public IRepresentation SuperordinateRepresentation => _superordinateRepresentation as IRepresentation;
 
     public IRepresentable RepresentedObject => SuperordinateRepresentation.RepresentedObject;
     

@@ -14,7 +14,7 @@ public class LocalizedDisplaySpecificityHappeningHealingStationLED : LocalizedDi
     {
         get
         {
-            if (Station.Status == HappeningStationStatus.unused)
+            if (Station.Status == HappeningStationStatus.readyToUse)
             {
                 return "happening-led-ready";   
             }

@@ -27,11 +27,11 @@ public class LocalizedDisplaySpecificityHappeningStationLED : LocalizedDisplaySp
         {
             // Each status is split by module placement; e.g. used with module still placed asks to
             // take it, used and empty says goodbye.
-            if (Station.Status == HappeningStationStatus.unused && !Station.IsModulePlaced())
+            if (Station.Status == HappeningStationStatus.readyToUse && !Station.IsModulePlaced())
             {
                 return "happening-led-placemodule";
             }
-            if (Station.Status == HappeningStationStatus.unused && Station.IsModulePlaced())
+            if (Station.Status == HappeningStationStatus.readyToUse && Station.IsModulePlaced())
             {
                 return "happening-led-ready";
             }

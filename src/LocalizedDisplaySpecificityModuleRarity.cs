@@ -7,7 +7,7 @@ public class LocalizedDisplaySpecificityModuleRarity : LocalizedDisplaySpecifici
 {
     [FormerlySerializedAs("superordinateRepresentation")] 
     [UnityEngine.SerializeField] private BasicVisual _superordinateRepresentation;
-    public IRepresentation SuperordinateRepresentation => _superordinateRepresentation;
+    public IRepresentation SuperordinateRepresentation => _superordinateRepresentation as IRepresentation;
 
     public IRepresentable RepresentedObject => SuperordinateRepresentation.RepresentedObject;
     

@@ -9,7 +9,7 @@ public class LocalizedDisplaySpecificityModuleType : LocalizedDisplaySpecificity
 {
     [FormerlySerializedAs("superordinateRepresentation")] 
     [SerializeField] private BasicVisual _superordinateRepresentation;
-    public IRepresentation SuperordinateRepresentation => _superordinateRepresentation;
+    public IRepresentation SuperordinateRepresentation => _superordinateRepresentation as IRepresentation;
 
     public IRepresentable RepresentedObject => SuperordinateRepresentation.RepresentedObject;
     public Module Module => RepresentedObject as Module;

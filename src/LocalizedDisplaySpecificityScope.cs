@@ -19,9 +19,9 @@ public class LocalizedDisplaySpecificityScope : LocalizedDisplaySpecificity
             {
                 return "scope-playtest";
             }
-            if (BasicManager<ScopeManager>.instance.RunScope == GameScope.Public)
+            if (BasicManager<ScopeManager>.instance.RunScope == RunScope.TwoChapters)
             {
-                if (BasicManager<ScopeManager>.instance.CharacterScope == GameScope.Public)
+                if (BasicManager<ScopeManager>.instance.CharacterScope == GameScope.Demo)
                 {
                     return "scope-demo";
                 }
@@ -29,7 +29,7 @@ public class LocalizedDisplaySpecificityScope : LocalizedDisplaySpecificity
                 {
                     return "scope-extendeddemo";
                 }
-                // A public run with any other character scope, and every non-public run, show
+                // A two-chapter run with any other character scope, and every longer run, show
                 // early access.
                 return "scope-earlyaccess";
             }

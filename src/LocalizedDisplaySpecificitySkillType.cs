@@ -8,7 +8,7 @@ public class LocalizedDisplaySpecificitySkillType : LocalizedDisplaySpecificity,
 
     [FormerlySerializedAs("superordinateRepresentation")] 
     [UnityEngine.SerializeField] private BasicVisual _superordinateRepresentation;
-    public IRepresentation SuperordinateRepresentation => _superordinateRepresentation;
+    public IRepresentation SuperordinateRepresentation => _superordinateRepresentation as IRepresentation;
 
     public IRepresentable RepresentedObject => SuperordinateRepresentation.RepresentedObject;
 

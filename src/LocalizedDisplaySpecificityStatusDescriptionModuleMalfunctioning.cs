@@ -15,7 +15,7 @@ public class LocalizedDisplaySpecificityStatusDescriptionModuleMalfunctioning : 
     [SerializeField] private ModuleType _moduleTypeStorage;
     [SerializeField] private ModuleType _moduleTypeSensor;
     
-    public IRepresentation SuperordinateRepresentation => _superordinateRepresentation;
+    public IRepresentation SuperordinateRepresentation => _superordinateRepresentation as IRepresentation;
     public IRepresentable RepresentedObject => SuperordinateRepresentation.RepresentedObject;
     public StatusEffect StatusEffect => RepresentedObject as StatusEffect;
 

@@ -255,8 +255,8 @@ public class Module : Basic, IRepresentable, IHasChargeConfig,
 
         if(data.Settings != null) ModuleSettings.EstablishFromDataObject(data.Settings);
 
-        // A saved "standard" value does not overwrite the mode set on the prefab.
-        if (data.JackColorRandomization != JackColorRandomization.standard) JackColorRandomization = data.JackColorRandomization;
+        // A saved "unset" value does not overwrite the mode set on the prefab.
+        if (data.JackColorRandomization != JackColorRandomization.unset) JackColorRandomization = data.JackColorRandomization;
 
         if (data.ModuleSocketConfig != null)
         {

@@ -42,7 +42,7 @@ public class ModuleConfiguration : EntityConfiguration
     /// <summary>
     /// In base game mode the progression lock is skipped; legality is still required in every mode.
     /// </summary>
-    public bool CanBeDropped => IsLegal && (BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.BASE_GAME_MODE || !BasicManager<ProgressionManager>.instance.IsLocked(this));
+    public bool CanBeDropped => IsLegal && (BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.AllUnlocked || !BasicManager<ProgressionManager>.instance.IsLocked(this));
 
 
     [Header("Drop Information")]

@@ -89,14 +89,14 @@ public class ModulePhysicalRepresentationToggle : BasicVisual, ISubordinateUI, I
         {
             foreach (var animationCommand in _animationsOnToggleOn)
             {
-                StartCoroutine(animationCommand.Execute());
+                StartCoroutine(animationCommand.Execute(null));
             }
         }
         else
         {
             foreach (var animationCommand in _animationsOnToggleOff)
             {
-                StartCoroutine(animationCommand.Execute());
+                StartCoroutine(animationCommand.Execute(null));
             }
         }
     }

@@ -224,7 +224,7 @@ public class ModuleSocketPlacement : BasicConfig, ISerializable, IHasFMODSound
     /// </summary>
     /// <param name="newSocket"></param>
     /// <param name="playSoundAndAnimations"></param>
-    public void SetToSocket(SocketModule newSocket, bool playSoundAndAnimations, bool disallowTweenMovement = false)
+    public void SetToSocket(SocketModule newSocket, bool playSoundAndAnimations = true, bool disallowTweenMovement = false)
     {
         if (newSocket == null)
         {

@@ -151,12 +151,12 @@ public class ModuleTrading : BasicConfig, ISerializable
 	}
 
 	/// <summary>
-	/// Steps junk to uncommon and uncommon to rare; any other rarity is left as it is.
+	/// Steps common to uncommon and uncommon to rare; any other rarity is left as it is.
 	/// </summary>
 	public void UpgradeRarity()
 	{
 		UnityEngine.Debug.Log("Upgrading Rarity of " + Module.Configuration.name + " from " + Rarity.ToString());
-		if (Rarity == ModuleRarity.junk)
+		if (Rarity == ModuleRarity.common)
 		{
 			Rarity = ModuleRarity.uncommon;
 		}

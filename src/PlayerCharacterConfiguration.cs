@@ -38,10 +38,10 @@ public class PlayerCharacterConfiguration : CharacterConfiguration
         // list this character as unlocked. When there is no current cycle, only legality counts.
         switch(BasicManager<ScopeManager>.instance.UnlockMode)
         {
-            case CharacterUnlockMode.base_unlock_state:
+            case UnlockMode.AllUnlocked:
                 return !IsLegal(); 
             
-            case CharacterUnlockMode.unlockable:
+            case UnlockMode.Unlocks:
             default:
                 return !IsLegal() || (BasicManager<ProgressionManager>.instance.CurrentCycle
                                   && ! BasicManager<ProgressionManager>.instance.CurrentCycle.CycleData.UnlockedCharacters.Contains(this));

@@ -32,7 +32,7 @@ public abstract class ProgressBarBitUnlockModuleBasic : UIElement, IHasAnimator
     protected bool IsPowered()
     {
         // in 'all' mode, everything is unlocked
-        return BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.all || 
+        return BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.AllUnlocked || 
                ModuleUnlockController.ModuleUnlockData.Count(x => ModuleUnlockController.IsUnlocked(x.ModuleConfig)) > UnlockBar.Bits.IndexOf(this);
     }
 
@@ -43,7 +43,7 @@ public abstract class ProgressBarBitUnlockModuleBasic : UIElement, IHasAnimator
     protected bool IsCurrentUnlock()
     {
         return BasicManager<ScopeManager>.IsInstanceValid
-               && !(BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.all)
+               && !(BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.AllUnlocked)
                && ModuleUnlockController.TotalUnlockPoints > 0
                && ModuleUnlockController.ModuleUnlockData.Count(x => ModuleUnlockController.IsUnlocked(x.ModuleConfig)) == UnlockBar.Bits.IndexOf(this);
     }
@@ -51,7 +51,7 @@ public abstract class ProgressBarBitUnlockModuleBasic : UIElement, IHasAnimator
     protected bool IsBarFull()
     {
         // in 'all' mode, everything is unlocked
-        return BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.all || 
+        return BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.AllUnlocked || 
                ModuleUnlockController.IsFullyUnlocked();
     }
 

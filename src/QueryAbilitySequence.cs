@@ -73,7 +73,7 @@ public class QueryAbilitySequence : BasicSequence
             yield return StartCoroutine(TimingManager.instance.WaitForSeconds(.3f));
             Combatant.TurnSystem.CreateNextTurnOfActor(SequenceTreeBattle().Battle(), BattleManager.instance.timeline.CurrentTime);
         } else {
-            (selectedAbility as BasicSequence).QueueSubSequence(SequenceTree.ParentSequence());
+            selectedAbility.QueueSubSequence(SequenceTree.ParentSequence());
             // Abilities flagged dontCreateNextTurn schedule their own follow-up turn.
             if(!selectedAbility.dontCreateNextTurn)
             {

@@ -341,11 +341,11 @@ public class RunManager : BasicManager<RunManager>
     }
 
     /// <summary>
-    /// Any scope other than twoChapters falls back to the four chapter prefab.
+    /// Any scope other than TwoChapters falls back to the four chapter prefab.
     /// </summary>
     protected Run InstantiateRunPrefab(RunScope scope)
     {
-        if (scope == RunScope.twoChapters)
+        if (scope == RunScope.TwoChapters)
         {
             return InstantiateRunPrefab(runPrefabTwoChapters);
         }

@@ -13,13 +13,13 @@ public class ScreenSelectionToggle : UIButton
 	public Animator ledBot;
 
 	/// <summary>
-	/// Shown only while a run exists, its phase is Save, and no tutorial manager instance is valid.
+	/// Shown only while a run exists, its phase is levelSelection, and no tutorial manager instance is valid.
 	/// </summary>
 	public override bool IsVisible()
 	{
 		if ((bool)BasicManager<RunManager>.instance.currentRun)
 		{
-			return BasicManager<RunManager>.instance.currentRun.RunPhase == RunPhase.Save && !BasicManager<TutorialManager>.IsInstanceValid;
+			return BasicManager<RunManager>.instance.currentRun.RunPhase == RunPhase.levelSelection && !BasicManager<TutorialManager>.IsInstanceValid;
 		}
 		return false;
 	}

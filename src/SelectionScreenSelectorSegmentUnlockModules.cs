@@ -12,7 +12,7 @@ public class SelectionScreenSelectorSegmentUnlockModules : UIElement
 
     public override bool IsVisible()
     {
-        return BasicManager<ScopeManager>.instance.ModuleScope != ModuleScope.Unselected &&
+        return BasicManager<ScopeManager>.instance.ModuleScope != GameScope.Demo &&
                Character &&
                Character.ModuleUnlockController.ModuleUnlockData.Count > 0 &&
                !Character.IsLocked();

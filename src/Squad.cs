@@ -30,7 +30,7 @@ public class Squad : Basic
     /// <summary>
     /// The base squad has no racks, so Modules is empty unless a subclass overrides this.
     /// </summary>
-    public virtual List<ModuleRack> ModuleRacks(bool includeBackpack)
+    public virtual List<ModuleRack> ModuleRacks(bool includeBackpack = true)
     {
         return new();
     }
@@ -40,7 +40,7 @@ public class Squad : Basic
         return _characters.Cast<ICombatant>().ToList();
     }
 
-    public virtual List<Module> Modules(bool includeBackpack)
+    public virtual List<Module> Modules(bool includeBackpack = true)
     {
         return ModuleRacks(includeBackpack).SelectMany(x => x.Modules).ToList();
     }

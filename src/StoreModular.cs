@@ -65,10 +65,10 @@ public class StoreModular : Happening, IHasModuleRack
 	public List<Module> ModulesToBuyFromPlayer => ModuleRack.Modules.Where((Module x) => !x.ModuleTrading.NotNegotiable && x.ModuleTrading.BelongsToPlayer).ToList();
 
 	/// <summary>
-	/// Store-owned modules sitting in player racks (guests included): these are the ones the player
+	/// Store-owned modules sitting in player racks (backpack included): these are the ones the player
 	/// will buy on Deal.
 	/// </summary>
-	public List<Module> ModulesToSellToPlayer => PlayerSquad.Modules(includeGuests: true).Where((Module x) => !x.ModuleTrading.NotNegotiable && !x.ModuleTrading.BelongsToPlayer).ToList();
+	public List<Module> ModulesToSellToPlayer => PlayerSquad.Modules(includeBackpack: true).Where((Module x) => !x.ModuleTrading.NotNegotiable && !x.ModuleTrading.BelongsToPlayer).ToList();
 
 	/// <summary>
 	/// The shop can only be left once no trade is pending in either direction.
@@ -129,7 +129,7 @@ public class StoreModular : Happening, IHasModuleRack
 		// Modules created while the shop is open get a price straight away.
 		BasicManager<ModuleFactory>.instance.moduleCreated.AddListener(Evaluate);
 		EvaluatePlayerModules();
-		foreach (ModuleRack item in PlayerSquad.ModuleRacks(includeGuests: true))
+		foreach (ModuleRack item in PlayerSquad.ModuleRacks(includeBackpack: true))
 		{
 			item.moduleCompositionChanged.AddListener(RefreshBalance);
 		}
@@ -145,7 +145,7 @@ public class StoreModular : Happening, IHasModuleRack
 		{
 			Module module = BasicManager<ModuleFactory>.instance.InstantiateModule(ModuleData[i]);
 			module.ModuleTrading.BelongsToPlayer = false;
-			module.SocketPlacement.SetToSocket(ModuleRack.Sockets[i], instantly: false, setPreferredPositionAccordingToSocketType: true);
+			module.SocketPlacement.SetToSocket(ModuleRack.Sockets[i], disallowTweenMovement: false);
 			EstimatePrice(module.ModuleTrading);
 		}
 	}
@@ -157,7 +157,7 @@ public class StoreModular : Happening, IHasModuleRack
 
 	public void EvaluatePlayerModules()
 	{
-		foreach (Module item in PlayerSquad.Modules(includeGuests: true))
+		foreach (Module item in PlayerSquad.Modules(includeBackpack: true))
 		{
 			EstimatePrice(item.ModuleTrading);
 		}
@@ -241,7 +241,7 @@ public class StoreModular : Happening, IHasModuleRack
 		// Only store-owned modules still in player racks are destroyed here; goods left in the
 		// store rack are not touched.
 		DestroyGoods();
-		foreach (ModuleRack item in PlayerSquad.ModuleRacks(includeGuests: true))
+		foreach (ModuleRack item in PlayerSquad.ModuleRacks(includeBackpack: true))
 		{
 			item.moduleCompositionChanged.RemoveListener(RefreshBalance);
 		}

@@ -49,8 +49,8 @@ public class TimeStep : Basic, IRepresentable, ITargetable, IClickable
 	/// </summary>
 	public IEnumerable<ICombatant> CombatantsWithProjectedTurnsOnTimeStep(IEnumerable<InflictionCharge> projectedInflictions = null)
 	{
-		return from x in BasicManager<BattleManager>.instance.CurrentBattle.Combatants()
-			where AbsoluteTime() >= x.TurnSystem.projectionConfig.ProjectedTurnTimeMinimum.Time(withRoundingError: true, accountForProgressionFactor: true, projectedInflictions) && AbsoluteTime() <= x.TurnSystem.projectionConfig.ProjectedTurnTimeMaximum.Time(withRoundingError: true, accountForProgressionFactor: true, projectedInflictions)
+		return from x in BasicManager<BattleManager>.instance.CurrentBattle.Combatants(true)
+			where AbsoluteTime() >= x.TurnSystem.projectionConfig.ProjectedTurnTimeMinimum.Time(addAbilityExhaustion: true, addCurrentGravCharge: true, projectedInflictions) && AbsoluteTime() <= x.TurnSystem.projectionConfig.ProjectedTurnTimeMaximum.Time(addAbilityExhaustion: true, addCurrentGravCharge: true, projectedInflictions)
 			select x;
 	}
 

@@ -25,7 +25,7 @@ public class Timeline : Basic, IHasFMODSound
             if (_currentTime == value) return;
             
             _currentTime = value;
-            TimeChanged();
+            TimeChanged?.Invoke();
         }
     }
     

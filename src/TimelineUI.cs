@@ -128,7 +128,7 @@ public class TimelineUI : UIElement
             {
                 RefreshTurnStatus(timelineCombatants);
                 RefreshThreatMarkers(timelineCombatants);
-                RefreshTurnUIColoredCursors(BasicManager<BattleManager>.instance.CurrentBattle.Combatants());
+                RefreshTurnUIColoredCursors(BasicManager<BattleManager>.instance.CurrentBattle.Combatants(true));
             }
         }
     }

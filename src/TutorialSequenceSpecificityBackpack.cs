@@ -16,9 +16,9 @@ public class TutorialSequenceSpecificityBackpack : TutorialSequenceSpecificity
 
 	public void Awake()
 	{
-		// Looked up by configuration across the whole squad, guests included; if none matches, the
+		// Looked up by configuration across the whole squad, backpack included; if none matches, the
 		// condition stays unfulfilled.
-		_backpackModule = BasicManager<RunManager>.instance.currentRun.playerSquad.Modules(includeGuests: true).Find((Module x) => x.Configuration == _moduleConfiguratioBackpackModule);
+		_backpackModule = BasicManager<RunManager>.instance.currentRun.playerSquad.Modules(includeBackpack: true).Find((Module x) => x.Configuration == _moduleConfiguratioBackpackModule);
 		if ((bool)_backpackModule)
 		{
 			_backpackModule.SocketPlacement.ChangedRack.AddListener(OnPotionRackChange);

@@ -4,7 +4,7 @@ using UnityEngine.Rendering;
 using UnityEngine.UI;
 
 /// <summary>
-/// The quit button only asks for confirmation during a standard run; in any other run scope it
+/// The quit button only asks for confirmation during a three-chapter run; in any other run scope it
 /// quits immediately.
 /// </summary>
 public class UiButtonSpecificityTitleScreenQuit : UIButtonSpecificity
@@ -16,7 +16,7 @@ public class UiButtonSpecificityTitleScreenQuit : UIButtonSpecificity
     {
         base.Click();
 
-        if (BasicManager<ScopeManager>.instance.RunScope == RunScope.StandardRun)
+        if (BasicManager<ScopeManager>.instance.RunScope == RunScope.ThreeChapters)
         {
             _uiButton.SoundConfig.Play("enter");
             // Main menu objects are hidden so the quit screen is shown on its own.

@@ -13,13 +13,13 @@ public class UnlockBarModulesCharacterPreview : UnlockBarModulesAbstract
 
 	/// <summary>
 	/// Needs a valid scope manager, non-zero module scope, a character with unlock data, and either
-	/// SeeLocked mode or an unlocked character.
+	/// AllUnlocked mode or an unlocked character.
 	/// </summary>
 	public override bool IsVisible()
 	{
 		if (BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.ModuleScope != 0 && (bool)Character && Character.ModuleUnlockController.ModuleUnlockData.Count > 0)
 		{
-			if (BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.SeeLocked)
+			if (BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.AllUnlocked)
 			{
 				return true;
 			}
@@ -29,11 +29,11 @@ public class UnlockBarModulesCharacterPreview : UnlockBarModulesAbstract
 	}
 
 	/// <summary>
-	/// SeeLocked mode counts as fully unlocked whatever the character's real progress.
+	/// AllUnlocked mode counts as fully unlocked whatever the character's real progress.
 	/// </summary>
 	protected bool IsFullyUnlocked()
 	{
-		if (BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.SeeLocked)
+		if (BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.AllUnlocked)
 		{
 			return true;
 		}

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using TMPro;
 
 /// <summary>
-/// Bar with one pip per global module unlock requirement, hidden under the currentMasters module
+/// Bar with one pip per global module unlock requirement, hidden under the Demo module
 /// scope.
 /// </summary>
 public class UnlockBarModulesGlobal : UnlockBarModulesAbstract
@@ -13,7 +13,7 @@ public class UnlockBarModulesGlobal : UnlockBarModulesAbstract
 
     public override bool IsVisible()
     {
-        return BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.ModuleScope != ModuleScope.currentMasters;
+        return BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.ModuleScope != GameScope.Demo;
     }
     
     /// <summary>
@@ -22,7 +22,7 @@ public class UnlockBarModulesGlobal : UnlockBarModulesAbstract
     /// </summary>
     protected bool IsFullyUnlocked()
     {
-        return (BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.all) 
+        return (BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.AllUnlocked) 
                || (BasicManager<ProgressionManager>.IsInstanceValid && BasicManager<ProgressionManager>.instance.GlobalModuleUnlockController.IsFullyUnlocked());
     }
     

@@ -67,7 +67,7 @@ public class UnlockScreen : ScreenHalf, IHasFMODSound
     /// <summary>
     /// Previews 1 and 2 index the squad's first two characters directly, so the squad needs at
     /// least two. Preview 3 shows the cycle's character to unlock, hidden when there is no cycle,
-    /// no such character or unlock mode is None.
+    /// no such character or unlock mode is AllUnlocked.
     /// </summary>
     private void SetPreviewsToCharacters()
     {
@@ -97,7 +97,7 @@ public class UnlockScreen : ScreenHalf, IHasFMODSound
                 }
             }
 
-            if ( gameCycleData == null || ( BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.None ) || gameCycleData.characterToUnlock == null )
+            if ( gameCycleData == null || ( BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.AllUnlocked ) || gameCycleData.characterToUnlock == null )
             {
                 this._preview3.gameObject.SetActive ( false );
             }
@@ -123,7 +123,7 @@ public class UnlockScreen : ScreenHalf, IHasFMODSound
     }
     
     /// <summary>
-    /// Runs after a won run: counts the win and play time even when unlock mode is None, in which
+    /// Runs after a won run: counts the win and play time even when unlock mode is AllUnlocked, in which
     /// case no points are applied, nothing is saved here and the screen is exitable at once.
     /// </summary>
     public IEnumerator BeginUnlock( RunScoreData scoreData )
@@ -135,7 +135,7 @@ public class UnlockScreen : ScreenHalf, IHasFMODSound
         BasicManager<ProgressionManager>.instance.TotalRunsWon++;
         BasicManager<ProgressionManager>.instance.TotalPlayTimeInHours += scoreData.PlayTimeInHours;
 
-        if ( BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode != UnlockMode.None )
+        if ( BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode != UnlockMode.AllUnlocked )
         {
             this.ModuleRack.rackUI.gameObject.SetActive(true);
             this.ModuleRack.moduleCompositionChanged.Invoke();
@@ -189,17 +189,17 @@ public class UnlockScreen : ScreenHalf, IHasFMODSound
             // and close the rest.
             if ( scoreData.ModuleUnlocksThisRun < 3 )
             {
-                var progress = BasicManager<ProgressionManager>.instance.AdvanceCharacterModuleUnlockProgressionByOne(scoreData, scoreData.Character1);
+                BasicManager<ProgressionManager>.instance.AdvanceCharacterModuleUnlockProgressionByOne(scoreData, scoreData.Character1);
             }
 
             if ( scoreData.ModuleUnlocksThisRun < 3 )
             {
-                var progress = BasicManager<ProgressionManager>.instance.AdvanceCharacterModuleUnlockProgressionByOne(scoreData, scoreData.Character2);
+                BasicManager<ProgressionManager>.instance.AdvanceCharacterModuleUnlockProgressionByOne(scoreData, scoreData.Character2);
             }
 
             if ( scoreData.ModuleUnlocksThisRun < 3 )
             {
-                var progress = BasicManager<ProgressionManager>.instance.AdvanceGlobalModuleUnlockProgressionByOne(scoreData);
+                BasicManager<ProgressionManager>.instance.AdvanceGlobalModuleUnlockProgressionByOne(scoreData);
             }
             
             BasicManager<ProgressionManager>.instance.progressionChanged.Invoke();

@@ -11,7 +11,7 @@ public class UnlockScreenNewlyUnlockedCharacterDescription : LocalizedDisplaySpe
 
     public override bool IsVisible()
     {
-        return BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.ModuleScope != ModuleScope.Campaign &&
+        return BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.ModuleScope != GameScope.Demo &&
                 BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.Unlocks &&
                 this.Character != null && !Character.IsLocked();
     }

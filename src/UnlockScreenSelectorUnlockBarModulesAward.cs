@@ -3,8 +3,8 @@ using UnityEngine.Serialization;
 using UnityEngine.UI;
 
 /// <summary>
-/// Module award icon: bright when unlock mode is None or the character is fully unlocked, otherwise
-/// dark; shown only when that mode is None or the character has any unlock points.
+/// Module award icon: bright when unlock mode is AllUnlocked or the character is fully unlocked, otherwise
+/// dark; shown only when that mode is AllUnlocked or the character has any unlock points.
 /// </summary>
 public class UnlockScreenSelectorUnlockBarModulesAward : IconSpecificity
 {
@@ -12,10 +12,10 @@ public class UnlockScreenSelectorUnlockBarModulesAward : IconSpecificity
     public Color colorBright;
     public Color colorDark;
     
-    protected bool IsBright => (BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.None) || (this._characterPreview.Character != null && this._characterPreview.Character.ModuleUnlockController.IsFullyUnlocked());
+    protected bool IsBright => (BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.AllUnlocked) || (this._characterPreview.Character != null && this._characterPreview.Character.ModuleUnlockController.IsFullyUnlocked());
     
 
-    public override bool IsVisible => (BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.None) || (this._characterPreview.Character != null && this._characterPreview.Character.ModuleUnlockController.TotalUnlockPoints > 0);
+    public override bool IsVisible => (BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.AllUnlocked) || (this._characterPreview.Character != null && this._characterPreview.Character.ModuleUnlockController.TotalUnlockPoints > 0);
 
     protected void OnEnable()
     {

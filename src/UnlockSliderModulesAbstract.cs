@@ -30,7 +30,7 @@ public class UnlockSliderModulesAbstract : UIElement
     
     public bool IsFullyUnlocked()
     {
-        return (BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.all) 
+        return (BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.AllUnlocked) 
                || ModuleUnlockController.IsFullyUnlocked();
     }
 
@@ -41,7 +41,7 @@ public class UnlockSliderModulesAbstract : UIElement
     {
         get
         {
-            if (BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.all)
+            if (BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.AllUnlocked)
             {
                 return 1f;
             }
