@@ -22,7 +22,7 @@ public class UnlockBarModulesGlobal : UnlockBarModulesAbstract
     /// </summary>
     protected bool IsFullyUnlocked()
     {
-        return (BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.all) 
+        return (BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.AllUnlocked) 
                || (BasicManager<ProgressionManager>.IsInstanceValid && BasicManager<ProgressionManager>.instance.GlobalModuleUnlockController.IsFullyUnlocked());
     }
     
