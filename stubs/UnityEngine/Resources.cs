@@ -62,6 +62,11 @@ namespace UnityEngine
             return LoadAll<Object>(path);
         }
 
+        public static Object[] LoadAll(string path, Type systemTypeInstance)
+        {
+            return systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) ? LoadAll<Object>(path) : new Object[0];
+        }
+
         public static AsyncOperation UnloadUnusedAssets()
         {
             var operation = new AsyncOperation();
