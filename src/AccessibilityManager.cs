@@ -19,5 +19,5 @@ public class AccessibilityManager : BasicManager<AccessibilityManager>
         }
     }
 
-    public event Action ColorBlindModeChanged;
+    public event System.Action ColorBlindModeChanged;
 }

@@ -18,7 +18,7 @@ public class ActLockConfig : BasicConfig
             UnlockStatusChanged?.Invoke();
         }
     }
-    public event Action UnlockStatusChanged;
+    public event System.Action UnlockStatusChanged;
 
     [SerializeField] public bool IsForbidden;
 

@@ -15,7 +15,7 @@ public class BasicVisual : Basic,
     /// </summary>
     public bool IsMouseOver { get => _isMouseOver; set { if (value != _isMouseOver) { _isMouseOver = value; hoverChanged?.Invoke(); } } }
 
-    public event Action hoverChanged;
+    public event System.Action hoverChanged;
 
     Selectable _selectable;
 

@@ -31,7 +31,7 @@ public class CheatManager : BasicManager<CheatManager>
         }
     }
 
-    public event Action ToggledCheatMode;
+    public event System.Action ToggledCheatMode;
 
     [Header("Input")]
     [SerializeField]

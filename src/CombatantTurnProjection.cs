@@ -20,7 +20,7 @@ public class CombatantTurnProjection : MonoBehaviour
     [SerializeField] public BattleTurnTimeData ProjectedTurnTimeMinimum;
     [SerializeField] public BattleTurnTimeData ProjectedTurnTimeMaximum;
 
-    public event Action ProjectionTimeChanged;
+    public event System.Action ProjectionTimeChanged;
 
     public void Start()
     {

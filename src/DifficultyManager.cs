@@ -56,5 +56,5 @@ public class DifficultyManager : BasicManager<DifficultyManager>
         }
     }
     
-    public event Action DifficultyChanged;
+    public event System.Action DifficultyChanged;
 }

@@ -41,10 +41,10 @@ public class EconomyManager : BasicManager<EconomyManager>, IHasFMODSound, ISeri
         }
     }
 
-    public event Action PlasmaDisplayVisibilityChanged;
-    public event Action PlasmaAmountChanged;
-    public event Action PlasmaReceived;
-    public event Action PlasmaSpent;
+    public event System.Action PlasmaDisplayVisibilityChanged;
+    public event System.Action PlasmaAmountChanged;
+    public event System.Action PlasmaReceived;
+    public event System.Action PlasmaSpent;
 
     public bool HasSufficientPlasma(int cost)
     {

@@ -15,7 +15,7 @@ public class Game : BasicManager<Game>, IHasFMODSound
 
     [SerializeField] private FMODSoundConfig soundConfig;
 
-    public event Action GamePhaseChanged;
+    public event System.Action GamePhaseChanged;
 
     public FMODSoundConfig SoundConfig => soundConfig;
 
@@ -35,7 +35,7 @@ public class Game : BasicManager<Game>, IHasFMODSound
 
     #region CheatMode
 
-    public event Action UserInterfaceVisibilityChanged; 
+    public event System.Action UserInterfaceVisibilityChanged; 
     [SerializeField] private InputActionButton _toggleUserInterfaceVisibilityInputAction;
 
     public bool IsUserInterfaceHidden

@@ -43,7 +43,7 @@ public class Level : Basic, IRepresentable, IHasFMODSound, IClickable, ISerializ
 
     public List<Level> NextLevels = new List<Level>();
 
-    public event Action ContentChanged;
+    public event System.Action ContentChanged;
     public LevelContent Content
     {
         get { return _content; }
@@ -61,7 +61,7 @@ public class Level : Basic, IRepresentable, IHasFMODSound, IClickable, ISerializ
         }
     }
 
-    public event Action CompletionChanged;
+    public event System.Action CompletionChanged;
 
     public LevelCompletionStatus Completion
     {

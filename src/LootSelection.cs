@@ -46,11 +46,11 @@ public class LootSelection : Basic, IRepresentable, IHasModuleRack, IHasFMODSoun
 		}
 	}
 
-	public event Action PicksChanged;
+	public event System.Action PicksChanged;
 
-	public event Action LootModulesInstantiated;
+	public event System.Action LootModulesInstantiated;
 
-	public event Action LootModulesDestroyed;
+	public event System.Action LootModulesDestroyed;
 
 
 	[Header("Skip")]
@@ -59,7 +59,7 @@ public class LootSelection : Basic, IRepresentable, IHasModuleRack, IHasFMODSoun
 	[SerializeField]
 	private int _skipReward = 2;
 
-	public event Action SkipRewardChanged;
+	public event System.Action SkipRewardChanged;
 
 	public int SkipReward
 	{

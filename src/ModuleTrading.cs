@@ -8,11 +8,11 @@ using UnityEngine;
 /// </summary>
 public class ModuleTrading : BasicConfig, ISerializable
 {
-	public event Action rarityChanged;
+	public event System.Action rarityChanged;
 
-	public event Action priceChanged;
+	public event System.Action priceChanged;
 
-	public event Action ownershipChanged;
+	public event System.Action ownershipChanged;
 
 	public Module Module => Entity as Module;
 

@@ -81,7 +81,7 @@ public class ProgressionManager : BasicManager<ProgressionManager>, ISerializabl
 			}
 		}
 	}
-	public event Action CycleChanged;
+	public event System.Action CycleChanged;
 
 	public GameCycle GetCycle(int id)
 	{

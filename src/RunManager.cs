@@ -39,7 +39,7 @@ public class RunManager : BasicManager<RunManager>
 
     // OTHER
 
-    public event Action newRunStarted;
+    public event System.Action newRunStarted;
 
     // METHODS
 

@@ -16,7 +16,7 @@ public class SelectionRuntimeSet : RuntimeSet<Selectable>
     /// Raised once per rendered frame after every camera has run, when ScreenBounds and
     /// IsInsideScreen are current.
     /// </summary>
-    public event Action Updated;
+    public event System.Action Updated;
 
     private Dictionary<Camera, Plane[]> _cameraFrustumPlanes = new Dictionary<Camera, Plane[]>();
 

@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// </summary>
 public class SettingsMenu : MonoBehaviour
 {
-    public event Action OnRiderChanged;
+    public event System.Action OnRiderChanged;
 
     public const string FullScreenPlayerPrefsKey = "isFullScreen";
 

@@ -8,11 +8,11 @@ public class StatValue
     private bool IsRecordingStats => !BasicManager<TutorialManager>.IsInstanceValid;
 
     private readonly Action<int> _incrementAction;
-    private readonly Action _valueIncrementedCallback;
+    private readonly System.Action _valueIncrementedCallback;
 
-    public event Action ValueIncremented;
+    public event System.Action ValueIncremented;
 
-    public StatValue(Action<int> setAction, Action valueIncrementedCallback)
+    public StatValue(Action<int> setAction, System.Action valueIncrementedCallback)
     {
         _incrementAction = setAction;
         _valueIncrementedCallback = valueIncrementedCallback;

@@ -29,7 +29,7 @@ public class StatusEffect : Basic, IRepresentable, IHasDuration, ISerializable, 
       AttachmentChanged?.Invoke();
     }
   }
-  public event Action AttachmentChanged;
+  public event System.Action AttachmentChanged;
 
   [SerializeField, FormerlySerializedAs("durationConfig")] private DurationConfig _durationConfig;
   public DurationConfig DurationConfig => _durationConfig;

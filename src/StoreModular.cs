@@ -56,7 +56,7 @@ public class StoreModular : Happening, IHasModuleRack
 
 	private PlayerSquad PlayerSquad => BasicManager<RunManager>.instance.currentRun.playerSquad;
 
-	public event Action BalanceChanged;
+	public event System.Action BalanceChanged;
 
 	/// <summary>
 	/// Player-owned modules placed in the store rack: these are the ones the store will buy on

@@ -12,7 +12,7 @@ public class Timeline : Basic, IHasFMODSound
     
     public List<TimeStep> timeSteps = new List<TimeStep>();
     
-    public event Action TimeChanged;
+    public event System.Action TimeChanged;
 
     [SerializeField] protected int _currentTime;
     

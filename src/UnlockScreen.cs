@@ -32,7 +32,7 @@ public class UnlockScreen : ScreenHalf, IHasFMODSound
             CanBeExitedChanged?.Invoke(); 
         }
     }
-    public event Action CanBeExitedChanged;
+    public event System.Action CanBeExitedChanged;
 
     [Header("CharacterPreviews")]
     [SerializeField] private UnlockScreenCharacterPreview _preview1;

@@ -64,7 +64,7 @@ public class WireUISpline : BasicVisual, ISubordinateUI
 
     #region events
 
-    public event Action SplineUpdated;
+    public event System.Action SplineUpdated;
 
     #endregion events
 
