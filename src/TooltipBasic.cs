@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Tooltip that shows once its countdown has run for the delay while the subclass allows counting
-/// down; ending the countdown hides it again and a hard show skips the wait.
+/// Tooltip that shows once its countdown has run for the delay (real time, whatever the game speed)
+/// while the subclass allows counting down; ending the countdown hides it again and a hard show
+/// skips the wait.
 /// </summary>
 public abstract class TooltipBasic : UIElement
 {
@@ -57,7 +58,7 @@ public abstract class TooltipBasic : UIElement
     {
         if (_isCountingDown && _timer < _delay)
         {
-            _timer += Time.deltaTime;
+            _timer += Time.unscaledDeltaTime;
             if (_timer >= _delay)
             {
                 RefreshVisibility();
