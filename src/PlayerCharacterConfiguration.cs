@@ -34,7 +34,7 @@ public class PlayerCharacterConfiguration : CharacterConfiguration
 
     public bool IsLocked()
     {
-        // Base unlock mode checks legality only. Any other mode also requires the current cycle to
+        // AllUnlocked mode checks legality only. Any other mode also requires the current cycle to
         // list this character as unlocked. When there is no current cycle, only legality counts.
         switch(BasicManager<ScopeManager>.instance.UnlockMode)
         {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Shows the description of the previewed character only outside the campaign, in Unlocks mode, and
+/// Shows the description of the previewed character only outside the demo, in Unlocks mode, and
 /// once that character is unlocked.
 /// </summary>
 public class UnlockScreenNewlyUnlockedCharacterDescription : LocalizedDisplaySpecificity
