@@ -40,7 +40,7 @@ public class ActRider : UIButton, IRepresentation, IHasAnimator, IHasFMODSound
 		BasicManager<WorldManager>.instance.LevelChanged.AddListener(ExchangeValuesWithAnimator);
 		BasicManager<WorldManager>.instance.LevelChanged.AddListener(RefreshVisibility);
 		Act.lockConfig.UnlockStatusChanged += ExchangeValuesWithAnimator;
-		((Behaviour)Animator).keepAnimatorStateOnDisable = true;
+		Animator.keepAnimatorStateOnDisable = true;
 		// Pushes current values at once so the animator starts in the right state.
 		ExchangeValuesWithAnimator();
 	}
