@@ -23,7 +23,7 @@ public class PlayerSquad : Squad, ISerializable, IHasFMODSound
         return Characters().Where(x => x is PlayerCharacter).Cast<PlayerCharacter>().ToList();
     }
 
-    public override List<ModuleRack> ModuleRacks(bool includeBackpack)
+    public override List<ModuleRack> ModuleRacks(bool includeBackpack = true)
     {
         // Union drops racks that already appear in the base list, so no rack is listed twice.
         List<ModuleRack> moduleRacks = base.ModuleRacks(includeBackpack).Union(PlayerCharacters().Select(x => x.ModuleRack)).ToList();
