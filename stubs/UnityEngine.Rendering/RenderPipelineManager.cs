@@ -1,0 +1,34 @@
+// Stand-in for UnityEngine.Rendering: nothing is drawn, but each frame after the updates announces its render passes over the enabled cameras.
+using System;
+using System.Linq;
+
+namespace UnityEngine.Rendering
+{
+    public struct ScriptableRenderContext
+    {
+    }
+
+    public static class RenderPipelineManager
+    {
+        public static event Action<ScriptableRenderContext, Camera[]> beginFrameRendering;
+        public static event Action<ScriptableRenderContext, Camera> beginCameraRendering;
+        public static event Action<ScriptableRenderContext, Camera[]> endFrameRendering;
+
+        static RenderPipelineManager()
+        {
+            EngineLoop.AfterUpdate += Render;
+        }
+
+        private static void Render()
+        {
+            Camera[] cameras = Object.FindObjectsOfType<Camera>().Where(x => x.isActiveAndEnabled).ToArray();
+            var context = new ScriptableRenderContext();
+            beginFrameRendering?.Invoke(context, cameras);
+            foreach (Camera camera in cameras)
+            {
+                beginCameraRendering?.Invoke(context, camera);
+            }
+            endFrameRendering?.Invoke(context, cameras);
+        }
+    }
+}
