@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Rendering: nothing is drawn, but each frame after the updates announces its render passes over the enabled cameras.
+// Stand-in for UnityEngine.Rendering: nothing is drawn, but the end of each frame announces its render passes over the enabled cameras.
 using System;
 using System.Linq;
 
@@ -16,7 +16,7 @@ namespace UnityEngine.Rendering
 
         static RenderPipelineManager()
         {
-            EngineLoop.AfterUpdate += Render;
+            EngineLoop.EndOfFrame += Render;
         }
 
         private static void Render()

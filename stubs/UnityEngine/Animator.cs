@@ -11,8 +11,10 @@ namespace UnityEngine
         private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
         private readonly List<string> _names = new List<string>();
 
+        [field: SerializeField]
         public bool keepAnimatorStateOnDisable { get; set; }
 
+        [field: SerializeField]
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
         public AnimatorControllerParameter[] parameters

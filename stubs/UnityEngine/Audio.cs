@@ -8,6 +8,7 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
+        [field: SerializeField]
         public AudioClip clip { get; set; }
 
         public void Play()

@@ -8,6 +8,7 @@ namespace UnityEngine
         private const float NearClipPlane = 0.3f;
         private const float FarClipPlane = 1000f;
 
+        [field: SerializeField]
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
         public Vector3 WorldToScreenPoint(Vector3 position)

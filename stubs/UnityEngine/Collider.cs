@@ -3,6 +3,7 @@ namespace UnityEngine
 {
     public abstract class Collider : Component
     {
+        [field: SerializeField]
         public bool enabled { get; set; } = true;
 
         public Bounds bounds

@@ -22,6 +22,7 @@ namespace UnityEngine
 
     public class MeshFilter : Component
     {
+        [field: SerializeField]
         public Mesh mesh { get; set; }
     }
 }

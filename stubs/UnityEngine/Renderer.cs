@@ -3,8 +3,10 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
+        [SerializeField]
         private Material _material;
 
+        [field: SerializeField]
         public bool enabled { get; set; } = true;
 
         // Accessing the material gives the renderer its own instance, made here when it has none.
@@ -36,13 +38,16 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
+        [field: SerializeField]
         public Sprite sprite { get; set; }
 
+        [field: SerializeField]
         public Color color { get; set; } = Color.white;
     }
 
     public class LineRenderer : Renderer
     {
+        [SerializeField]
         private Vector3[] _positions = new Vector3[0];
 
         public int positionCount
