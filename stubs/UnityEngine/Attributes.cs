@@ -165,6 +165,10 @@ namespace UnityEngine.Serialization
     }
 }
 
+// Character imports this namespace but uses none of its types; an empty namespace is not seen from another assembly, so it holds one internal type.
 namespace UnityEngine.Internal
 {
+    internal static class NamespaceMarker
+    {
+    }
 }
