@@ -35,6 +35,8 @@ namespace UnityEngine
             SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
         }
 
+        public Vector3 ClosestPoint(Vector3 point) => Vector3.Max(min, Vector3.Min(max, point));
+
         public bool Contains(Vector3 point)
         {
             Vector3 lo = min;

@@ -61,7 +61,7 @@ namespace UnityEngine
         private static float Wrap(float degrees)
         {
             degrees %= 360f;
-            return degrees < 0f ? degrees + 360f : degrees;
+            return degrees < 0f ? degrees + 360f : degrees + 0f;
         }
 
         public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
