@@ -4,6 +4,11 @@ namespace UnityEngine
     public static class GeometryUtility
     {
         // Gribb-Hartmann extraction: left, right, bottom, top, near, far, normals pointing inwards.
+        public static void CalculateFrustumPlanes(Camera camera, Plane[] planes)
+        {
+            CalculateFrustumPlanes(camera.WorldToClipMatrix(), planes);
+        }
+
         public static void CalculateFrustumPlanes(Matrix4x4 m, Plane[] planes)
         {
             for (int i = 0; i < 6; i++)

@@ -13,6 +13,22 @@ namespace UnityEngine
             return (T)CreateInstance(typeof(T));
         }
 
+        public static ScriptableObject CreateInstance(string className)
+        {
+            foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                foreach (Type type in assembly.GetTypes())
+                {
+                    if (type.Name == className && typeof(ScriptableObject).IsAssignableFrom(type))
+                    {
+                        return CreateInstance(type);
+                    }
+                }
+            }
+            Debug.LogWarning("Instance of " + className + " couldn't be created because there is no script with that name.");
+            return null;
+        }
+
         public static ScriptableObject CreateInstance(Type type)
         {
             var instance = (ScriptableObject)Activator.CreateInstance(type, true);
