@@ -30,7 +30,7 @@ public class IntroManager : MonoBehaviour
     {
         yield return new WaitUntil(() => _videoPlayer.isPlaying);
         // The active scene is captured now, while it is still the intro scene.
-        var activeScene = SceneManager.GetActiveScene();
+        var activeScene = UnityEngine.SceneManagement.SceneManager.GetActiveScene();
         StartCoroutine(LoadingScreenController.LoadInstanceRoutine());
         yield return new WaitWhile(() => _videoPlayer.isPlaying);
         yield return new WaitWhile(() => LoadingScreenController.Instance == null);

@@ -21,7 +21,7 @@ public class LoadingScreenController : MonoBehaviour
     {
         if (Instance == null)
         {
-            AsyncOperation loadSceneOperation = SceneManager.LoadSceneAsync("LoadingScreen", LoadSceneMode.Additive);
+            AsyncOperation loadSceneOperation = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("LoadingScreen", LoadSceneMode.Additive);
 
             while (!loadSceneOperation.isDone)
             {
@@ -30,7 +30,7 @@ public class LoadingScreenController : MonoBehaviour
 
             // Assumes the LoadingScreen scene's first root object holds the controller in its
             // children; a different root order leaves Instance null.
-            Instance = SceneManager.GetSceneByName("LoadingScreen").GetRootGameObjects()[0].GetComponentInChildren<LoadingScreenController>();
+            Instance = UnityEngine.SceneManagement.SceneManager.GetSceneByName("LoadingScreen").GetRootGameObjects()[0].GetComponentInChildren<LoadingScreenController>();
         }
         else
         {
@@ -58,7 +58,7 @@ public class LoadingScreenController : MonoBehaviour
     /// Only one transition runs at a time; a second call while loading is dropped with a warning,
     /// not queued.
     /// </summary>
-    public void TransitionAndLoadScene(string sceneName, Scene sceneToUnload = default(Scene))
+    public void TransitionAndLoadScene(string sceneName, UnityEngine.SceneManagement.Scene sceneToUnload = default(UnityEngine.SceneManagement.Scene))
     {
         if (!_isLoading)
         {
@@ -78,7 +78,7 @@ public class LoadingScreenController : MonoBehaviour
         _fadeCanvasGroup.alpha = 0f;
     }
 
-    private IEnumerator ShowAndLoadRoutine(string sceneName, Scene sceneToUnload)
+    private IEnumerator ShowAndLoadRoutine(string sceneName, UnityEngine.SceneManagement.Scene sceneToUnload)
     {
         _isLoading = true;
         yield return _fadeCanvasGroup.DOFade(1f, _fadeDuration).WaitForCompletion();
@@ -87,10 +87,10 @@ public class LoadingScreenController : MonoBehaviour
         if (sceneToUnload.IsValid())
         {
             // The unload is not awaited, so it may still be running while the new scene loads.
-            SceneManager.UnloadSceneAsync(sceneToUnload);
+            UnityEngine.SceneManagement.SceneManager.UnloadSceneAsync(sceneToUnload);
         }
 
-        AsyncOperation loadOperation = SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Additive);
+        AsyncOperation loadOperation = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Additive);
 
         // LoadSceneAsync returns null for a scene that cannot be loaded; the routine then skips
         // the wait and only tears the overlay down.
@@ -109,12 +109,12 @@ public class LoadingScreenController : MonoBehaviour
         }
 
         _loadingScreen.SetActive(false);
-        Scene loadedScene = SceneManager.GetSceneByName(sceneName);
+        UnityEngine.SceneManagement.Scene loadedScene = UnityEngine.SceneManagement.SceneManager.GetSceneByName(sceneName);
         // SetActiveScene only runs on a valid scene, so a failed load leaves the previous active
         // scene unchanged.
         if (loadedScene.IsValid())
         {
-            SceneManager.SetActiveScene(loadedScene);
+            UnityEngine.SceneManagement.SceneManager.SetActiveScene(loadedScene);
         }
 
         yield return _fadeCanvasGroup.DOFade(0f, _fadeDuration).WaitForCompletion();

@@ -206,7 +206,7 @@ public class TurnUI : UIElement, IHasFMODSound, IRepresentation, IPointerEnterHa
 
             if (character != null)
             {
-                GenericReposition genericReposition = ModularScreen.instance.repositionController.CurrentRepositionOperation;
+                ModuleRepositionOperation genericReposition = ModularScreen.instance.repositionController.CurrentRepositionOperation;
                 genericReposition.Module.SocketPlacement.TryPassToRack(character.ModuleRack);
                 ModularScreen.instance.repositionController.CancelCurrentRepositionOperation();
             }
