@@ -25,6 +25,16 @@ public enum InflictionTransformation
     damage, healing, gravpos, gravneg, power
 }
 
+public enum LootGrade
+{
+    /// <summary>
+    /// none is member zero, so a default grade reads as none. The grades follow best first:
+    /// special, gold and silver match the thresholds in BattleRatingConditions; bronze has no
+    /// threshold.
+    /// </summary>
+    none, special, gold, silver, bronze
+}
+
 public enum SequencePhase
 {
     waiting, active, finished

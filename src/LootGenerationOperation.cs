@@ -2,19 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 
-/// <summary>
-/// Grades are single bits so they can be combined as flags, but Perform compares with equality, so
-/// a combined value falls through to the bronze branch.
-/// </summary>
-[System.Flags]
-public enum LootGrade
-{
-    none = 0,
-    bronze = (1 << 0),
-    silver = (1 << 1),
-    gold = (1 << 2),
-    special = (1 << 3),
-}
 [System.Serializable]
 public class LootGenerationOperation : BasicOperation
 {
