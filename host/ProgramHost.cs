@@ -9,6 +9,8 @@ using System.Reflection;
 using System.Threading;
 using DavidFDev.DevConsole;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.InputSystem;
 
 public static class ProgramHost
 {
@@ -18,8 +20,9 @@ public static class ProgramHost
     public static GameObject Setup()
     {
         Resources.RootFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
-        var root = new GameObject("Main");
+        var root = _root = new GameObject("Main");
         root.SetActive(false);
+        root.AddComponent<EventSystem>();
         foreach (Type type in typeof(Game).Assembly.GetTypes().Where(IsSceneObject).OrderBy(t => t.Name, StringComparer.Ordinal))
         {
             root.AddComponent(type);
@@ -28,6 +31,8 @@ public static class ProgramHost
         {
             Wire(component, root.transform);
         }
+        Game game = root.GetComponent<Game>();
+        game.GamePhaseChanged += () => Debug.Log("Game phase: " + game.GamePhase);
         root.SetActive(true);
         return root;
     }
@@ -51,9 +56,25 @@ public static class ProgramHost
 
     private static readonly string[] SceneObjects = { };
 
+    /// <summary>The input action maps that InputManager looks up by name.</summary>
+    private static readonly string[] ActionMaps = { "UI", "Global", "Game", "Debug Mode" };
+
+    /// <summary>The scene parts that the start path reads: screen halves, input controllers, the title menu, localization tools.</summary>
+    private static bool IsScenePart(Type type)
+    {
+        return typeof(ScreenHalf).IsAssignableFrom(type) || type.Name.EndsWith("InputController", StringComparison.Ordinal)
+            || type == typeof(TitleScreenRightMenu) || type == typeof(LocalizationImporter) || type == typeof(LocalizationExporter)
+            || type == typeof(UnityEngine.UI.Button);
+    }
+
+    private static GameObject _root;
+    private static readonly System.Collections.Generic.Dictionary<Type, ScriptableObject> SharedSets = new System.Collections.Generic.Dictionary<Type, ScriptableObject>();
+
     /// <summary>
-    /// Fills each empty serialized reference of a wired type with a new object of the game's own class:
-    /// a screen half becomes a child object holding that component, an input action a new asset.
+    /// Fills each empty serialized reference that the main scene would hold with a new object of the
+    /// game's own class: a scene part becomes a child object holding that component (wired in turn),
+    /// an input action or the main scope configuration a new asset, the input action asset one with
+    /// the maps the game names.
     /// </summary>
     private static void Wire(Component owner, Transform parent)
     {
@@ -61,21 +82,47 @@ public static class ProgramHost
         {
             foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                if (field.GetValue(owner) != null || !(field.IsPublic || field.IsDefined(typeof(SerializeField))))
+                Type type = field.FieldType;
+                if (type.IsAbstract || (UnityEngine.Object)(field.GetValue(owner) as UnityEngine.Object) != null || !(field.IsPublic || field.IsDefined(typeof(SerializeField))))
                 {
                     continue;
                 }
-                if (typeof(ScreenHalf).IsAssignableFrom(field.FieldType) && !field.FieldType.IsAbstract)
+                if (_root.GetComponent(type) != null)
+                {
+                    field.SetValue(owner, _root.GetComponent(type));
+                }
+                else if (IsScenePart(type))
                 {
                     var child = new GameObject(field.Name);
                     child.transform.SetParent(parent, false);
-                    Component screen = child.AddComponent(field.FieldType);
-                    field.SetValue(owner, screen);
-                    Wire(screen, child.transform);
+                    Component part = child.AddComponent(type);
+                    if (part is ScreenHalf screen)
+                    {
+                        screen.enabled = false;
+                    }
+                    field.SetValue(owner, part);
+                    Wire(part, child.transform);
                 }
-                else if (field.FieldType.Name.StartsWith("InputAction", StringComparison.Ordinal) && typeof(ScriptableObject).IsAssignableFrom(field.FieldType) && !field.FieldType.IsAbstract)
+                else if (type.BaseType != null && type.BaseType.IsGenericType && type.BaseType.GetGenericTypeDefinition() == typeof(RuntimeSet<>))
                 {
-                    field.SetValue(owner, ScriptableObject.CreateInstance(field.FieldType));
+                    if (!SharedSets.TryGetValue(type, out ScriptableObject set))
+                    {
+                        SharedSets[type] = set = ScriptableObject.CreateInstance(type);
+                    }
+                    field.SetValue(owner, set);
+                }
+                else if (type == typeof(InputActionButton) || type == typeof(InputActionVector2) || (type == typeof(GameScopeConfiguration) && field.Name == "_mainGameScope"))
+                {
+                    field.SetValue(owner, ScriptableObject.CreateInstance(type));
+                }
+                else if (type == typeof(InputActionAsset))
+                {
+                    var asset = ScriptableObject.CreateInstance<InputActionAsset>();
+                    foreach (string map in ActionMaps)
+                    {
+                        asset.AddActionMap(map);
+                    }
+                    field.SetValue(owner, asset);
                 }
             }
         }

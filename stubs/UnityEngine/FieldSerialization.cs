@@ -38,6 +38,45 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// As the engine's serializer does for a new object: a serialized string that is null becomes
+        /// empty, a list or array an empty one, and a serializable class a new instance, nested up to
+        /// ten levels. References to engine objects stay null.
+        /// </summary>
+        public static void InitializeNulls(object target, int depth = 0)
+        {
+            if (depth > 10)
+            {
+                return;
+            }
+            foreach (FieldInfo field in SerializedFields(target.GetType()))
+            {
+                Type type = field.FieldType;
+                object value = field.GetValue(target);
+                if (value == null)
+                {
+                    if (type == typeof(string))
+                    {
+                        value = "";
+                    }
+                    else if (type.IsArray && type.GetArrayRank() == 1)
+                    {
+                        value = Array.CreateInstance(type.GetElementType(), 0);
+                    }
+                    else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+                    {
+                        value = Activator.CreateInstance(type);
+                    }
+                    else if (type.IsClass && !type.IsAbstract && !typeof(Object).IsAssignableFrom(type) && type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                    {
+                        value = Activator.CreateInstance(type, true);
+                        InitializeNulls(value, depth + 1);
+                    }
+                    field.SetValue(target, value);
+                }
+            }
+        }
+
         public static void CopyFields(object source, object target, Dictionary<object, object> map)
         {
             foreach (FieldInfo field in SerializedFields(source.GetType()))

@@ -136,6 +136,7 @@ namespace UnityEngine
                 return transform;
             }
             var component = (Component)Activator.CreateInstance(componentType, true);
+            FieldSerialization.InitializeNulls(component);
             AddRaw(component);
             foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {

@@ -32,6 +32,7 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type)
         {
             var instance = (ScriptableObject)Activator.CreateInstance(type, true);
+            FieldSerialization.InitializeNulls(instance);
             instance.RunCreationCallbacks();
             return instance;
         }
