@@ -1,10 +1,16 @@
-// Stand-in for UnityEngine: frustum planes, plane/box tests and point-cloud bounds, computed.
+// Stand-in for UnityEngine: camera frustum planes, plane/box tests and point-cloud bounds, computed.
 namespace UnityEngine
 {
     public static class GeometryUtility
     {
-        // Gribb-Hartmann extraction: left, right, bottom, top, near, far, normals pointing inwards.
-        public static void CalculateFrustumPlanes(Matrix4x4 m, Plane[] planes)
+        // Left, right, bottom, top, near, far, normals pointing inwards.
+        public static void CalculateFrustumPlanes(Camera camera, Plane[] planes)
+        {
+            CalculateFrustumPlanes(camera.WorldToClipMatrix(), planes);
+        }
+
+        // Gribb-Hartmann extraction from a world-to-clip matrix (depth from -w to w).
+        private static void CalculateFrustumPlanes(Matrix4x4 m, Plane[] planes)
         {
             for (int i = 0; i < 6; i++)
             {
