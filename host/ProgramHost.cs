@@ -59,12 +59,12 @@ public static class ProgramHost
     /// <summary>The input action maps that InputManager looks up by name.</summary>
     private static readonly string[] ActionMaps = { "UI", "Global", "Game", "Debug Mode" };
 
-    /// <summary>The scene parts that the start path reads: screen halves, input controllers, the title menu, localization tools.</summary>
+    /// <summary>The scene parts that the start path reads: screen halves, input controllers, the title menu, localization tools, the global unlock progress.</summary>
     private static bool IsScenePart(Type type)
     {
         return typeof(ScreenHalf).IsAssignableFrom(type) || type.Name.EndsWith("InputController", StringComparison.Ordinal)
             || type == typeof(TitleScreenRightMenu) || type == typeof(LocalizationImporter) || type == typeof(LocalizationExporter)
-            || type == typeof(UnityEngine.UI.Button);
+            || type == typeof(GlobalModuleUnlockController) || type == typeof(UnityEngine.UI.Button);
     }
 
     private static GameObject _root;

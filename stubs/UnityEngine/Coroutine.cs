@@ -16,7 +16,6 @@ namespace UnityEngine
         private object _waitingFor;
         private int _resumeFrame;
         private float _resumeTime;
-        private bool _realtime;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
