@@ -54,17 +54,17 @@ public static class ProgramHost
         return SceneObjects.Contains(type.Name);
     }
 
-    private static readonly string[] SceneObjects = { };
+    private static readonly string[] SceneObjects = { nameof(AnalyticsManager) };
 
     /// <summary>The input action maps that InputManager looks up by name.</summary>
     private static readonly string[] ActionMaps = { "UI", "Global", "Game", "Debug Mode" };
 
-    /// <summary>The scene parts that the start path reads: screen halves, input controllers, the title menu, localization tools, the global unlock progress.</summary>
+    /// <summary>The scene parts that the start path reads: screen halves, input controllers, the title menu and its controls, localization tools, the global unlock progress.</summary>
     private static bool IsScenePart(Type type)
     {
         return typeof(ScreenHalf).IsAssignableFrom(type) || type.Name.EndsWith("InputController", StringComparison.Ordinal)
             || type == typeof(TitleScreenRightMenu) || type == typeof(LocalizationImporter) || type == typeof(LocalizationExporter)
-            || type == typeof(GlobalModuleUnlockController) || type == typeof(UnityEngine.UI.Button);
+            || type == typeof(GlobalModuleUnlockController) || type == typeof(UnityEngine.UI.Button) || type == typeof(UnityEngine.UI.Toggle);
     }
 
     private static GameObject _root;

@@ -75,7 +75,7 @@ namespace UnityEngine
 
         public static NetworkReachability internetReachability
         {
-            get { return NetworkReachability.NotReachable; }
+            get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
         }
 
         public static void OpenURL(string url)
