@@ -16,11 +16,6 @@ namespace FMOD.Studio
         {
             _volume[0] = volume;
         }
-
-        public void getVolume(out float volume)
-        {
-            volume = _volume[0];
-        }
     }
 
     public struct EventInstance
@@ -43,11 +38,6 @@ namespace FMOD.Studio
         public void setParameterByName(string name, float value)
         {
             _parameters[name] = value;
-        }
-
-        public void getParameterByName(string name, out float value)
-        {
-            _parameters.TryGetValue(name, out value);
         }
     }
 }

@@ -15,8 +15,6 @@ namespace FMODUnity
     {
         private EventInstance _instance = EventInstance.Create();
 
-        public EventInstance EventInstance => _instance;
-
         public void Play()
         {
             _instance.start();
