@@ -37,10 +37,14 @@ public static class ProgramHost
         return root;
     }
 
-    /// <summary>The managers (every BasicManager) and the scene objects the game finds through a static instance.</summary>
+    /// <summary>
+    /// The managers (every BasicManager) and the scene objects the game finds through a static instance.
+    /// TutorialManager is not one of the main scene's: the game reads its presence as a running
+    /// tutorial (no stats, tutorial-only rules), so it comes with the tutorial run.
+    /// </summary>
     private static bool IsSceneObject(Type type)
     {
-        if (type.IsAbstract || type.IsGenericTypeDefinition || !typeof(MonoBehaviour).IsAssignableFrom(type))
+        if (type.IsAbstract || type.IsGenericTypeDefinition || !typeof(MonoBehaviour).IsAssignableFrom(type) || type == typeof(TutorialManager))
         {
             return false;
         }

@@ -11,11 +11,6 @@ public class StatsTests
     {
         Environment.SetEnvironmentVariable("PROGRAM_DATA_PATH", Path.Combine(Path.GetTempPath(), "program-stats-test-" + Guid.NewGuid()));
         StatsManager stats = ProgramHost.Setup().GetComponent<StatsManager>();
-        // Stats are not recorded during a tutorial; the main scene holds no tutorial, the host adds one.
-        foreach (TutorialManager tutorial in UnityEngine.Object.FindObjectsOfType<TutorialManager>())
-        {
-            UnityEngine.Object.DestroyImmediate(tutorial);
-        }
         EngineLoop.Step(ProgramHost.FrameTime);
         SteamUserStats.GetStat("EnemiesKilled", out int steamBefore);
         Run run = new GameObject("Run").AddComponent<Run>();
