@@ -223,7 +223,7 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
-            return SelfAndDescendants(includeInactive || activeSelf && !activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
+            return SelfAndDescendants(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
         }
 
         public T GetComponentInParent<T>()
