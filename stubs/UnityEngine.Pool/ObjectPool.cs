@@ -25,11 +25,6 @@ namespace UnityEngine.Pool
             _maxSize = maxSize;
         }
 
-        public int CountInactive
-        {
-            get { return _inactive.Count; }
-        }
-
         public T Get()
         {
             T element = _inactive.Count > 0 ? _inactive.Pop() : _create();

@@ -46,11 +46,6 @@ namespace UnityEngine
             }
         }
 
-        public static string dataPath
-        {
-            get { return AppContext.BaseDirectory; }
-        }
-
         public static string version
         {
             get { return typeof(Application).Assembly.GetName().Version.ToString(3); }
@@ -65,13 +60,6 @@ namespace UnityEngine
         {
             get { return true; }
         }
-
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
-        public static int targetFrameRate { get; set; } = -1;
 
         public static NetworkReachability internetReachability
         {
@@ -90,11 +78,6 @@ namespace UnityEngine
                 QuitRequested = true;
                 quitting?.Invoke();
             }
-        }
-
-        public static void Quit(int exitCode)
-        {
-            Quit();
         }
 
         internal static void RaiseLog(string condition, string stackTrace, LogType type)

@@ -28,11 +28,6 @@ namespace UnityEngine
 
         internal bool IsDone { get; private set; }
 
-        internal bool WaitsForEndOfFrame
-        {
-            get { return !IsDone && _waitingFor is WaitForEndOfFrame; }
-        }
-
         internal void Finish()
         {
             IsDone = true;

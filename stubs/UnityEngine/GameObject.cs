@@ -62,11 +62,6 @@ namespace UnityEngine
             get { return _activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
-        public SceneManagement.Scene scene
-        {
-            get { return new SceneManagement.Scene(sceneName); }
-        }
-
         public bool CompareTag(string tag)
         {
             return this.tag == tag;
@@ -260,11 +255,6 @@ namespace UnityEngine
                     Lifecycle.Call(behaviour, methodName, value);
                 }
             }
-        }
-
-        public static GameObject Find(string name)
-        {
-            return All.FirstOrDefault(g => !g.destroyed && g.activeInHierarchy && g.name == name);
         }
 
         // ---- cloning and scene membership ----

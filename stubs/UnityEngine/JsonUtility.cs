@@ -32,11 +32,6 @@ namespace UnityEngine
             return JsonConvert.DeserializeObject(json, type, _settings);
         }
 
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            JsonConvert.PopulateObject(json, objectToOverwrite, _settings);
-        }
-
         private class SerializedFieldResolver : DefaultContractResolver
         {
             protected override List<MemberInfo> GetSerializableMembers(Type objectType)

@@ -44,11 +44,6 @@ namespace UnityEngine
             }
         }
 
-        public static bool Has(Behaviour behaviour, string name)
-        {
-            return Find(behaviour.GetType(), name, false) != null;
-        }
-
         public static void Call(Behaviour behaviour, string name, object argument = null)
         {
             MethodInfo method = Find(behaviour.GetType(), name, false);

@@ -10,8 +10,6 @@ namespace UnityEngine
         internal readonly List<Coroutine> Coroutines = new List<Coroutine>();
         internal readonly List<InvokeEntry> Invokes = new List<InvokeEntry>();
 
-        public bool useGUILayout { get; set; } = true;
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             var coroutine = new Coroutine(this, routine);
@@ -24,12 +22,6 @@ namespace UnityEngine
             Coroutines.Add(coroutine);
             coroutine.Advance();
             return coroutine;
-        }
-
-        public Coroutine StartCoroutine(string methodName)
-        {
-            var method = Lifecycle.Find(GetType(), methodName, false);
-            return StartCoroutine((IEnumerator)method.Invoke(this, null));
         }
 
         public void StopCoroutine(Coroutine routine)
@@ -76,16 +68,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             Invokes.RemoveAll(i => i.MethodName == methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Invokes.Any(i => i.MethodName == methodName);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
 
         internal void RunInvokes()

@@ -31,13 +31,6 @@ namespace UnityEngine
             }
         }
 
-        public HideFlags hideFlags { get; set; }
-
-        public int GetInstanceID()
-        {
-            return _instanceId;
-        }
-
         private static bool IsNull(Object o)
         {
             return ReferenceEquals(o, null) || o.destroyed;
@@ -259,11 +252,6 @@ namespace UnityEngine
             return FindObjectOfType<T>();
         }
 
-        public static T FindAnyObjectByType<T>() where T : Object
-        {
-            return FindObjectOfType<T>();
-        }
-
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             return LiveObjects(false).OfType<T>().ToArray();
@@ -273,24 +261,5 @@ namespace UnityEngine
         {
             return LiveObjects(includeInactive).OfType<T>().ToArray();
         }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            return LiveObjects(false).FirstOrDefault(type.IsInstanceOfType);
-        }
-    }
-
-    [Flags]
-    public enum HideFlags
-    {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
-        HideAndDontSave = 61
     }
 }
