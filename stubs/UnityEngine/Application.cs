@@ -23,10 +23,6 @@ namespace UnityEngine
 
     public static class Application
     {
-        public delegate void LogCallback(string condition, string stackTrace, LogType type);
-
-        public static event LogCallback logMessageReceived;
-
         public static event Action quitting;
 
         /// <summary>True once the game has asked to quit; the host stops stepping the loop then.</summary>
@@ -78,11 +74,6 @@ namespace UnityEngine
                 QuitRequested = true;
                 quitting?.Invoke();
             }
-        }
-
-        internal static void RaiseLog(string condition, string stackTrace, LogType type)
-        {
-            logMessageReceived?.Invoke(condition, stackTrace, type);
         }
     }
 }

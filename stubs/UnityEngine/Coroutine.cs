@@ -49,8 +49,6 @@ namespace UnityEngine
                     return !endOfFrame && Time.frameCount >= _resumeFrame;
                 case WaitForSeconds _:
                     return !endOfFrame && Time.time >= _resumeTime;
-                case WaitForSecondsRealtime _:
-                    return !endOfFrame && Time.realtimeSinceStartup >= _resumeTime;
                 case Coroutine other:
                     return !endOfFrame && other.IsDone;
                 case AsyncOperation operation:
@@ -100,10 +98,6 @@ namespace UnityEngine
                 {
                     _resumeTime = Time.time + wait.Seconds;
                 }
-                else if (current is WaitForSecondsRealtime realtimeWait)
-                {
-                    _resumeTime = Time.realtimeSinceStartup + realtimeWait.Seconds;
-                }
                 if (current is CustomYieldInstruction instruction && !instruction.keepWaiting)
                 {
                     continue;
@@ -121,16 +115,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds)
         {
             Seconds = seconds;
-        }
-    }
-
-    public class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float Seconds;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            Seconds = time;
         }
     }
 
@@ -196,14 +180,9 @@ namespace UnityEngine
             get { return isDone ? 1f : 0f; }
         }
 
-        public bool allowSceneActivation { get; set; } = true;
-
-        public event Action<AsyncOperation> completed;
-
         internal void Complete()
         {
             isDone = true;
-            completed?.Invoke(this);
         }
     }
 }

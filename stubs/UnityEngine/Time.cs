@@ -9,10 +9,6 @@ namespace UnityEngine
 
         public static float time { get; private set; }
 
-        public static float unscaledTime { get; private set; }
-
-        public static float realtimeSinceStartup { get; private set; }
-
         public static float timeScale { get; set; } = 1f;
 
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -24,8 +20,6 @@ namespace UnityEngine
             unscaledDeltaTime = frameTime;
             deltaTime = frameTime * timeScale;
             time += deltaTime;
-            unscaledTime += frameTime;
-            realtimeSinceStartup += frameTime;
             frameCount++;
         }
     }
