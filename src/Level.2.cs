@@ -215,7 +215,7 @@ public class Level : Basic, IRepresentable, IHasFMODSound, IClickable, ISerializ
         else if (dataObjectLevel.campVisit != null)
         {
             this.Content = this.gameObject.AddComponent<LevelContentCampVisit>();
-            Content.EstablishFromDataObject(dataObjectLevel.storeModular);
+            Content.EstablishFromDataObject(dataObjectLevel.campVisit);
         }
         else if (dataObjectLevel.storeModular != null)
         {

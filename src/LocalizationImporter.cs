@@ -78,9 +78,7 @@ public class LocalizationImporter : MonoBehaviour
         {
             string[] lineParts = line.Split(LocalizationManager.CSV_DELIMITER);
 
-            // A line must have at least 4 parts to pass this check, but indexes 4 to 6 are read as
-            // well. A line with 4 to 6 parts would therefore throw.
-            if (lineParts.Length > 3 && _localizationManager.LocalizedStringSets.ContainsKey(lineParts[0]))
+            if (lineParts.Length > 6 && _localizationManager.LocalizedStringSets.ContainsKey(lineParts[0]))
             {
                 var localStringSet = _localizationManager.LocalizedStringSets[lineParts[0]];
 
@@ -90,7 +88,7 @@ public class LocalizationImporter : MonoBehaviour
                 localStringSet.LocalizedStrings["kr"] = lineParts[5];
                 localStringSet.LocalizedStrings["zh-tw"] = lineParts[6];
             }
-            else if (lineParts.Length > 3 &&
+            else if (lineParts.Length > 6 &&
                      _localizationManager.keywords.Find(x => x.ID == lineParts[0]) != null)
             {
                 var localStringSet = _localizationManager.keywords.Find(x => x.ID == lineParts[0]);

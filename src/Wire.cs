@@ -127,7 +127,7 @@ public class Wire : Basic, IRepresentable, IInflictable, IHasChargeConfig,
         // muted.
         if(ModularScreen.instance.wiringController.CurrentWiringOperation)
         {
-            return ModularScreen.instance.wiringController.CurrentWiringOperation != this;
+            return ModularScreen.instance.wiringController.CurrentWiringOperation.Wire != this;
         }
         if(WiredJacks().Length == 2)
         {
