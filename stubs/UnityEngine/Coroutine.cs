@@ -28,6 +28,8 @@ namespace UnityEngine
 
         internal bool IsDone { get; private set; }
 
+        internal bool RanToEnd { get; private set; }
+
         internal void Finish()
         {
             IsDone = true;
@@ -50,7 +52,7 @@ namespace UnityEngine
                 case WaitForSeconds _:
                     return !endOfFrame && Time.time >= _resumeTime;
                 case Coroutine other:
-                    return !endOfFrame && other.IsDone;
+                    return !endOfFrame && other.RanToEnd;
                 case AsyncOperation operation:
                     return !endOfFrame && operation.isDone;
                 case IEnumerator custom:
@@ -104,6 +106,7 @@ namespace UnityEngine
                 }
                 return;
             }
+            RanToEnd = true;
             Finish();
         }
     }
