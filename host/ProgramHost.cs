@@ -19,6 +19,7 @@ public static class ProgramHost
     /// <summary>Builds the main scene's root object with every manager, wired, and wakes it.</summary>
     public static GameObject Setup()
     {
+        NewPlaySession();
         Resources.RootFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
         var root = _root = new GameObject("Main");
         root.SetActive(false);
@@ -38,13 +39,40 @@ public static class ProgramHost
     }
 
     /// <summary>
+    /// As the engine's entering play mode does, once more in the same process (tests): what an earlier
+    /// Setup left is destroyed, the objects held under Resources are let go, and the managers' static
+    /// instances are forgotten.
+    /// </summary>
+    private static void NewPlaySession()
+    {
+        Application.QuitRequested = false;
+        if (_root == null)
+        {
+            return;
+        }
+        foreach (GameObject gameObject in UnityEngine.Object.FindObjectsOfType<GameObject>(true).Where(g => g.transform.parent == null))
+        {
+            UnityEngine.Object.DestroyImmediate(gameObject);
+        }
+        Resources.Clear();
+        SharedSets.Clear();
+        foreach (Type type in typeof(Game).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition && t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(BasicManager<>)))
+        {
+            type.BaseType.GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            type.BaseType.GetField("_isDestroyed", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+        }
+    }
+
+    /// <summary>
     /// The managers (every BasicManager) and the scene objects the game finds through a static instance.
     /// TutorialManager is not one of the main scene's: the game reads its presence as a running
-    /// tutorial (no stats, tutorial-only rules), so it comes with the tutorial run.
+    /// tutorial (no stats, tutorial-only rules), so it comes with the tutorial run. WorldManager and
+    /// EconomyManager are the run's own (set on the run prefab), so they come with each run.
     /// </summary>
     private static bool IsSceneObject(Type type)
     {
-        if (type.IsAbstract || type.IsGenericTypeDefinition || !typeof(MonoBehaviour).IsAssignableFrom(type) || type == typeof(TutorialManager))
+        if (type.IsAbstract || type.IsGenericTypeDefinition || !typeof(MonoBehaviour).IsAssignableFrom(type) || type == typeof(TutorialManager)
+            || type == typeof(WorldManager) || type == typeof(EconomyManager))
         {
             return false;
         }
@@ -63,10 +91,12 @@ public static class ProgramHost
     /// <summary>The input action maps that InputManager looks up by name.</summary>
     private static readonly string[] ActionMaps = { "UI", "Global", "Game", "Debug Mode" };
 
-    /// <summary>The scene parts that the start path reads: screen halves, input controllers, the title menu and its controls, localization tools, the global unlock progress.</summary>
+    /// <summary>The scene parts that the start path reads: screen halves and the modular screen's own controllers, input controllers and timers, the title menu and its controls, localization tools, the global unlock progress.</summary>
     private static bool IsScenePart(Type type)
     {
         return typeof(ScreenHalf).IsAssignableFrom(type) || type.Name.EndsWith("InputController", StringComparison.Ordinal)
+            || type == typeof(ModularScreenFocusConfig) || type == typeof(ModuleWiringController) || type == typeof(ModuleRepositionController)
+            || type == typeof(ModularScreenInteractionTimer) || type == typeof(InputTimer)
             || type == typeof(TitleScreenRightMenu) || type == typeof(LocalizationImporter) || type == typeof(LocalizationExporter)
             || type == typeof(GlobalModuleUnlockController) || type == typeof(UnityEngine.UI.Button) || type == typeof(UnityEngine.UI.Toggle);
     }
@@ -91,9 +121,10 @@ public static class ProgramHost
                 {
                     continue;
                 }
-                if (_root.GetComponent(type) != null)
+                Component existing = _root.GetComponent(type) ?? parent.GetComponentsInParent<Component>(true).FirstOrDefault(type.IsInstanceOfType);
+                if (existing != null)
                 {
-                    field.SetValue(owner, _root.GetComponent(type));
+                    field.SetValue(owner, existing);
                 }
                 else if (IsScenePart(type))
                 {
@@ -156,7 +187,7 @@ public static class ProgramHost
             if (lines.IsCompleted)
             {
                 EngineLoop.Step(FrameTime);
-                break;
+                Application.Quit();
             }
             Thread.Sleep((int)(FrameTime * 1000f));
         }

@@ -13,7 +13,7 @@ public class CampTests
     {
         Environment.SetEnvironmentVariable("PROGRAM_DATA_PATH", Path.Combine(Path.GetTempPath(), "program-camp-test-" + Guid.NewGuid()));
         ProgramHost.Setup();
-        EconomyManager economy = BasicManager<EconomyManager>.instance;
+        EconomyManager economy = new GameObject("economy").AddComponent<EconomyManager>();
         ProgressionManager progression = BasicManager<ProgressionManager>.instance;
         GameScope scope = BasicManager<ScopeManager>.instance.ModuleScope;
         CampStructureUnlockController prerequisite = NewController();

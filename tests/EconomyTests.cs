@@ -9,7 +9,7 @@ public class EconomyTests
     [Fact]
     public void ReceiveAndSpendPlasma_SpendingMoreThanHeldStopsAtZero()
     {
-        EconomyManager economy = EconomyManager.instance ?? new GameObject("economy").AddComponent<EconomyManager>();
+        EconomyManager economy = new GameObject("economy").AddComponent<EconomyManager>();
         economy.Plasma = 0;
         int received = 0, spent = 0;
         economy.PlasmaReceived += () => received++;

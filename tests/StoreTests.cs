@@ -12,8 +12,7 @@ public class StoreTests
     [Fact]
     public void Deal_PlayerPaysSurchargedPrice_StorePaysReducedPrice_OwnershipFlipsAndNothingIsPending()
     {
-        EconomyManager economy = BasicManager<EconomyManager>.instance;
-        if (!economy) economy = new GameObject("economy").AddComponent<EconomyManager>();
+        EconomyManager economy = new GameObject("economy").AddComponent<EconomyManager>();
         RunManager runManager = RunManager.instance ?? new GameObject("runmanager").AddComponent<RunManager>();
         Run previousRun = runManager.currentRun;
         Run run = runManager.currentRun = new GameObject("run").AddComponent<Run>();

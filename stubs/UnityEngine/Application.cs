@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (engine core): the running player: its data folder (PROGRAM_DATA_PATH overrides it), version, platform and quit request.
+// Stand-in for UnityEngine (engine core): the running player: its data folder (PROGRAM_DATA_PATH overrides it), version, platform and quit request (OnApplicationQuit sent to the live behaviours).
 using System;
 using System.IO;
 
@@ -25,8 +25,8 @@ namespace UnityEngine
     {
         public static event Action quitting;
 
-        /// <summary>True once the game has asked to quit; the host stops stepping the loop then.</summary>
-        public static bool QuitRequested { get; private set; }
+        /// <summary>True once the game has asked to quit; the host stops stepping the loop then, and clears it for a new play session.</summary>
+        public static bool QuitRequested { get; set; }
 
         public static string persistentDataPath
         {
@@ -72,6 +72,13 @@ namespace UnityEngine
             if (!QuitRequested)
             {
                 QuitRequested = true;
+                foreach (Behaviour behaviour in Lifecycle.Live.ToArray())
+                {
+                    if (!behaviour.destroyed)
+                    {
+                        Lifecycle.Call(behaviour, "OnApplicationQuit");
+                    }
+                }
                 quitting?.Invoke();
             }
         }

@@ -67,14 +67,22 @@ namespace UnityEngine
                     {
                         value = Activator.CreateInstance(type);
                     }
-                    else if (type.IsClass && !type.IsAbstract && !typeof(Object).IsAssignableFrom(type) && type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                    else if (type.IsClass && !type.IsAbstract && !typeof(Object).IsAssignableFrom(type) && type.IsDefined(typeof(SerializableAttribute), false))
                     {
-                        value = Activator.CreateInstance(type, true);
+                        value = New(type);
                         InitializeNulls(value, depth + 1);
                     }
                     field.SetValue(target, value);
                 }
             }
+        }
+
+        /// <summary>A serializable class as the engine's serializer makes it: through its parameterless constructor where it has one, else without calling a constructor.</summary>
+        private static object New(Type type)
+        {
+            return type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(type, true)
+                : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
         }
 
         public static void CopyFields(object source, object target, Dictionary<object, object> map)
@@ -122,7 +130,7 @@ namespace UnityEngine
             }
             if (type.IsDefined(typeof(SerializableAttribute), false) && !type.IsValueType && !(value is IEnumerable))
             {
-                object copy = Activator.CreateInstance(type, true);
+                object copy = New(type);
                 map[value] = copy;
                 CopyFields(value, copy, map);
                 return copy;

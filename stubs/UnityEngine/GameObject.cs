@@ -124,8 +124,10 @@ namespace UnityEngine
                 {
                     var rect = new RectTransform();
                     rect.CopyFrom(transform);
-                    ComponentList.Remove(transform);
-                    AddRaw(rect);
+                    rect.TakePlaceOf(transform);
+                    ComponentList[ComponentList.IndexOf(transform)] = rect;
+                    rect.gameObject = this;
+                    transform = rect;
                     return rect;
                 }
                 return transform;

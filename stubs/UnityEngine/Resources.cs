@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (engine core): loads text assets from the Resources folder beside the assembly; engine assets (prefabs, sprites, clips) are not written, so loading one gives null.
+// Stand-in for UnityEngine (engine core): loads text assets from the Resources folder beside the assembly, and engine assets (prefabs, configurations) that whoever plays the designer's part holds under a Resources path with Add; a path that holds nothing gives null.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,6 +10,36 @@ namespace UnityEngine
     {
         /// <summary>The Resources folder; the stand-in's own setting, beside the assembly unless the host points it elsewhere.</summary>
         public static string RootFolder { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        private static readonly List<KeyValuePair<string, Object>> _held = new List<KeyValuePair<string, Object>>();
+
+        /// <summary>The stand-in's own entry: holds an object built in code under a Resources path (folder and name), as the designer's asset would be.</summary>
+        public static void Add(string path, Object asset)
+        {
+            _held.Add(new KeyValuePair<string, Object>(path.Trim('/'), asset));
+        }
+
+        /// <summary>The stand-in's own entry: lets go of every object held with Add.</summary>
+        public static void Clear()
+        {
+            _held.Clear();
+        }
+
+        /// <summary>The held object, or the component of the asked type on a held game object.</summary>
+        private static Object Held(Object asset, Type type)
+        {
+            if (asset == null || type.IsInstanceOfType(asset))
+            {
+                return asset;
+            }
+            return asset is GameObject gameObject && typeof(Component).IsAssignableFrom(type) ? gameObject.GetComponent(type) : null;
+        }
+
+        private static IEnumerable<Object> HeldIn(string folder, Type type)
+        {
+            folder = (folder ?? "").Trim('/');
+            return _held.Where(h => folder == "" || h.Key.StartsWith(folder + "/", StringComparison.Ordinal)).Select(h => Held(h.Value, type)).Where(o => o != null);
+        }
 
         private static TextAsset Read(string file)
         {
@@ -34,9 +64,10 @@ namespace UnityEngine
 
         public static Object Load(string path, Type systemTypeInstance)
         {
-            if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
+            Object held = _held.Where(h => h.Key == path.Trim('/')).Select(h => Held(h.Value, systemTypeInstance)).FirstOrDefault(o => o != null);
+            if (held != null || !systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
             {
-                return null;
+                return held;
             }
             string full = Path.Combine(RootFolder, path);
             string directory = Path.GetDirectoryName(full);
@@ -50,11 +81,8 @@ namespace UnityEngine
 
         public static T[] LoadAll<T>(string path) where T : Object
         {
-            if (!typeof(T).IsAssignableFrom(typeof(TextAsset)))
-            {
-                return new T[0];
-            }
-            return Files(path).Select(f => Read(f) as T).ToArray();
+            IEnumerable<T> text = typeof(T).IsAssignableFrom(typeof(TextAsset)) ? Files(path).Select(f => Read(f) as T) : Enumerable.Empty<T>();
+            return text.Concat(HeldIn(path, typeof(T)).Cast<T>()).ToArray();
         }
 
         public static Object[] LoadAll(string path)
@@ -64,7 +92,8 @@ namespace UnityEngine
 
         public static Object[] LoadAll(string path, Type systemTypeInstance)
         {
-            return systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) ? LoadAll<Object>(path) : new Object[0];
+            IEnumerable<Object> text = systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) ? Files(path).Select(Read) : Enumerable.Empty<Object>();
+            return text.Concat(HeldIn(path, systemTypeInstance)).ToArray();
         }
 
         public static AsyncOperation UnloadUnusedAssets()

@@ -34,6 +34,23 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Stands where the other transform stood: the same parent, sibling index and children.</summary>
+        internal void TakePlaceOf(Transform other)
+        {
+            _parent = other._parent;
+            if (_parent != null)
+            {
+                _parent.Children[_parent.Children.IndexOf(other)] = this;
+            }
+            Children.AddRange(other.Children);
+            foreach (Transform child in Children)
+            {
+                child._parent = this;
+            }
+            other._parent = null;
+            other.Children.Clear();
+        }
+
         public Transform parent
         {
             get { return _parent; }
