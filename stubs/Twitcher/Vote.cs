@@ -25,7 +25,7 @@ namespace Twitcher
         private readonly VoteResultsDelegate _onComplete;
         private readonly Dictionary<string, Result> _votes = new Dictionary<string, Result>();
 
-        protected bool IsEnded { get; private set; }
+        protected internal bool IsEnded { get; private set; }
 
         public Vote(string prefix, string[] options, VoteResultsDelegate onComplete)
         {
