@@ -1,5 +1,6 @@
-// Stand-in for Unity Services Remote Config: a fetch completes at once with no remote values, so the game keeps its own defaults.
+// Stand-in for Unity Services Remote Config: a fetch completes at once; it answers Remote with the keys and values of the JSON object in remote-config.json under the data folder when that file is there, else Default with no values.
 using System;
+using System.IO;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -20,7 +21,12 @@ namespace Unity.Services.RemoteConfig
 
     public class RuntimeConfig
     {
-        public JObject config { get; } = new JObject();
+        public JObject config { get; }
+
+        internal RuntimeConfig(JObject values)
+        {
+            config = values;
+        }
 
         public bool HasKey(string key)
         {
@@ -39,11 +45,16 @@ namespace Unity.Services.RemoteConfig
 
         public event Action<ConfigResponse> FetchCompleted;
 
-        public RuntimeConfig appConfig { get; } = new RuntimeConfig();
+        public RuntimeConfig appConfig { get; private set; } = new RuntimeConfig(new JObject());
+
+        /// <summary>The service's answer is read from this file, when it is there.</summary>
+        private static string FilePath => Path.Combine(Application.persistentDataPath, "remote-config.json");
 
         public void FetchConfigs<TUserAttributes, TAppAttributes>(TUserAttributes userAttributes, TAppAttributes appAttributes)
         {
-            FetchCompleted?.Invoke(new ConfigResponse { requestOrigin = ConfigOrigin.Default });
+            bool remote = File.Exists(FilePath);
+            appConfig = new RuntimeConfig(remote ? JObject.Parse(File.ReadAllText(FilePath)) : new JObject());
+            FetchCompleted?.Invoke(new ConfigResponse { requestOrigin = remote ? ConfigOrigin.Remote : ConfigOrigin.Default });
         }
 
         public Task<RuntimeConfig> FetchConfigsAsync<TUserAttributes, TAppAttributes, TFilterAttributes>(TUserAttributes userAttributes, TAppAttributes appAttributes, TFilterAttributes filterAttributes)
