@@ -16,10 +16,15 @@ public static class ProgramHost
 {
     public const float FrameTime = 1f / 60f;
 
-    /// <summary>Builds the main scene's root object with every manager, wired, and wakes it.</summary>
-    public static GameObject Setup()
+    /// <summary>
+    /// Builds the main scene's root object with every manager, wired, and wakes it. The designer's
+    /// content (prefabs and configurations held under Resources), when given, is made first, as the
+    /// engine's assets are there before the scene loads.
+    /// </summary>
+    public static GameObject Setup(System.Action content = null)
     {
         NewPlaySession();
+        content?.Invoke();
         Resources.RootFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
         var root = _root = new GameObject("Main");
         root.SetActive(false);
@@ -46,6 +51,7 @@ public static class ProgramHost
     private static void NewPlaySession()
     {
         Application.QuitRequested = false;
+        Resources.Clear();
         if (_root == null)
         {
             return;
@@ -54,7 +60,6 @@ public static class ProgramHost
         {
             UnityEngine.Object.DestroyImmediate(gameObject);
         }
-        Resources.Clear();
         SharedSets.Clear();
         foreach (Type type in typeof(Game).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition && t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(BasicManager<>)))
         {

@@ -11,11 +11,11 @@ public static class Designer
 {
     // ---- scene ----
 
-    /// <summary>A fresh data folder, the main scene from the host, and its first frame.</summary>
-    public static GameObject NewScene()
+    /// <summary>A fresh data folder, the designer's content (held under Resources before the scene wakes), the main scene from the host, and its first frame.</summary>
+    public static GameObject NewScene(System.Action content = null)
     {
         Environment.SetEnvironmentVariable("PROGRAM_DATA_PATH", Path.Combine(Path.GetTempPath(), "program-test-" + Guid.NewGuid()));
-        GameObject root = ProgramHost.Setup();
+        GameObject root = ProgramHost.Setup(content);
         Step();
         return root;
     }

@@ -16,19 +16,26 @@ public class RemoteConfigTests
         Directory.CreateDirectory(dataPath);
         File.WriteAllText(Path.Combine(dataPath, "remote-config.json"),
             "{ \"chapter-sewers\": { \"code\": \"chapter-sewers\", \"mainTrack\": { \"code\": \"remote-track\" } } }");
-        GameObject root = ProgramHost.Setup();
+        GameObject root = ProgramHost.Setup(() =>
+        {
+            Resources.Add("chapters/sewers", Chapter("chapter-sewers"));
+            Resources.Add("chapters/caves", Chapter("chapter-caves"));
+        });
         ChapterFactory factory = root.GetComponent<ChapterFactory>();
-        // As the factory reads it from its chapter configuration at start.
-        DataObjectChapter local = new DataObjectChapter { code = "chapter-sewers", mainTrack = new DataObjectChapterTrack { code = "local-track" } };
-        DataObjectChapter other = new DataObjectChapter { code = "chapter-caves" };
-        factory.ChapterData.Add(local);
-        factory.ChapterData.Add(other);
-
-        EngineLoop.Step(ProgramHost.FrameTime);
+        for (int i = 0; i < 3; i++)
+        {
+            EngineLoop.Step(ProgramHost.FrameTime);
+        }
 
         Assert.Equal(2, factory.ChapterData.Count);
-        Assert.Same(other, factory.ChapterData[0]);
-        Assert.Equal("chapter-sewers", factory.ChapterData[1].code);
-        Assert.Equal("remote-track", factory.ChapterData[1].mainTrack.code);
+        Assert.Equal("remote-track", factory.ChapterData.Find(chapter => chapter.code == "chapter-sewers").mainTrack.code);
+        Assert.Null(factory.ChapterData.Find(chapter => chapter.code == "chapter-caves").mainTrack);
+    }
+
+    private static ChapterConfig Chapter(string code)
+    {
+        ChapterConfig config = ScriptableObject.CreateInstance<ChapterConfig>();
+        config.code = code;
+        return config;
     }
 }

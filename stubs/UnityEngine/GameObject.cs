@@ -294,6 +294,16 @@ namespace UnityEngine
             return clone;
         }
 
+        internal void DetachAsAsset()
+        {
+            foreach (GameObject gameObject in SelfAndDescendants(true).ToList())
+            {
+                gameObject._inScene = false;
+                All.Remove(gameObject);
+            }
+            _activeSelf = true;
+        }
+
         internal void AttachToScene()
         {
             var all = SelfAndDescendants(true).ToList();

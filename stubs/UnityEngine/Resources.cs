@@ -13,9 +13,13 @@ namespace UnityEngine
 
         private static readonly List<KeyValuePair<string, Object>> _held = new List<KeyValuePair<string, Object>>();
 
-        /// <summary>The stand-in's own entry: holds an object built in code under a Resources path (folder and name), as the designer's asset would be.</summary>
+        /// <summary>The stand-in's own entry: holds an object built in code under a Resources path (folder and name), as the designer's asset would be; a game object becomes a prefab asset (PrefabAsset.Make).</summary>
         public static void Add(string path, Object asset)
         {
+            if (asset is GameObject gameObject)
+            {
+                PrefabAsset.Make(gameObject);
+            }
             _held.Add(new KeyValuePair<string, Object>(path.Trim('/'), asset));
         }
 
