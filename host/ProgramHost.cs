@@ -18,13 +18,12 @@ public static class ProgramHost
 
     /// <summary>
     /// Builds the main scene's root object with every manager, wired, and wakes it. The designer's
-    /// content (prefabs and configurations held under Resources), when given, is made first, as the
-    /// engine's assets are there before the scene loads.
+    /// part (tests), when given, is played on the root before it wakes: what the project's assets
+    /// and the main scene's inspector hold.
     /// </summary>
-    public static GameObject Setup(System.Action content = null)
+    public static GameObject Setup(System.Action<GameObject> designer = null)
     {
         NewPlaySession();
-        content?.Invoke();
         Resources.RootFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
         var root = _root = new GameObject("Main");
         root.SetActive(false);
@@ -39,6 +38,7 @@ public static class ProgramHost
         }
         Game game = root.GetComponent<Game>();
         game.GamePhaseChanged += () => Debug.Log("Game phase: " + game.GamePhase);
+        designer?.Invoke(root);
         root.SetActive(true);
         return root;
     }

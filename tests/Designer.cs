@@ -11,11 +11,14 @@ public static class Designer
 {
     // ---- scene ----
 
-    /// <summary>A fresh data folder, the designer's content (held under Resources before the scene wakes), the main scene from the host, and its first frame.</summary>
-    public static GameObject NewScene(System.Action content = null)
+    /// <summary>
+    /// A fresh data folder, the main scene from the host, and its first frame. The designer's part,
+    /// when given, is played on the main root before it wakes (see ProgramHost.Setup).
+    /// </summary>
+    public static GameObject NewScene(System.Action<GameObject> designer = null)
     {
         Environment.SetEnvironmentVariable("PROGRAM_DATA_PATH", Path.Combine(Path.GetTempPath(), "program-test-" + Guid.NewGuid()));
-        GameObject root = ProgramHost.Setup(content);
+        GameObject root = ProgramHost.Setup(designer);
         Step();
         return root;
     }

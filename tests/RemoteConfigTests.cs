@@ -16,7 +16,7 @@ public class RemoteConfigTests
         Directory.CreateDirectory(dataPath);
         File.WriteAllText(Path.Combine(dataPath, "remote-config.json"),
             "{ \"chapter-sewers\": { \"code\": \"chapter-sewers\", \"mainTrack\": { \"code\": \"remote-track\" } } }");
-        GameObject root = ProgramHost.Setup(() =>
+        GameObject root = ProgramHost.Setup(main =>
         {
             Resources.Add("chapters/sewers", Chapter("chapter-sewers"));
             Resources.Add("chapters/caves", Chapter("chapter-caves"));

@@ -13,12 +13,12 @@ namespace UnityEngine
 
         private static readonly List<KeyValuePair<string, Object>> _held = new List<KeyValuePair<string, Object>>();
 
-        /// <summary>The stand-in's own entry: holds an object built in code under a Resources path (folder and name), as the designer's asset would be; a game object becomes a prefab asset (PrefabAsset.Make).</summary>
+        /// <summary>The stand-in's own entry: holds an object built in code under a Resources path (folder and name), as the designer's asset would be; a game object becomes a prefab asset (AsPrefab).</summary>
         public static void Add(string path, Object asset)
         {
             if (asset is GameObject gameObject)
             {
-                PrefabAsset.Make(gameObject);
+                gameObject.AsPrefab();
             }
             _held.Add(new KeyValuePair<string, Object>(path.Trim('/'), asset));
         }
