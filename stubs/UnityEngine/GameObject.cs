@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (engine core): a scene object holding a Transform and components, with activation and component search.
+// Stand-in for UnityEngine (engine core): a scene object holding a Transform and components, with activation and component search; one built in code can be made a prefab asset.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -309,6 +309,22 @@ namespace UnityEngine
                     behaviour.OnAttached();
                 }
             }
+        }
+
+        /// <summary>
+        /// The stand-in's own entry for whoever plays the designer's part: takes this object, built
+        /// inactive in code, out of the scene with its children and makes it active, as a prefab asset
+        /// is: it never wakes, searches do not find it, and Instantiate gives live copies.
+        /// </summary>
+        public GameObject AsPrefab()
+        {
+            foreach (GameObject gameObject in SelfAndDescendants(true).ToList())
+            {
+                gameObject._inScene = false;
+                All.Remove(gameObject);
+            }
+            _activeSelf = true;
+            return this;
         }
 
         internal override void DestroyNow()
