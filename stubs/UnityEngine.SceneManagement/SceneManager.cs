@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.SceneManagement: keeps the list of loaded scenes by name; loading and unloading complete on the loop. A scene's content is engine data that is not written, so a loaded scene is empty.
+// Stand-in for UnityEngine.SceneManagement: keeps the list of loaded scenes by name; loading and unloading complete on the loop. A scene's content is engine data that is not written: a loaded scene holds copies of the prefabs that whoever plays the designer's part holds for it with AddContent, else nothing.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -40,6 +40,19 @@ namespace UnityEngine.SceneManagement
     {
         internal static readonly List<string> Loaded = new List<string> { "Main" };
         private static readonly List<(AsyncOperation operation, System.Action action)> _pending = new List<(AsyncOperation, System.Action)>();
+        private static readonly List<(string scene, GameObject prefab)> _content = new List<(string, GameObject)>();
+
+        /// <summary>The stand-in's own entry: holds a prefab as a root object of the named scene's content, as the designer's scene would hold it.</summary>
+        public static void AddContent(string sceneName, GameObject prefab)
+        {
+            _content.Add((sceneName, prefab));
+        }
+
+        /// <summary>The stand-in's own entry: lets go of every scene content held with AddContent.</summary>
+        public static void ClearContent()
+        {
+            _content.Clear();
+        }
 
         internal static string ActiveSceneName { get; private set; } = "Main";
 
@@ -59,6 +72,12 @@ namespace UnityEngine.SceneManagement
                 if (!Loaded.Contains(sceneName))
                 {
                     Loaded.Add(sceneName);
+                }
+                foreach (var content in _content.Where(c => c.scene == sceneName))
+                {
+                    GameObject root = Object.Instantiate(content.prefab);
+                    root.name = content.prefab.name;
+                    root.sceneName = sceneName;
                 }
             });
         }
