@@ -185,6 +185,15 @@ public static class Designer
         return design;
     }
 
+    /// <summary>The game started again on the same data folder (a new play session) with the run designer's content, and its first frame.</summary>
+    public static RunDesign RestartRunScene(params Type[] levels)
+    {
+        RunDesign design = null;
+        ProgramHost.Setup(root => design = RunContent(root, levels));
+        Step();
+        return design;
+    }
+
     /// <summary>Clicks the difficulty screen's start, as the player does, and steps until the run has begun and the loading screen is gone.</summary>
     public static Run StartNewRun(RunDesign design)
     {
@@ -221,6 +230,9 @@ public static class Designer
         Set(character, "_configuration", configuration);
         Set(character, "hpConfig", Config<HPConfig>(character));
         Set(character, "chargeConfig", Config<GravitonChargeConfig>(character));
+        Charge charge = Child<Charge>(prefab, "charge");
+        charge.value = charge.gameObject.AddComponent<ValueObject>();
+        Set(character.ChargeConfig, "charge", charge);
         Set(character, "_turnSystem", Config<CombatantTurnSystem>(character));
         Set(character, "_statusEffectBucket", Config<StatusEffectBucket>(character));
         character.HPConfig.baseMaxHP = prefab.AddComponent<ValueObject>();
@@ -316,8 +328,10 @@ public static class Designer
         layout.comingFromCamp.Chapter = chapter;
         Set(layout.comingFromCamp, "_content", layout.comingFromCamp.gameObject.AddComponent<LevelContentReturnFromCamp>());
         layout.LastLevel = LevelPrefab(prefab).GetComponent<Level>();
+        layout.LastLevel.ID = levels.Length;
         ChapterTrackMain track = layout.mainTrack = Child<ChapterTrackMain>(prefab, "main track");
         track.chapter = chapter;
+        track.Code = "M";
         for (int i = 0; i < levels.Length; i++)
         {
             ChapterTrackLevelSlotUI slot = Child<ChapterTrackLevelSlotUI>(track.gameObject, "slot " + i);

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -32,5 +33,28 @@ public class RunTests
         Assert.IsType<LevelContentCampVisit>(first.LastLevel.Content);
         Assert.Equal(new[] { second.comingFromCamp }, first.LastLevel.NextLevels);
         Assert.True(BasicManager<SavegameManager>.instance.HasSaveGame);
+    }
+
+    [Fact]
+    public void ContinueButton_LoadsTheSavedRunWithItsLevelPlasmaAndDifficulty()
+    {
+        Run saved = Designer.StartNewRun(Designer.NewRunScene());
+        saved.economy.Plasma = 7;
+        BasicManager<SavegameManager>.instance.SaveRun();
+        string level = saved.worldManager.CurrentLevel.GetUniqueLevelId().ToString();
+
+        Designer.RunDesign design = Designer.RestartRunScene();
+        Assert.True(BasicManager<SavegameManager>.instance.HasSaveGame);
+        Designer.Get<Button>(Object.FindObjectOfType<TitleScreenRightMenu>(), "_continueGameButton").onClick.Invoke();
+        Designer.StepUntil(() => !BasicManager<SavegameManager>.instance.IsLoading && !Designer.LoadingScreenShown());
+
+        Run run = BasicManager<RunManager>.instance.currentRun;
+        Assert.Equal(GamePhase.gamePlay, Game.instance.GamePhase);
+        Assert.Equal(RunPhase.levelSelection, run.RunPhase);
+        Assert.Equal(level, run.worldManager.CurrentLevel.GetUniqueLevelId().ToString());
+        Assert.Same(run.worldManager.CurrentLevel, run.worldManager.CurrentAct.Chapters[0].layoutController.comingFromCamp);
+        Assert.Equal(7, run.economy.Plasma);
+        Assert.Same(design.Difficulty, run.DifficultyConfiguration);
+        Assert.IsType<LevelContentCampVisit>(run.worldManager.CurrentAct.Chapters[0].layoutController.LastLevel.Content);
     }
 }
