@@ -138,8 +138,8 @@ public static class Designer
     /// (PlainHappening), two chapters whose main tracks hold levels with the given content kinds
     /// (LevelContent types, a happening taking the plain one; null: a slot left for the chapter's
     /// generation to fill with a battle; none given: two happenings), the level and line prefabs,
-    /// the run prefab with one act of two chapters and a camp, the loading screen scene and the
-    /// difficulty screen.
+    /// the run prefabs (two chapters, battleground, tutorial with its TutorialManager) with one act
+    /// of two chapters and a camp, the loading screen scene and the difficulty screen.
     /// </summary>
     public static RunDesign RunContent(GameObject root, params Type[] levels)
     {
@@ -171,7 +171,12 @@ public static class Designer
         GameObject line = PrefabRoot("line");
         Set(line.AddComponent<LevelConnectionLine>(), "_lineRenderer", line.AddComponent<LineRenderer>());
         root.GetComponent<WorldGenerationManager>().levelUIConnectionPrefab = line.AsPrefab();
-        root.GetComponent<RunManager>().runPrefabTwoChapters = design.RunPrefab = RunPrefab().AsPrefab();
+        RunManager runManager = root.GetComponent<RunManager>();
+        runManager.runPrefabTwoChapters = design.RunPrefab = RunPrefab().AsPrefab();
+        runManager.runPrefabBattleground = RunPrefab().AsPrefab();
+        GameObject tutorial = RunPrefab();
+        tutorial.AddComponent<TutorialManager>();
+        runManager.runPrefabTutorial = tutorial.AsPrefab();
         GameObject loading = PrefabRoot("LoadingScreen");
         Set(loading.AddComponent<LoadingScreenController>(), "_fadeCanvasGroup", loading.AddComponent<CanvasGroup>());
         Set(loading.GetComponent<LoadingScreenController>(), "_loadingScreen", Child<Transform>(loading, "screen").gameObject);
@@ -192,6 +197,17 @@ public static class Designer
         ProgramHost.Setup(root => design = RunContent(root, levels));
         Step();
         return design;
+    }
+
+    /// <summary>
+    /// A designer's run plan resource ("tutorial", "battleground"): the run written with the game's own
+    /// run serialisation, standing on the level with the given unique ID (e.g. "0.1.M.0").
+    /// </summary>
+    public static TextAsset RunPlan(Run run, string currentLevelID)
+    {
+        var plan = (DataObjectRun)run.ToDataObject(new DataObjectRun());
+        plan.world.currentLevelID = currentLevelID;
+        return new TextAsset(plan.Serialize().OuterXml);
     }
 
     /// <summary>Clicks the difficulty screen's start, as the player does, and steps until the run has begun and the loading screen is gone.</summary>

@@ -57,4 +57,47 @@ public class RunTests
         Assert.Same(design.Difficulty, run.DifficultyConfiguration);
         Assert.IsType<LevelContentCampVisit>(run.worldManager.CurrentAct.Chapters[0].layoutController.LastLevel.Content);
     }
+
+    [Fact]
+    public void PrologueEnd_StartsTheTutorialRunFromItsResourceAndEntersItsLevel()
+    {
+        TextAsset tutorial = Designer.RunPlan(Designer.StartNewRun(Designer.NewRunScene()), "0.1.M.0");
+        Designer.RestartRunScene();
+        Resources.Add("tutorial", tutorial);
+        // The prologue as its scene holds it, left asleep (its Start closes the title landscape);
+        // its animator's end state starts End on the game.
+        var prologue = new GameObject("prologue");
+        prologue.SetActive(false);
+
+        Game.instance.StartCoroutine(prologue.AddComponent<Prologue>().End());
+        Designer.StepUntil(() => BasicManager<RunManager>.instance.currentRun?.RunPhase == RunPhase.happening);
+
+        Run run = BasicManager<RunManager>.instance.currentRun;
+        Assert.True(BasicManager<TutorialManager>.IsInstanceValid);
+        Assert.Same(run.GetComponent<TutorialManager>(), BasicManager<TutorialManager>.instance);
+        Assert.True(BasicManager<ProgressionManager>.instance.HasPlayedTutorial);
+        Assert.Equal(GamePhase.gamePlay, Game.instance.GamePhase);
+        Assert.Equal("0.1.M.0", run.worldManager.CurrentLevel.GetUniqueLevelId().ToString());
+        Assert.IsType<LevelSequenceHappening>(run.worldManager.CurrentLevel.levelSequence);
+    }
+
+    [Fact]
+    public void NewBattleground_StartsTheBattlegroundRunFromItsResourceWithItsPlasma()
+    {
+        Run planned = Designer.StartNewRun(Designer.NewRunScene());
+        planned.economy.Plasma = 9;
+        TextAsset battleground = Designer.RunPlan(planned, "0.2.M.1");
+        Designer.RestartRunScene();
+        Resources.Add("battleground", battleground);
+
+        // As the title's battleground button, wired in the scene, starts it.
+        BasicManager<RunManager>.instance.StartCoroutine(BasicManager<RunManager>.instance.NewBattleground());
+        Designer.StepUntil(() => BasicManager<RunManager>.instance.currentRun?.RunPhase == RunPhase.happening);
+
+        Run run = BasicManager<RunManager>.instance.currentRun;
+        Assert.Equal(GamePhase.gamePlay, Game.instance.GamePhase);
+        Assert.Equal("0.2.M.1", run.worldManager.CurrentLevel.GetUniqueLevelId().ToString());
+        Assert.IsType<LevelSequenceHappening>(run.worldManager.CurrentLevel.levelSequence);
+        Assert.Equal(9, run.economy.Plasma);
+    }
 }
