@@ -45,13 +45,14 @@ public static class ProgramHost
 
     /// <summary>
     /// As the engine's entering play mode does, once more in the same process (tests): what an earlier
-    /// Setup left is destroyed, the objects held under Resources are let go, and the managers' static
-    /// instances are forgotten.
+    /// Setup left is destroyed, the objects held under Resources and the scenes' content are let go,
+    /// and the managers' static instances are forgotten.
     /// </summary>
     private static void NewPlaySession()
     {
         Application.QuitRequested = false;
         Resources.Clear();
+        UnityEngine.SceneManagement.SceneManager.ClearContent();
         if (_root == null)
         {
             return;
