@@ -97,10 +97,10 @@ public static class ProgramHost
     /// <summary>The input action maps that InputManager looks up by name.</summary>
     private static readonly string[] ActionMaps = { "UI", "Global", "Game", "Debug Mode" };
 
-    /// <summary>The scene parts that the start path reads: screen halves and the modular screen's own controllers, input controllers and timers, the title menu and its controls, localization tools, the global unlock progress.</summary>
+    /// <summary>The scene parts that the start path reads: screen halves with their canvas and message bar and the modular screen's own controllers, input controllers and timers, the title menu and its controls, localization tools, the global unlock progress.</summary>
     private static bool IsScenePart(Type type)
     {
-        return typeof(ScreenHalf).IsAssignableFrom(type) || type.Name.EndsWith("InputController", StringComparison.Ordinal)
+        return typeof(ScreenHalf).IsAssignableFrom(type) || type == typeof(ScreenHalfCanvas) || type == typeof(MessageBarUI) || type.Name.EndsWith("InputController", StringComparison.Ordinal)
             || type == typeof(ModularScreenFocusConfig) || type == typeof(ModuleWiringController) || type == typeof(ModuleRepositionController)
             || type == typeof(ModularScreenInteractionTimer) || type == typeof(InputTimer)
             || type == typeof(TitleScreenRightMenu) || type == typeof(LocalizationImporter) || type == typeof(LocalizationExporter)
