@@ -139,7 +139,8 @@ public static class Designer
     /// (LevelContent types, a happening taking the plain one; null: a slot left for the chapter's
     /// generation to fill with a battle; none given: two happenings), the level and line prefabs,
     /// the run prefabs (two chapters, battleground, tutorial with its TutorialManager) with one act
-    /// of two chapters and a camp, the loading screen scene and the difficulty screen.
+    /// of two chapters and a camp, the loading screen scene, the screen message prefab and the
+    /// difficulty screen.
     /// </summary>
     public static RunDesign RunContent(GameObject root, params Type[] levels)
     {
@@ -184,6 +185,9 @@ public static class Designer
         LevelScreen levelScreen = root.GetComponent<ScreenManager>().levelScreen;
         levelScreen.chapterLayoutGroup = Child<UnityEngine.UI.VerticalLayoutGroup>(levelScreen.gameObject, "chapters");
         levelScreen.actRiderLayoutGroup = Child<UnityEngine.UI.VerticalLayoutGroup>(levelScreen.gameObject, "act riders");
+        GameObject message = PrefabRoot("screen message");
+        message.AddComponent<MessageUIScreen>();
+        Set(root.GetComponent<MessagingManager>(), "_prefabMessageScreen", message.AsPrefab());
         DifficultyScreen difficultyScreen = Child<DifficultyScreen>(root, "difficulty screen");
         Set(difficultyScreen, "_startButton", design.StartButton = Child<UnityEngine.UI.Button>(difficultyScreen.gameObject, "start"));
         Set(difficultyScreen, "_backButton", Child<UnityEngine.UI.Button>(difficultyScreen.gameObject, "back"));
@@ -321,6 +325,15 @@ public static class Designer
         return level;
     }
 
+    /// <summary>Content of the given kind on the level, each pointing at the other.</summary>
+    private static LevelContent Content(Level level, Type kind)
+    {
+        var content = (LevelContent)level.gameObject.AddComponent(kind);
+        content.Level = level;
+        Set(level, "_content", content);
+        return content;
+    }
+
     /// <summary>
     /// A chapter's configuration under Resources (spawning as the given chapter of the full scope) and
     /// its prefab: camp and last level, and a main track whose slots hold levels with the given content.
@@ -342,7 +355,7 @@ public static class Designer
         Set(layout, "chapter", chapter);
         layout.comingFromCamp = LevelPrefab(prefab).GetComponent<Level>();
         layout.comingFromCamp.Chapter = chapter;
-        Set(layout.comingFromCamp, "_content", layout.comingFromCamp.gameObject.AddComponent<LevelContentReturnFromCamp>());
+        Content(layout.comingFromCamp, typeof(LevelContentReturnFromCamp));
         layout.LastLevel = LevelPrefab(prefab).GetComponent<Level>();
         layout.LastLevel.ID = levels.Length;
         ChapterTrackMain track = layout.mainTrack = Child<ChapterTrackMain>(prefab, "main track");
@@ -364,9 +377,11 @@ public static class Designer
             level.Chapter = chapter;
             level.Track = track;
             level.LevelSlot = slot;
-            var content = (LevelContent)level.gameObject.AddComponent(levels[i]);
-            content.code = content is LevelContentHappening ? PlainHappening : content.code;
-            Set(level, "_content", content);
+            LevelContent content = Content(level, levels[i]);
+            if (content is LevelContentHappening)
+            {
+                content.code = PlainHappening;
+            }
         }
         root.GetComponent<ChapterFactory>().chapterPrefabs.Add(prefab.AsPrefab());
         return configuration;
