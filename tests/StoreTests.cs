@@ -12,6 +12,7 @@ public class StoreTests
     [Fact]
     public void Deal_PlayerPaysSurchargedPrice_StorePaysReducedPrice_OwnershipFlipsAndNothingIsPending()
     {
+        Designer.NewScene();
         EconomyManager economy = new GameObject("economy").AddComponent<EconomyManager>();
         RunManager runManager = RunManager.instance ?? new GameObject("runmanager").AddComponent<RunManager>();
         Run previousRun = runManager.currentRun;
