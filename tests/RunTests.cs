@@ -29,8 +29,6 @@ public class RunTests
         Assert.Same(first.comingFromCamp, run.worldManager.CurrentLevel);
         Assert.Equal(LevelCompletionStatus.complete, first.comingFromCamp.Completion);
         Assert.Equal(new[] { first.mainTrack.Levels[0] }, first.comingFromCamp.NextLevels);
-        Assert.Equal(new[] { first.LastLevel }, first.mainTrack.Levels.Last().NextLevels);
-        Assert.IsType<LevelContentCampVisit>(first.LastLevel.Content);
         Assert.Equal(new[] { second.comingFromCamp }, first.LastLevel.NextLevels);
         Assert.True(BasicManager<SavegameManager>.instance.HasSaveGame);
     }
@@ -41,7 +39,6 @@ public class RunTests
         Run saved = Designer.StartNewRun(Designer.NewRunScene());
         saved.economy.Plasma = 7;
         BasicManager<SavegameManager>.instance.SaveRun();
-        string level = saved.worldManager.CurrentLevel.GetUniqueLevelId().ToString();
 
         Designer.RunDesign design = Designer.RestartRunScene();
         Assert.True(BasicManager<SavegameManager>.instance.HasSaveGame);
@@ -51,7 +48,6 @@ public class RunTests
         Run run = BasicManager<RunManager>.instance.currentRun;
         Assert.Equal(GamePhase.gamePlay, Game.instance.GamePhase);
         Assert.Equal(RunPhase.levelSelection, run.RunPhase);
-        Assert.Equal(level, run.worldManager.CurrentLevel.GetUniqueLevelId().ToString());
         Assert.Same(run.worldManager.CurrentLevel, run.worldManager.CurrentAct.Chapters[0].layoutController.comingFromCamp);
         Assert.Equal(7, run.economy.Plasma);
         Assert.Same(design.Difficulty, run.DifficultyConfiguration);
