@@ -16,8 +16,12 @@ public static class ProgramHost
 {
     public const float FrameTime = 1f / 60f;
 
-    /// <summary>Builds the main scene's root object with every manager, wired, and wakes it.</summary>
-    public static GameObject Setup()
+    /// <summary>
+    /// Builds the main scene's root object with every manager, wired, and wakes it. The designer's
+    /// part (tests), when given, is played on the root before it wakes: what the project's assets
+    /// and the main scene's inspector hold.
+    /// </summary>
+    public static GameObject Setup(System.Action<GameObject> designer = null)
     {
         NewPlaySession();
         Resources.RootFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -34,6 +38,7 @@ public static class ProgramHost
         }
         Game game = root.GetComponent<Game>();
         game.GamePhaseChanged += () => Debug.Log("Game phase: " + game.GamePhase);
+        designer?.Invoke(root);
         root.SetActive(true);
         return root;
     }
