@@ -418,38 +418,7 @@ public static class Designer
 
     // ---- settings, console, services and screens ----
 
-    // Set, Get, Child, UIButton, Click and Bind(owner, field) as on branches i16a and i18a (to be kept once, from there, when merged).
-
-    public static void Set(object target, string field, object value)
-    {
-        Field(target, field).SetValue(target, value);
-    }
-
-    public static T Get<T>(object target, string field)
-    {
-        return (T)Field(target, field).GetValue(target);
-    }
-
-    private static System.Reflection.FieldInfo Field(object target, string field)
-    {
-        const System.Reflection.BindingFlags Fields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly;
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            System.Reflection.FieldInfo info = t.GetField(field, Fields) ?? t.GetField("<" + field + ">k__BackingField", Fields);
-            if (info != null)
-            {
-                return info;
-            }
-        }
-        throw new ArgumentException("No field " + field + " on " + target.GetType());
-    }
-
-    public static T Child<T>(GameObject parent, string name = null) where T : Component
-    {
-        var child = new GameObject(name ?? typeof(T).Name);
-        child.transform.SetParent(parent.transform, false);
-        return child.AddComponent<T>();
-    }
+    // UIButton, Click and Bind(owner, field) as on branch i18a (to be kept once, from there, when merged).
 
     public static UIButton UIButton(GameObject parent, string name, Type specificity = null)
     {
