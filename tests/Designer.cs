@@ -143,6 +143,12 @@ public static class Designer
     /// </summary>
     public static RunDesign RunContent(GameObject root, params Type[] levels)
     {
+        return RunContent(root, null, levels);
+    }
+
+    /// <summary>As RunContent, each player character prefab also given the parts the caller adds before it becomes the asset (e.g. a combatant's, see Combatant).</summary>
+    public static RunDesign RunContent(GameObject root, System.Action<PlayerCharacter> characterParts, params Type[] levels)
+    {
         var design = new RunDesign();
         ScopeManager scope = root.GetComponent<ScopeManager>();
         Set(scope.GameScopeConfiguration, "ContentScope", ContentScope.Full);
@@ -155,8 +161,8 @@ public static class Designer
         design.Cycle.CycleData = ScriptableObject.CreateInstance<GameCycleData>();
         design.Cycle.CycleData.SuccessfulRunsToUnlock = 1;
         root.GetComponent<ProgressionManager>().Cycles.Add(design.Cycle);
-        design.Character1 = PlayerCharacterAsset(root, "character-one");
-        design.Character2 = PlayerCharacterAsset(root, "character-two");
+        design.Character1 = PlayerCharacterAsset(root, "character-one", characterParts);
+        design.Character2 = PlayerCharacterAsset(root, "character-two", characterParts);
         PlayerCharacterSelectionManager selection = root.GetComponent<PlayerCharacterSelectionManager>();
         Set(selection, "_preview1", Preview(root, design.Character1));
         Set(selection, "_preview2", Preview(root, design.Character2));
@@ -209,7 +215,7 @@ public static class Designer
     }
 
     /// <summary>A player character: configuration, data and prefab under Resources, and its selector on the selection screen.</summary>
-    private static PlayerCharacterConfiguration PlayerCharacterAsset(GameObject root, string code)
+    private static PlayerCharacterConfiguration PlayerCharacterAsset(GameObject root, string code, System.Action<PlayerCharacter> characterParts)
     {
         var configuration = ScriptableObject.CreateInstance<PlayerCharacterConfiguration>();
         configuration.name = code;
@@ -227,6 +233,7 @@ public static class Designer
         Set(character.HPConfig.baseMaxHP, "value", 10);
         character.HPConfig.maxHP = 10;
         Set(character, "_moduleRack", Rack(prefab, 1));
+        characterParts?.Invoke(character);
         Resources.Add("playercharacters/prefabs/" + code, prefab.AsPrefab());
         SelectionScreenSelector selector = Child<SelectionScreenSelector>(root, "selector " + code);
         Set(selector, "_representedCharacter", configuration);
@@ -366,6 +373,259 @@ public static class Designer
     }
 
     // ---- battles: characters, enemies, abilities ----
+
+    /// <summary>
+    /// The battle's parts as the main scene and the project hold them, played on the main root
+    /// before it wakes: the battle screen's UI camera and canvas (message bar, timeline UI), the
+    /// infliction marker and world message prefabs, the battle content prefab (turn system, rating,
+    /// loot config), the battle sequence prefab, the timeline with its time step prefab, and the
+    /// enemy squad prefab.
+    /// </summary>
+    public static void BattleParts(GameObject root)
+    {
+        BattleScreen battleScreen = root.GetComponent<ScreenManager>().battleScreen;
+        battleScreen.uiCamera = Child<Camera>(battleScreen.gameObject, "ui camera");
+        BattleScreenCanvas canvas = Child<BattleScreenCanvas>(battleScreen.gameObject, "canvas");
+        battleScreen.screenHalfCanvas = canvas;
+        canvas.messageBar = Child<MessageBarUI>(canvas.gameObject, "message bar");
+        canvas.timelineManager = Child<TimelineUI>(canvas.gameObject, "timeline");
+        canvas.timelineManager.layoutGroupTimelines = Child<UnityEngine.UI.VerticalLayoutGroup>(canvas.timelineManager.gameObject, "timelines");
+        GameObject marker = PrefabRoot("infliction marker");
+        InflictionMarker inflictionMarker = marker.AddComponent<InflictionMarker>();
+        inflictionMarker.display = marker.AddComponent<TMPro.TextMeshProUGUI>();
+        Set(inflictionMarker, "_shadow", Child<TMPro.TextMeshProUGUI>(marker, "shadow"));
+        Set(inflictionMarker, "_lifeTime", 1f);
+        Set(battleScreen, "_inflictionMarkerPrefab", marker.AsPrefab());
+        GameObject worldMessage = PrefabRoot("world message");
+        worldMessage.AddComponent<MessageUIWorld>();
+        Set(root.GetComponent<MessagingManager>(), "_prefabMessageWorld", worldMessage.AsPrefab());
+        BattleManager battleManager = root.GetComponent<BattleManager>();
+        GameObject battle = PrefabRoot("battle");
+        LevelContentBattle content = battle.AddComponent<LevelContentBattle>();
+        content.TurnSystem = battle.AddComponent<BattleTurnSystem>();
+        Set(content.TurnSystem, "_battle", content);
+        content.rating = battle.AddComponent<BattleRating>();
+        content.rating.battle = content;
+        content.rating.enabled = false;
+        content.lootConfig = battle.AddComponent<BattleLootConfig>();
+        Set(content.lootConfig, "_battle", content);
+        battleManager.battlePrefab = battle.AsPrefab();
+        GameObject sequence = PrefabRoot("battle sequence");
+        sequence.AddComponent<BattleSequence>();
+        battleManager.battleSequencePrefab = sequence.AsPrefab();
+        GameObject timeStep = PrefabRoot("time step");
+        timeStep.AddComponent<BattleTimeStepSequence>();
+        battleManager.timeline = Child<Timeline>(root, "timeline");
+        battleManager.timeline.battleTimeStepSequencePrefab = timeStep.AsPrefab();
+        GameObject squad = PrefabRoot("enemy squad");
+        squad.AddComponent<EnemySquad>();
+        root.GetComponent<EnemyFactory>().enemySquadPrefab = squad.AsPrefab();
+    }
+
+    /// <summary>The character's configuration component held in the given field, made when the prefab has none yet.</summary>
+    private static T Part<T>(Character character, string field) where T : BasicConfig
+    {
+        T part = Get<T>(character, field);
+        if (part == null)
+        {
+            part = Config<T>(character);
+            Set(character, field, part);
+        }
+        return part;
+    }
+
+    /// <summary>
+    /// What a combatant's prefab holds, added to a character prefab that is still being built (the
+    /// parts it already has are kept): representation, HP (the given maximum where it has none)
+    /// with a death action, charge, infliction, status effects, AI, an ability bucket, a turn system
+    /// (initial phasing, turn and turn graphics prefabs, projection, its timeline row of 14
+    /// segments) and its figure on the battle screen with a health bar. A module rack gets its
+    /// wiring config.
+    /// </summary>
+    public static void Combatant(Character character, int maxHP, int initialPhasing)
+    {
+        GameObject prefab = character.gameObject;
+        RepresentationConfig representation = Part<RepresentationConfig>(character, "representationConfig");
+        Part<GravitonChargeConfig>(character, "chargeConfig");
+        Part<InflictionConfig>(character, "inflictionConfig");
+        Part<StatusEffectBucket>(character, "_statusEffectBucket");
+        character.aiConfig = Config<CombatantAIConfig>(character);
+        character.abilityConfig = Config<CombatantAbilityBucket>(character);
+        HPConfig hp = Part<HPConfig>(character, "hpConfig");
+        if (hp.baseMaxHP == null)
+        {
+            hp.baseMaxHP = prefab.AddComponent<ValueObject>();
+            Set(hp.baseMaxHP, "value", maxHP);
+            hp.maxHP = maxHP;
+        }
+        hp.deathAction = Child<Action>(prefab, "death");
+        ActionElementCharacterDeath dying = hp.deathAction.gameObject.AddComponent<ActionElementCharacterDeath>();
+        dying.hPConfig = hp;
+        hp.deathAction.ActionElements.Add(dying);
+        if (character is PlayerCharacter playerCharacter)
+        {
+            playerCharacter.ModuleRack.wiringConfig = playerCharacter.ModuleRack.gameObject.AddComponent<ModuleRackWiringConfig>();
+            playerCharacter.ModuleRack.wiringConfig.moduleRack = playerCharacter.ModuleRack;
+        }
+
+        CombatantTurnSystem turnSystem = Part<CombatantTurnSystem>(character, "_turnSystem");
+        turnSystem.InitialPhasing = initialPhasing;
+        turnSystem.DontRandomizeInitialPhasing = true;
+        turnSystem.basicExhaustion = Config<ExhaustionConfig>(character);
+        turnSystem.specificity = prefab.AddComponent<CombatantTurnSystemSpecificity>();
+        turnSystem.specificity.turnSystem = turnSystem;
+        GameObject turn = PrefabRoot("turn");
+        BattleTurn battleTurn = turn.AddComponent<BattleTurn>();
+        battleTurn.AbilityProjection = turn.AddComponent<BattleTurnAbilityProjection>();
+        Set(battleTurn.AbilityProjection, "_battleTurn", battleTurn);
+        battleTurn.turnOrderConfig = turn.AddComponent<BattleTurnTurnOrderConfig>();
+        battleTurn.turnOrderConfig.battleTurn = battleTurn;
+        turnSystem.turnPrefab = turn.AsPrefab();
+        turnSystem.turnGraphicsPrefab = TurnGraphicsPrefab();
+        turnSystem.projectionConfig = prefab.AddComponent<CombatantTurnProjection>();
+        Set(turnSystem.projectionConfig, "_turnSystem", turnSystem);
+        TimelineCombatant row = Child<TimelineCombatant>(prefab, "timeline row");
+        Set(row, "representationConfig", representation);
+        representation.Representations.Add(row);
+        for (int i = 0; i < 14; i++)
+        {
+            TimelineSegmentCombatant segment = Child<TimelineSegmentCombatant>(row.gameObject, "segment " + i);
+            segment.timeline = row;
+            segment.timeDifference = i;
+            segment.threatEvaluatorDamage = Child<BasicIcon>(segment.gameObject, "damage threat");
+            segment.threatEvaluatorDeceleration = Child<BasicIcon>(segment.gameObject, "deceleration threat");
+            segment.threatEvaluatorPlasmaDissipation = Child<BasicIcon>(segment.gameObject, "plasma threat");
+            row.segments.Add(segment);
+        }
+        Set(turnSystem, "timeline", row);
+
+        ActorRepresentationPhysical figure = Represent<ActorRepresentationPhysical>(character);
+        figure.worldMessageAnchor = Child<Transform>(figure.gameObject, "world message anchor");
+        figure.healthBar = Child<HealthBarPhysical>(figure.gameObject, "health bar");
+        Set(figure.healthBar, "_superordinateRepresentation", figure);
+        Set(figure.healthBar, "animator", figure.healthBar.gameObject.AddComponent<Animator>());
+        figure.healthBar.layoutGroup = Child<Transform>(figure.healthBar.gameObject, "bits");
+        GameObject bit = PrefabRoot("health bar bit");
+        Set(bit.AddComponent<HealthBarBit>(), "animator", bit.AddComponent<Animator>());
+        figure.healthBar.healthBarBitPrefab = bit.AsPrefab();
+    }
+
+    /// <summary>The stasis status effect that the timeline's turn icons look for.</summary>
+    private static StatusEffectConfig _stasis;
+
+    /// <summary>A turn's graphics: the turn marker with its projection and stasis icons and its coloured cursor.</summary>
+    private static GameObject TurnGraphicsPrefab()
+    {
+        if (_stasis == null)
+        {
+            _stasis = ScriptableObject.CreateInstance<StatusEffectConfig>();
+            _stasis.name = "status-stasis";
+        }
+        GameObject graphics = PrefabRoot("turn graphics");
+        TurnUI turnUI = graphics.AddComponent<TurnUI>();
+        BasicIcon projection = Child<BasicIcon>(graphics, "projection");
+        projection.image = projection.gameObject.AddComponent<UnityEngine.UI.Image>();
+        turnUI.projectionIcon = projection.gameObject.AddComponent<TurnUIIconProjection>();
+        Set(turnUI.projectionIcon, "_icon", projection);
+        Set(turnUI.projectionIcon, "_superordinateRepresentation", turnUI);
+        BasicIcon stasis = Child<BasicIcon>(graphics, "stasis");
+        stasis.image = stasis.gameObject.AddComponent<UnityEngine.UI.Image>();
+        turnUI.stasisIcon = stasis.gameObject.AddComponent<TurnUIIconProjectionStasis>();
+        Set(turnUI.stasisIcon, "_icon", stasis);
+        Set(turnUI.stasisIcon, "_superordinateRepresentation", turnUI);
+        Set(turnUI.stasisIcon, "_statusEffectStasis", _stasis);
+        turnUI.ColoredCursor = Child<TimelineEventBattleEntityTurnUICursor>(graphics, "cursor");
+        turnUI.ColoredCursor.image = turnUI.ColoredCursor.gameObject.AddComponent<UnityEngine.UI.Image>();
+        Set(turnUI.ColoredCursor, "_superordinateRepresentation", turnUI);
+        Set(turnUI.ColoredCursor, "_statusEffectStasis", _stasis);
+        return graphics.AsPrefab();
+    }
+
+    /// <summary>
+    /// A special ability on a child of the character that deals the given damage to one combatant
+    /// chosen through a target query (QueryTargetCombatant); with rivalsOnly the query offers only
+    /// the rival squad.
+    /// </summary>
+    public static SpecialAbility SpecialDamageAbility(Character character, string code, int damage, bool rivalsOnly)
+    {
+        SpecialAbility special = Child<SpecialAbility>(character.gameObject, code);
+        special.Code = code;
+        special.owner = character;
+        Ability ability = special.gameObject.AddComponent<Ability>();
+        Set(ability, "_abilityCarrier", special);
+        ability.baseWeight = 1;
+        Set(special, "_ability", ability);
+        ActionBucket bucket = Config<ActionBucket>(ability);
+        Set(ability, "_actionBucket", bucket);
+        Action action = Child<Action>(special.gameObject, "action");
+        action.actionBucket = bucket;
+        action.rackObjectReference = special;
+        bucket.actions.Add(action);
+        TargetQueryElementCombatants query = Child<TargetQueryElementCombatants>(action.gameObject, "target");
+        Set(query, "_action", action);
+        if (rivalsOnly)
+        {
+            ConditionSquad rivals = query.gameObject.AddComponent<ConditionSquad>();
+            rivals.targetQuerySource = query;
+            rivals.squad = SquadChoice.enemySquad;
+            Get<List<Condition>>(query, "_targetingConditions").Add(rivals);
+        }
+        InflictionGroupSource group = Child<InflictionGroupSource>(action.gameObject, "damage");
+        Set(group, "_action", action);
+        group.targetSource = query;
+        InflictionSourceCharge source = group.gameObject.AddComponent<InflictionSourceCharge>();
+        Set(source, "_action", action);
+        Set(source, "type", InflictionChargeType.damage);
+        ValueObject value = group.gameObject.AddComponent<ValueObject>();
+        Set(value, "value", damage);
+        source.chargeReference = value;
+        group.inflictionSources.Add(source);
+        action.ActionElements.Add(query);
+        action.ActionElements.Add(group);
+        character.abilityConfig.specialAbilities.Add(special);
+        return special;
+    }
+
+    /// <summary>
+    /// An enemy whose one ability damages a rival: its configuration (worth the given power, not
+    /// scaling further) and prefab held where EnemyFactory loads them.
+    /// </summary>
+    public static EnemyConfiguration EnemyAsset(string code, int maxHP, float power, int damage, int initialPhasing)
+    {
+        EnemyConfiguration configuration = ScriptableObject.CreateInstance<EnemyConfiguration>();
+        configuration.name = code;
+        configuration.StartingMaxHP = maxHP;
+        configuration.EnemyScaling = new DataObjectEnemyScaling { basePower = power };
+        configuration.EnemyScaling.scalableValuesExponential.Add(new DataObjectValueScalingExponential { code = "maxhp", currentPoints = 1, factor = 100 });
+        GameObject prefab = PrefabRoot(code);
+        Enemy enemy = prefab.AddComponent<Enemy>();
+        enemy.Code = code;
+        Set(enemy, "_configuration", configuration);
+        enemy.scaling = Config<EnemyScalingProperties>(enemy);
+        Combatant(enemy, maxHP, initialPhasing);
+        SpecialDamageAbility(enemy, code + "-attack", damage, true);
+        Resources.Add("enemies/configurations/" + code, configuration);
+        Resources.Add("enemies/prefabs/" + code, prefab.AsPrefab());
+        return configuration;
+    }
+
+    /// <summary>
+    /// An enemy squad composition for a chapter's battles: one enemy of the given code in a
+    /// one-role pattern, with the rating windows (special, gold, silver) after the first player
+    /// turn.
+    /// </summary>
+    public static DataObjectEnemySquadComposition SquadComposition(string enemyCode, int chapter, int special, int gold, int silver)
+    {
+        var composition = new DataObjectEnemySquadComposition
+        {
+            code = "squad-" + enemyCode,
+            ratingConditions = new BattleRatingConditions { special = special, gold = gold, silver = silver },
+        };
+        composition.spawnChances.Add(new ChapterSpawnChance { chapter = chapter, scope = ContentScope.Full, chance = 1 });
+        composition.patterns.Add(new SquadPattern { code = "A", chance = 1 });
+        composition.enemyOptions.Add(new EnemyOption { fileName = enemyCode, role = "A" });
+        return composition;
+    }
 
     // ---- racks, modules and loot ----
 
