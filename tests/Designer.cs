@@ -422,6 +422,54 @@ public static class Designer
         root.GetComponent<EnemyFactory>().enemySquadPrefab = squad.AsPrefab();
     }
 
+    /// <summary>
+    /// A battle's reward as the designer bakes it into the battle prefab's loot config: for each
+    /// grade, the given modules (by file name, common) offered for the chapter's treasure class. And
+    /// the loot selection screen: its prefab (sequence, sounds, a loot socket for each module, with its figure
+    /// and locks, the rack's figure, animations) and the right event screen's root it is shown on.
+    /// </summary>
+    public static void BattleLoot(GameObject root, params string[] moduleFileNames)
+    {
+        BattleLootConfig lootConfig = root.GetComponent<BattleManager>().battlePrefab.GetComponent<BattleLootConfig>();
+        foreach (LootGrade grade in new[] { LootGrade.special, LootGrade.gold, LootGrade.silver, LootGrade.bronze })
+        {
+            var loot = new DataObjectLootSelection(grade, 1);
+            foreach (string fileName in moduleFileNames)
+            {
+                loot.ModuleData.Add(new DataObjectModule { fileName = fileName, TradingConfig = new DataObjectModuleTrading { treasureClass = 1 } });
+            }
+            Get<List<DataObjectLootSelection>>(lootConfig, "_lootData").Add(loot);
+        }
+        ScreenHalfEvent eventScreen = root.GetComponent<ScreenManager>().eventScreenRight;
+        Set(eventScreen, "EventRoot", Child<Transform>(eventScreen.gameObject, "event root").gameObject);
+        GameObject prefab = PrefabRoot("loot selection");
+        LootSelection selection = prefab.AddComponent<LootSelection>();
+        Set(selection, "RepresentationConfig", Config<RepresentationConfig>(selection));
+        Set(selection, "SoundConfig", prefab.AddComponent<FMODSoundConfig>());
+        LootSelectionSequence sequence = Child<LootSelectionSequence>(prefab, "loot sequence");
+        sequence.LootSelection = selection;
+        Set(selection, "LootSequence", sequence);
+        selection.Animations = prefab.AddComponent<LootSelectionAnimations>();
+        Set(selection.Animations, "_lootSelection", selection);
+        ModuleRack rack = Rack(prefab, moduleFileNames.Length);
+        Set(rack, "rackOwner", selection);
+        Set(selection, "ModuleRack", rack);
+        ModuleRackPhysicalRepresentationLootSelection rackFigure = Represent<ModuleRackPhysicalRepresentationLootSelection>(selection);
+        Set(rackFigure, "moduleRack", rack);
+        Set(rackFigure, "LootSelection", selection);
+        foreach (SocketModule socket in rack.Sockets)
+        {
+            Set(socket, "fMODSoundConfig", socket.gameObject.AddComponent<FMODSoundConfig>());
+            SocketModuleRepresentationPhysical socketFigure = Represent<SocketModuleRepresentationPhysical>(socket);
+            SocketModuleRepresentationPhysicalSpecificityLoot locks = socketFigure.gameObject.AddComponent<SocketModuleRepresentationPhysicalSpecificityLoot>();
+            locks.socketModuleRepresentationPhysical = socketFigure;
+            Set(locks, "LocksAndChains", Child<Canvas>(socketFigure.gameObject, "locks and chains"));
+            socketFigure.specificity = locks;
+            rackFigure.sockets.Add(socketFigure);
+        }
+        Set(root.GetComponent<LootFactory>(), "lootSelectionPrefab", prefab.AsPrefab());
+    }
+
     /// <summary>The character's configuration component held in the given field, made when the prefab has none yet.</summary>
     private static T Part<T>(Character character, string field) where T : BasicConfig
     {

@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DavidFDev.DevConsole;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+/// <summary>
+/// A battle level entered from level selection and played to its end: the enemy's AI picks its
+/// ability, the player answers the ability and target queries by clicks, the turns follow the
+/// timeline, and a won battle gives its rating, its loot and the level's completion.
+/// </summary>
+public class BattleTests
+{
+    private const string Module = "module-effectorplasmaconverter-standard";
+
+    [Fact]
+    public void BattleLevel_EnemyActsByAI_PlayerStrikesItDead_WonWithRatingAndLevelCompletes_ThenEnemyCommandIsRefused()
+    {
+        Designer.RunDesign design = null;
+        Designer.NewScene(root =>
+        {
+            // Character one's first turn comes at time 5, the enemy's at 4 and character two's at 12.
+            design = Designer.RunContent(root, character =>
+            {
+                Designer.Combatant(character, 10, character.PlayerCharacterConfiguration.name == "character-one" ? 2 : 9);
+                Designer.SpecialDamageAbility(character, "special-strike", 6, false);
+            }, new Type[] { null });
+            Designer.BattleParts(root);
+            Designer.BattleLoot(root, Module, Module);
+            Designer.EnemyAsset("enemy-brute", 6, 2, 3, 1);
+            design.Chapters[0].enemySquadCompositions.Add(Designer.SquadComposition("enemy-brute", 1, 2, 2, 2));
+            design.Chapters[1].enemySquadCompositions.Add(Designer.SquadComposition("enemy-brute", 2, 2, 2, 2));
+        });
+        Run run = Designer.StartNewRun(design);
+        Level level = run.worldManager.CurrentChapter.layoutController.mainTrack.Levels[0];
+        var battle = (LevelContentBattle)level.Content;
+        List<PlayerCharacter> characters = run.playerSquad.PlayerCharacters();
+
+        level.Click();
+        Designer.StepUntil(() => SequenceQueue.instance.CurrentSequence is QueryAbilitySequence);
+
+        var abilityQuery = (QueryAbilitySequence)SequenceQueue.instance.CurrentSequence;
+        Assert.Same(characters[0], abilityQuery.Combatant);
+        Assert.Equal(5, BattleManager.instance.timeline.CurrentTime);
+        Assert.Equal(17, characters.Sum(c => c.HPConfig.CurrentHP));
+        Enemy enemy = battle.EnemySquad.Enemies().Single();
+        characters[0].AbilityBucket().specialAbilities.Single().Click();
+        Designer.StepUntil(() => SequenceQueue.instance.CurrentSequence is QueryTargetCombatant query && query.PossibleTargets.Count == 3);
+        ((ActorRepresentationPhysical)enemy.RepresentationConfig.PhysicalRepresentation()).Click(new PointerEventData(EventSystem.current));
+        Designer.StepUntil(() => LootFactory.instance.currentLootSelection != null && LootFactory.instance.currentLootSelection.LootModules.All(m => m != null));
+
+        Assert.True(enemy == null);
+        Assert.Equal(BattleOutcome.won, battle.BattleOutcome);
+        Assert.Equal(5, BattleManager.instance.timeline.CurrentTime);
+        Assert.Equal(LootGrade.special, battle.rating.currentGrade);
+        LootSelection loot = LootFactory.instance.currentLootSelection;
+        Assert.Equal(LootGrade.special, loot.LootData.grade);
+        loot.Skip();
+        Designer.Step();
+        loot.Continue();
+        Designer.StepUntil(level.IsComplete);
+
+        Assert.Equal(LevelCompletionStatus.complete, level.Completion);
+        Assert.Equal(1, run.ScoreData.ScorePointsFromLevels);
+        Assert.Equal(2, run.economy.Plasma);
+        Assert.Equal(RunPhase.levelSelection, run.RunPhase);
+        Assert.Null(BattleManager.instance.CurrentBattle);
+
+        var lines = new List<string>();
+        System.Action<string> listen = lines.Add;
+        DevConsole.OnLine += listen;
+        try
+        {
+            DevConsole.RunCommand("enemy enemy-brute");
+        }
+        finally
+        {
+            DevConsole.OnLine -= listen;
+        }
+        Assert.Equal(new[] { "Currently not in battle" }, lines);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<Enemy>());
+    }
+}
