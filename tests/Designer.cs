@@ -138,7 +138,8 @@ public static class Designer
     /// (PlainHappening), two chapters whose main tracks hold levels with the given content kinds
     /// (LevelContent types, a happening taking the plain one; null: a slot left for the chapter's
     /// generation to fill with a battle; none given: two happenings), the level and line prefabs,
-    /// the run prefab with one act of two chapters and a camp, the loading screen scene and the
+    /// the run prefabs (two chapters, battleground, tutorial with its TutorialManager) with one act
+    /// of two chapters and a camp, the loading screen scene, the screen message prefab and the
     /// difficulty screen.
     /// </summary>
     public static RunDesign RunContent(GameObject root, params Type[] levels)
@@ -177,7 +178,12 @@ public static class Designer
         GameObject line = PrefabRoot("line");
         Set(line.AddComponent<LevelConnectionLine>(), "_lineRenderer", line.AddComponent<LineRenderer>());
         root.GetComponent<WorldGenerationManager>().levelUIConnectionPrefab = line.AsPrefab();
-        root.GetComponent<RunManager>().runPrefabTwoChapters = design.RunPrefab = RunPrefab().AsPrefab();
+        RunManager runManager = root.GetComponent<RunManager>();
+        runManager.runPrefabTwoChapters = design.RunPrefab = RunPrefab().AsPrefab();
+        runManager.runPrefabBattleground = RunPrefab().AsPrefab();
+        GameObject tutorial = RunPrefab();
+        tutorial.AddComponent<TutorialManager>();
+        runManager.runPrefabTutorial = tutorial.AsPrefab();
         GameObject loading = PrefabRoot("LoadingScreen");
         Set(loading.AddComponent<LoadingScreenController>(), "_fadeCanvasGroup", loading.AddComponent<CanvasGroup>());
         Set(loading.GetComponent<LoadingScreenController>(), "_loadingScreen", Child<Transform>(loading, "screen").gameObject);
@@ -185,10 +191,33 @@ public static class Designer
         LevelScreen levelScreen = root.GetComponent<ScreenManager>().levelScreen;
         levelScreen.chapterLayoutGroup = Child<UnityEngine.UI.VerticalLayoutGroup>(levelScreen.gameObject, "chapters");
         levelScreen.actRiderLayoutGroup = Child<UnityEngine.UI.VerticalLayoutGroup>(levelScreen.gameObject, "act riders");
+        GameObject message = PrefabRoot("screen message");
+        message.AddComponent<MessageUIScreen>();
+        Set(root.GetComponent<MessagingManager>(), "_prefabMessageScreen", message.AsPrefab());
         DifficultyScreen difficultyScreen = Child<DifficultyScreen>(root, "difficulty screen");
         Set(difficultyScreen, "_startButton", design.StartButton = Child<UnityEngine.UI.Button>(difficultyScreen.gameObject, "start"));
         Set(difficultyScreen, "_backButton", Child<UnityEngine.UI.Button>(difficultyScreen.gameObject, "back"));
         return design;
+    }
+
+    /// <summary>The game started again on the same data folder (a new play session) with the run designer's content, and its first frame.</summary>
+    public static RunDesign RestartRunScene(params Type[] levels)
+    {
+        RunDesign design = null;
+        ProgramHost.Setup(root => design = RunContent(root, levels));
+        Step();
+        return design;
+    }
+
+    /// <summary>
+    /// A designer's run plan resource ("tutorial", "battleground"): the run written with the game's own
+    /// run serialisation, standing on the level with the given unique ID (e.g. "0.1.M.0").
+    /// </summary>
+    public static TextAsset RunPlan(Run run, string currentLevelID)
+    {
+        var plan = (DataObjectRun)run.ToDataObject(new DataObjectRun());
+        plan.world.currentLevelID = currentLevelID;
+        return new TextAsset(plan.Serialize().OuterXml);
     }
 
     /// <summary>Clicks the difficulty screen's start, as the player does, and steps until the run has begun and the loading screen is gone.</summary>
@@ -227,6 +256,9 @@ public static class Designer
         Set(character, "_configuration", configuration);
         Set(character, "hpConfig", Config<HPConfig>(character));
         Set(character, "chargeConfig", Config<GravitonChargeConfig>(character));
+        Charge charge = Child<Charge>(prefab, "charge");
+        charge.value = charge.gameObject.AddComponent<ValueObject>();
+        Set(character.ChargeConfig, "charge", charge);
         Set(character, "_turnSystem", Config<CombatantTurnSystem>(character));
         Set(character, "_statusEffectBucket", Config<StatusEffectBucket>(character));
         character.HPConfig.baseMaxHP = prefab.AddComponent<ValueObject>();
@@ -300,6 +332,15 @@ public static class Designer
         return level;
     }
 
+    /// <summary>Content of the given kind on the level, each pointing at the other.</summary>
+    private static LevelContent Content(Level level, Type kind)
+    {
+        var content = (LevelContent)level.gameObject.AddComponent(kind);
+        content.Level = level;
+        Set(level, "_content", content);
+        return content;
+    }
+
     /// <summary>
     /// A chapter's configuration under Resources (spawning as the given chapter of the full scope) and
     /// its prefab: camp and last level, and a main track whose slots hold levels with the given content.
@@ -321,10 +362,12 @@ public static class Designer
         Set(layout, "chapter", chapter);
         layout.comingFromCamp = LevelPrefab(prefab).GetComponent<Level>();
         layout.comingFromCamp.Chapter = chapter;
-        Set(layout.comingFromCamp, "_content", layout.comingFromCamp.gameObject.AddComponent<LevelContentReturnFromCamp>());
+        Content(layout.comingFromCamp, typeof(LevelContentReturnFromCamp));
         layout.LastLevel = LevelPrefab(prefab).GetComponent<Level>();
+        layout.LastLevel.ID = levels.Length;
         ChapterTrackMain track = layout.mainTrack = Child<ChapterTrackMain>(prefab, "main track");
         track.chapter = chapter;
+        track.Code = "M";
         for (int i = 0; i < levels.Length; i++)
         {
             ChapterTrackLevelSlotUI slot = Child<ChapterTrackLevelSlotUI>(track.gameObject, "slot " + i);
@@ -341,9 +384,11 @@ public static class Designer
             level.Chapter = chapter;
             level.Track = track;
             level.LevelSlot = slot;
-            var content = (LevelContent)level.gameObject.AddComponent(levels[i]);
-            content.code = content is LevelContentHappening ? PlainHappening : content.code;
-            Set(level, "_content", content);
+            LevelContent content = Content(level, levels[i]);
+            if (content is LevelContentHappening)
+            {
+                content.code = PlainHappening;
+            }
         }
         root.GetComponent<ChapterFactory>().chapterPrefabs.Add(prefab.AsPrefab());
         return configuration;
