@@ -16,11 +16,15 @@ public static class ProgramHost
 {
     public const float FrameTime = 1f / 60f;
 
-    /// <summary>Builds the main scene's root object with every manager, wired, and wakes it.</summary>
-    public static GameObject Setup()
+    /// <summary>
+    /// Builds the main scene's root object with every manager, wired, and wakes it. The designer's
+    /// content (objects held under Resources that the managers load when they wake) is given before.
+    /// </summary>
+    public static GameObject Setup(System.Action designerContent = null)
     {
         NewPlaySession();
         Resources.RootFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
+        designerContent?.Invoke();
         var root = _root = new GameObject("Main");
         root.SetActive(false);
         root.AddComponent<EventSystem>();
