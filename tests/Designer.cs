@@ -91,7 +91,9 @@ public static class Designer
         Set(module, "_moduleSettings", Config<ModuleSettings>(prefab, module));
         Set(module, "_representationConfig", Config<RepresentationConfig>(prefab, module));
         Set(module, "_chargeConfig", Config<GravitonChargeConfig>(prefab, module));
+        module.fmodSoundConfig = prefab.AddComponent<FMODSoundConfig>();
         Set(module, "_socketPlacement", Config<ModuleSocketPlacement>(prefab, module));
+        Set(module.SocketPlacement, "_fMODSoundConfig", module.fmodSoundConfig);
         Set(module, "_statusEffectBucket", Config<StatusEffectBucket>(prefab, module));
         Set(module, "_moduleDurability", Config<ModuleDurability>(prefab, module));
         Set(module, "_moduleTrading", Config<ModuleTrading>(prefab, module));
@@ -156,7 +158,12 @@ public static class Designer
             socket.ID = i;
             socket.Rack = rack;
             socket.interactivity = new SocketModuleInteractivity();
-            Set(socket, "representationConfig", Config<RepresentationConfig>(socketObject, socket));
+            Set(socket, "fMODSoundConfig", socketObject.AddComponent<FMODSoundConfig>());
+            RepresentationConfig representation = Config<RepresentationConfig>(socketObject, socket);
+            Set(socket, "representationConfig", representation);
+            var view = socketObject.AddComponent<SocketModuleRepresentationPhysical>();
+            view.representationConfig = representation;
+            representation.Representations.Add(view);
             rack.Sockets.Add(socket);
         }
         return rack;
@@ -188,6 +195,85 @@ public static class Designer
         ModularScreenUnplugRackButton button = Button<ModularScreenUnplugRackButton>("unplug button");
         Set(button, "_moduleRackPhysicalRepresentationPlayerCharacter", view);
         return button;
+    }
+
+    /// <summary>
+    /// Modules of one rarity dropped by the treasure class of the given level (made on the scene's
+    /// TreasureManager if it has none), each with chance 1, as the treasure tables import them.
+    /// </summary>
+    public static TreasureClass Treasure(int level, ModuleRarity rarity, params string[] modules)
+    {
+        TreasureManager manager = BasicManager<TreasureManager>.instance;
+        TreasureClass treasureClass = manager.GetTreasureClass(level);
+        if (treasureClass == null)
+        {
+            treasureClass = ScriptableObject.CreateInstance<TreasureClass>();
+            treasureClass.name = "treasure class " + level;
+            treasureClass.Level = level;
+            manager.TreasureClasses.Add(treasureClass);
+        }
+        foreach (string module in modules)
+        {
+            treasureClass.AddModuleDropInformation(new ModuleDropData { moduleData = new DataObjectModule { fileName = module }, rarity = rarity, chance = 1f });
+        }
+        return treasureClass;
+    }
+
+    /// <summary>
+    /// The loot selection prefab of the scene's LootFactory: a rack of loot sockets (each barred with
+    /// locks and chains once passed over), its sequence and its animations.
+    /// </summary>
+    public static void LootSelectionPrefab(int sockets)
+    {
+        GameObject prefab = Prefab("loot selection");
+        LootSelection lootSelection = prefab.AddComponent<LootSelection>();
+        Set(lootSelection, "<RepresentationConfig>k__BackingField", Config<RepresentationConfig>(prefab, lootSelection));
+        Set(lootSelection, "<SoundConfig>k__BackingField", prefab.AddComponent<FMODSoundConfig>());
+        ModuleRack rack = Rack("loot rack", sockets, false, lootSelection);
+        rack.transform.SetParent(prefab.transform, false);
+        Set(lootSelection, "<ModuleRack>k__BackingField", rack);
+        foreach (SocketModule socket in rack.Sockets)
+        {
+            var specificity = socket.gameObject.AddComponent<SocketModuleSpecificityLoot>();
+            specificity.socket = socket;
+            specificity.LootSelection = lootSelection;
+            Set(socket, "_specificity", specificity);
+            var view = socket.gameObject.AddComponent<SocketModuleRepresentationPhysicalSpecificityLoot>();
+            view.socketModuleRepresentationPhysical = socket.PhysicalRepresentation();
+            socket.PhysicalRepresentation().specificity = view;
+            var chains = new GameObject("locks and chains");
+            chains.transform.SetParent(socket.transform, false);
+            Set(view, "<LocksAndChains>k__BackingField", chains.AddComponent<Canvas>());
+            view.LocksAndChains.enabled = false;
+        }
+        var sequenceObject = new GameObject("loot sequence");
+        sequenceObject.transform.SetParent(prefab.transform, false);
+        LootSelectionSequence sequence = sequenceObject.AddComponent<LootSelectionSequence>();
+        sequence.LootSelection = lootSelection;
+        Set(lootSelection, "<LootSequence>k__BackingField", sequence);
+        lootSelection.Animations = prefab.AddComponent<LootSelectionAnimations>();
+        Set(lootSelection.Animations, "_lootSelection", lootSelection);
+        Set(BasicManager<LootFactory>.instance, "lootSelectionPrefab", prefab);
+    }
+
+    /// <summary>
+    /// The least of a run that modules and loot need, made current on the RunManager: its economy
+    /// with the given plasma, an empty squad, a backpack rack and a trash bin. It is not saved.
+    /// </summary>
+    public static Run MinimalRun(int plasma, int backpackSockets)
+    {
+        var gameObject = new GameObject("run");
+        Run run = gameObject.AddComponent<Run>();
+        run.cannotBeSaved = true;
+        run.economy = gameObject.AddComponent<EconomyManager>();
+        run.economy.Plasma = plasma;
+        run.playerSquad = gameObject.AddComponent<PlayerSquad>();
+        run.backpack = new GameObject("backpack").AddComponent<Backpack>();
+        run.backpack.transform.SetParent(gameObject.transform, false);
+        Set(run.backpack, "_moduleRack", Rack("backpack rack", backpackSockets, false, run.backpack));
+        run.trashBin = Rack("trash bin", 1, false);
+        BasicManager<RunManager>.instance.currentRun = run;
+        return run;
     }
 
     /// <summary>The world message prefab of the scene's MessagingManager, so that errors shown on modules and jacks are recorded.</summary>
