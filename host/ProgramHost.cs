@@ -18,13 +18,13 @@ public static class ProgramHost
 
     /// <summary>
     /// Builds the main scene's root object with every manager, wired, and wakes it. The designer's
-    /// content (objects held under Resources that the managers load when they wake) is given before.
+    /// part (tests), when given, is played on the root before it wakes: what the project's assets
+    /// and the main scene's inspector hold.
     /// </summary>
-    public static GameObject Setup(System.Action designerContent = null)
+    public static GameObject Setup(System.Action<GameObject> designer = null)
     {
         NewPlaySession();
         Resources.RootFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
-        designerContent?.Invoke();
         var root = _root = new GameObject("Main");
         root.SetActive(false);
         root.AddComponent<EventSystem>();
@@ -38,6 +38,7 @@ public static class ProgramHost
         }
         Game game = root.GetComponent<Game>();
         game.GamePhaseChanged += () => Debug.Log("Game phase: " + game.GamePhase);
+        designer?.Invoke(root);
         root.SetActive(true);
         return root;
     }
@@ -59,6 +60,7 @@ public static class ProgramHost
             UnityEngine.Object.DestroyImmediate(gameObject);
         }
         Resources.Clear();
+        UnityEngine.SceneManagement.SceneManager.ClearContent();
         SharedSets.Clear();
         foreach (Type type in typeof(Game).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition && t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(BasicManager<>)))
         {
@@ -95,10 +97,10 @@ public static class ProgramHost
     /// <summary>The input action maps that InputManager looks up by name.</summary>
     private static readonly string[] ActionMaps = { "UI", "Global", "Game", "Debug Mode" };
 
-    /// <summary>The scene parts that the start path reads: screen halves and the modular screen's own controllers, input controllers and timers, the title menu and its controls, localization tools, the global unlock progress.</summary>
+    /// <summary>The scene parts that the start path reads: screen halves with their canvas and message bar and the modular screen's own controllers, input controllers and timers, the title menu and its controls, localization tools, the global unlock progress.</summary>
     private static bool IsScenePart(Type type)
     {
-        return typeof(ScreenHalf).IsAssignableFrom(type) || type.Name.EndsWith("InputController", StringComparison.Ordinal)
+        return typeof(ScreenHalf).IsAssignableFrom(type) || type == typeof(ScreenHalfCanvas) || type == typeof(MessageBarUI) || type.Name.EndsWith("InputController", StringComparison.Ordinal)
             || type == typeof(ModularScreenFocusConfig) || type == typeof(ModuleWiringController) || type == typeof(ModuleRepositionController)
             || type == typeof(ModularScreenInteractionTimer) || type == typeof(InputTimer)
             || type == typeof(TitleScreenRightMenu) || type == typeof(LocalizationImporter) || type == typeof(LocalizationExporter)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -13,11 +14,14 @@ public static class Designer
 {
     // ---- scene ----
 
-    /// <summary>A fresh data folder, the main scene from the host (holding the given designer content before it wakes), and its first frame.</summary>
-    public static GameObject NewScene(System.Action designerContent = null)
+    /// <summary>
+    /// A fresh data folder, the main scene from the host, and its first frame. The designer's part,
+    /// when given, is played on the main root before it wakes (see ProgramHost.Setup).
+    /// </summary>
+    public static GameObject NewScene(System.Action<GameObject> designer = null)
     {
         Environment.SetEnvironmentVariable("PROGRAM_DATA_PATH", Path.Combine(Path.GetTempPath(), "program-test-" + Guid.NewGuid()));
-        GameObject root = ProgramHost.Setup(designerContent);
+        GameObject root = ProgramHost.Setup(designer);
         Step();
         return root;
     }
@@ -33,137 +37,459 @@ public static class Designer
 
     // ---- runs, levels and chapters ----
 
-    // ---- battles: characters, enemies, abilities ----
-
-    // ---- racks, modules and loot ----
-
-    private static GameObject _assets;
-
-    /// <summary>Sets a serialized field (private or inherited) of a designer object as the inspector would.</summary>
-    public static void Set(object owner, string field, object value)
+    /// <summary>The designer's objects for runs that a test reads back or changes.</summary>
+    public class RunDesign
     {
-        for (Type t = owner.GetType(); t != null; t = t.BaseType)
+        public DifficultyConfiguration Difficulty;
+        public GameCycle Cycle;
+        public GameObject RunPrefab;
+        public PlayerCharacterConfiguration Character1, Character2;
+        public List<ChapterConfig> Chapters = new List<ChapterConfig>();
+        public UnityEngine.UI.Button StartButton;
+    }
+
+    /// <summary>The code of the happening that RunContent puts on happening levels: no specificity, left by its exit button.</summary>
+    public const string PlainHappening = "happening-plain";
+
+    /// <summary>Sets a serialized field as the inspector does: a private one or an auto-property's.</summary>
+    public static void Set(object target, string field, object value)
+    {
+        Field(target, field).SetValue(target, value);
+    }
+
+    /// <summary>A serialized field's value as the inspector shows it (e.g. a private list to fill).</summary>
+    public static T Get<T>(object target, string field)
+    {
+        return (T)Field(target, field).GetValue(target);
+    }
+
+    private static FieldInfo Field(object target, string field)
+    {
+        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
         {
-            FieldInfo info = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            FieldInfo info = t.GetField(field, Fields) ?? t.GetField("<" + field + ">k__BackingField", Fields);
             if (info != null)
             {
-                info.SetValue(owner, value);
-                return;
+                return info;
             }
         }
-        throw new ArgumentException(owner.GetType().Name + " has no field " + field);
+        throw new ArgumentException("No field " + field + " on " + target.GetType());
     }
 
-    /// <summary>A prefab: an object kept under an inactive holder, so that only its instances wake.</summary>
-    public static GameObject Prefab(string name)
+    /// <summary>A component on a new child of the parent (placed first, so nothing wakes under an inactive prefab).</summary>
+    public static T Child<T>(GameObject parent, string name = null) where T : Component
     {
-        if (_assets == null)
+        var child = new GameObject(name ?? typeof(T).Name);
+        child.transform.SetParent(parent.transform, false);
+        return child.AddComponent<T>();
+    }
+
+    /// <summary>
+    /// The entity's representation config (made on first use) with a visual of the given type on a
+    /// child, holding an animator where it has one.
+    /// </summary>
+    public static T Represent<T>(Basic entity) where T : BasicVisual
+    {
+        RepresentationConfig representation = entity.GetComponent<RepresentationConfig>();
+        if (representation == null)
         {
-            _assets = new GameObject("designer assets");
-            _assets.SetActive(false);
+            representation = entity.gameObject.AddComponent<RepresentationConfig>();
+            Set(representation, "_entity", entity);
+            Set(entity, "representationConfig", representation);
         }
-        var prefab = new GameObject(name);
-        prefab.transform.SetParent(_assets.transform, false);
-        return prefab;
+        T visual = Child<T>(entity.gameObject, typeof(T).Name);
+        Set(visual, "representationConfig", representation);
+        if (visual.GetType().GetField("animator", BindingFlags.Instance | BindingFlags.NonPublic) != null)
+        {
+            Set(visual, "animator", visual.gameObject.AddComponent<Animator>());
+        }
+        representation.Representations.Add(visual);
+        return visual;
     }
 
-    /// <summary>A config component on the object, pointing at the entity it configures.</summary>
-    public static T Config<T>(GameObject gameObject, Basic entity) where T : BasicConfig
+    /// <summary>A configuration component beside the entity, pointing at it.</summary>
+    public static T Config<T>(Basic entity) where T : BasicConfig
     {
-        T config = gameObject.AddComponent<T>();
+        T config = entity.gameObject.AddComponent<T>();
         Set(config, "_entity", entity);
         return config;
     }
 
+    /// <summary>An inactive root to build a prefab on; AsPrefab makes it the asset.</summary>
+    private static GameObject PrefabRoot(string name)
+    {
+        var root = new GameObject(name);
+        root.SetActive(false);
+        return root;
+    }
+
+    /// <summary>A main scene with the run designer's content (see RunContent).</summary>
+    public static RunDesign NewRunScene(params Type[] levels)
+    {
+        RunDesign design = null;
+        NewScene(root => design = RunContent(root, levels));
+        return design;
+    }
+
+    /// <summary>
+    /// The designer's part for runs, played on the main root before it wakes (combine it with more in
+    /// one NewScene callback): full content scope, one difficulty, one game cycle, two player
+    /// characters with their selectors and previews, the plasma converter module, a plain happening
+    /// (PlainHappening), two chapters whose main tracks hold levels with the given content kinds
+    /// (LevelContent types, a happening taking the plain one; null: a slot left for the chapter's
+    /// generation to fill with a battle; none given: two happenings), the level and line prefabs,
+    /// the run prefabs (two chapters, battleground, tutorial with its TutorialManager) with one act
+    /// of two chapters and a camp, the loading screen scene, the screen message prefab and the
+    /// difficulty screen.
+    /// </summary>
+    public static RunDesign RunContent(GameObject root, params Type[] levels)
+    {
+        var design = new RunDesign();
+        ScopeManager scope = root.GetComponent<ScopeManager>();
+        Set(scope.GameScopeConfiguration, "ContentScope", ContentScope.Full);
+        Set(scope.GameScopeConfiguration, "UnlockMode", UnlockMode.AllUnlocked);
+        design.Difficulty = ScriptableObject.CreateInstance<DifficultyConfiguration>();
+        design.Difficulty.description = DifficultySettingDescription.normal;
+        design.Difficulty.baseStartingDifficulty = 2;
+        root.GetComponent<DifficultyManager>().DifficultyConfigurations.Add(design.Difficulty);
+        design.Cycle = Child<GameCycle>(root, "cycle");
+        design.Cycle.CycleData = ScriptableObject.CreateInstance<GameCycleData>();
+        design.Cycle.CycleData.SuccessfulRunsToUnlock = 1;
+        root.GetComponent<ProgressionManager>().Cycles.Add(design.Cycle);
+        design.Character1 = PlayerCharacterAsset(root, "character-one");
+        design.Character2 = PlayerCharacterAsset(root, "character-two");
+        PlayerCharacterSelectionManager selection = root.GetComponent<PlayerCharacterSelectionManager>();
+        Set(selection, "_preview1", Preview(root, design.Character1));
+        Set(selection, "_preview2", Preview(root, design.Character2));
+        ModuleAsset("module-effectorplasmaconverter-standard");
+        levels = levels.Length == 0 ? new[] { typeof(LevelContentHappening), typeof(LevelContentHappening) } : levels;
+        GameObject happening = PrefabRoot(PlainHappening);
+        happening.AddComponent<Happening>().Code = PlainHappening;
+        Get<List<GameObject>>(root.GetComponent<LevelContentFactory>(), "happeningPrefabs").Add(happening.AsPrefab());
+        design.Chapters.Add(ChapterAsset(root, "chapter-one", 1, levels));
+        design.Chapters.Add(ChapterAsset(root, "chapter-two", 2, levels));
+        root.GetComponent<LevelFactory>().levelPrefab = LevelPrefab().AsPrefab();
+        GameObject line = PrefabRoot("line");
+        Set(line.AddComponent<LevelConnectionLine>(), "_lineRenderer", line.AddComponent<LineRenderer>());
+        root.GetComponent<WorldGenerationManager>().levelUIConnectionPrefab = line.AsPrefab();
+        RunManager runManager = root.GetComponent<RunManager>();
+        runManager.runPrefabTwoChapters = design.RunPrefab = RunPrefab().AsPrefab();
+        runManager.runPrefabBattleground = RunPrefab().AsPrefab();
+        GameObject tutorial = RunPrefab();
+        tutorial.AddComponent<TutorialManager>();
+        runManager.runPrefabTutorial = tutorial.AsPrefab();
+        GameObject loading = PrefabRoot("LoadingScreen");
+        Set(loading.AddComponent<LoadingScreenController>(), "_fadeCanvasGroup", loading.AddComponent<CanvasGroup>());
+        Set(loading.GetComponent<LoadingScreenController>(), "_loadingScreen", Child<Transform>(loading, "screen").gameObject);
+        UnityEngine.SceneManagement.SceneManager.AddContent("LoadingScreen", loading.AsPrefab());
+        LevelScreen levelScreen = root.GetComponent<ScreenManager>().levelScreen;
+        levelScreen.chapterLayoutGroup = Child<UnityEngine.UI.VerticalLayoutGroup>(levelScreen.gameObject, "chapters");
+        levelScreen.actRiderLayoutGroup = Child<UnityEngine.UI.VerticalLayoutGroup>(levelScreen.gameObject, "act riders");
+        GameObject message = PrefabRoot("screen message");
+        message.AddComponent<MessageUIScreen>();
+        Set(root.GetComponent<MessagingManager>(), "_prefabMessageScreen", message.AsPrefab());
+        DifficultyScreen difficultyScreen = Child<DifficultyScreen>(root, "difficulty screen");
+        Set(difficultyScreen, "_startButton", design.StartButton = Child<UnityEngine.UI.Button>(difficultyScreen.gameObject, "start"));
+        Set(difficultyScreen, "_backButton", Child<UnityEngine.UI.Button>(difficultyScreen.gameObject, "back"));
+        return design;
+    }
+
+    /// <summary>The game started again on the same data folder (a new play session) with the run designer's content, and its first frame.</summary>
+    public static RunDesign RestartRunScene(params Type[] levels)
+    {
+        RunDesign design = null;
+        ProgramHost.Setup(root => design = RunContent(root, levels));
+        Step();
+        return design;
+    }
+
+    /// <summary>
+    /// A designer's run plan resource ("tutorial", "battleground"): the run written with the game's own
+    /// run serialisation, standing on the level with the given unique ID (e.g. "0.1.M.0").
+    /// </summary>
+    public static TextAsset RunPlan(Run run, string currentLevelID)
+    {
+        var plan = (DataObjectRun)run.ToDataObject(new DataObjectRun());
+        plan.world.currentLevelID = currentLevelID;
+        return new TextAsset(plan.Serialize().OuterXml);
+    }
+
+    /// <summary>Clicks the difficulty screen's start, as the player does, and steps until the run has begun and the loading screen is gone.</summary>
+    public static Run StartNewRun(RunDesign design)
+    {
+        design.StartButton.onClick.Invoke();
+        StepUntil(() => BasicManager<RunManager>.instance.currentRun != null && !LoadingScreenShown());
+        return BasicManager<RunManager>.instance.currentRun;
+    }
+
+    /// <summary>Steps frames until the condition holds (at most the given number of frames).</summary>
+    public static void StepUntil(Func<bool> done, int maxFrames = 1200)
+    {
+        for (int i = 0; i < maxFrames && !done(); i++)
+        {
+            Step();
+        }
+    }
+
+    /// <summary>Whether the loading screen's overlay is up.</summary>
+    public static bool LoadingScreenShown()
+    {
+        return LoadingScreenController.Instance != null && Get<GameObject>(LoadingScreenController.Instance, "_loadingScreen").activeSelf;
+    }
+
+    /// <summary>A player character: configuration, data and prefab under Resources, and its selector on the selection screen.</summary>
+    private static PlayerCharacterConfiguration PlayerCharacterAsset(GameObject root, string code)
+    {
+        var configuration = ScriptableObject.CreateInstance<PlayerCharacterConfiguration>();
+        configuration.name = code;
+        var data = new DataObjectPlayerCharacter { code = code };
+        data.sockets.Add(new DataObjectSocketModule { id = 0 });
+        Resources.Add("playercharacters/data/" + code, new TextAsset(data.Serialize().OuterXml));
+        GameObject prefab = PrefabRoot(code);
+        PlayerCharacter character = prefab.AddComponent<PlayerCharacter>();
+        Set(character, "_configuration", configuration);
+        Set(character, "hpConfig", Config<HPConfig>(character));
+        Set(character, "chargeConfig", Config<GravitonChargeConfig>(character));
+        Charge charge = Child<Charge>(prefab, "charge");
+        charge.value = charge.gameObject.AddComponent<ValueObject>();
+        Set(character.ChargeConfig, "charge", charge);
+        Set(character, "_turnSystem", Config<CombatantTurnSystem>(character));
+        Set(character, "_statusEffectBucket", Config<StatusEffectBucket>(character));
+        character.HPConfig.baseMaxHP = prefab.AddComponent<ValueObject>();
+        Set(character.HPConfig.baseMaxHP, "value", 10);
+        character.HPConfig.maxHP = 10;
+        Set(character, "_moduleRack", Rack(prefab, 1));
+        Resources.Add("playercharacters/prefabs/" + code, prefab.AsPrefab());
+        SelectionScreenSelector selector = Child<SelectionScreenSelector>(root, "selector " + code);
+        Set(selector, "_representedCharacter", configuration);
+        Get<List<SelectionScreenSelector>>(root.GetComponent<PlayerCharacterSelectionManager>(), "_characterSelectors").Add(selector);
+        return configuration;
+    }
+
+    /// <summary>A selection screen preview showing the character (left unwoken: only its choice is read).</summary>
+    private static SelectionScreenCharacterPreview Preview(GameObject root, PlayerCharacterConfiguration character)
+    {
+        GameObject holder = new GameObject("preview " + character.name);
+        holder.SetActive(false);
+        holder.transform.SetParent(root.transform, false);
+        SelectionScreenCharacterPreview preview = holder.AddComponent<SelectionScreenCharacterPreview>();
+        preview.Character = character;
+        return preview;
+    }
+
+    /// <summary>A module rack with the given number of sockets on a child of the owner (see the racks section); a player character's allows wiring.</summary>
+    private static ModuleRack Rack(GameObject owner, int sockets)
+    {
+        return Rack("rack", sockets, owner.GetComponent<PlayerCharacter>() != null, owner.GetComponent<IHasModuleRack>() as MonoBehaviour, owner);
+    }
+
+    /// <summary>A module's data, configuration and prefab under Resources by file name.</summary>
+    private static void ModuleAsset(string fileName)
+    {
+        var data = new DataObjectModule { fileName = fileName };
+        Resources.Add("modules/data/" + fileName, new TextAsset(data.Serialize().OuterXml) { name = fileName });
+        var configuration = ScriptableObject.CreateInstance<ModuleConfiguration>();
+        configuration.name = fileName;
+        Resources.Add("modules/configurations/" + fileName, configuration);
+        GameObject prefab = PrefabRoot(fileName);
+        Module module = prefab.AddComponent<Module>();
+        module.Configuration = configuration;
+        Set(module, "_socketPlacement", Config<ModuleSocketPlacement>(module));
+        Set(module, "_representationConfig", Config<RepresentationConfig>(module));
+        Set(module, "_moduleTrading", Config<ModuleTrading>(module));
+        Set(module, "_moduleDurability", Config<ModuleDurability>(module));
+        Set(module, "_statusEffectBucket", Config<StatusEffectBucket>(module));
+        module.modificationConfig = Config<ModuleModificationConfig>(module);
+        module.modificationConfig.modificationValue = prefab.AddComponent<ValueObject>();
+        module.inputJackConfig = Config<ModuleInputJackConfig>(module);
+        module.outputJackConfig = Config<ModuleOutputJackConfig>(module);
+        Resources.Add("modules/prefabs/" + fileName, prefab.AsPrefab());
+    }
+
+    /// <summary>A level with its representation and sounds.</summary>
+    private static GameObject LevelPrefab(GameObject parent = null)
+    {
+        GameObject level = parent == null ? PrefabRoot("level") : Child<Transform>(parent, "level").gameObject;
+        Level component = level.AddComponent<Level>();
+        Represent<LevelUI>(component);
+        Set(component, "soundConfig", level.AddComponent<FMODSoundConfig>());
+        return level;
+    }
+
+    /// <summary>Content of the given kind on the level, each pointing at the other.</summary>
+    private static LevelContent Content(Level level, Type kind)
+    {
+        var content = (LevelContent)level.gameObject.AddComponent(kind);
+        content.Level = level;
+        Set(level, "_content", content);
+        return content;
+    }
+
+    /// <summary>
+    /// A chapter's configuration under Resources (spawning as the given chapter of the full scope) and
+    /// its prefab: camp and last level, and a main track whose slots hold levels with the given content.
+    /// </summary>
+    private static ChapterConfig ChapterAsset(GameObject root, string code, int chapterID, Type[] levels)
+    {
+        var configuration = ScriptableObject.CreateInstance<ChapterConfig>();
+        configuration.name = code;
+        configuration.code = code;
+        configuration.spawnChances.Add(new ChapterSpawnChance { chapter = chapterID, scope = ContentScope.Full, chance = 1 });
+        Resources.Add("chapters/" + code, configuration);
+        GameObject prefab = PrefabRoot(code);
+        Chapter chapter = prefab.AddComponent<Chapter>();
+        chapter.Code = code;
+        chapter.backdrop = new Scene("backdrop-" + code, SceneType.chapterBackdrop);
+        ChapterUILevelScreen chapterUI = Represent<ChapterUILevelScreen>(chapter);
+        chapterUI.layoutGroupMainTrack = Child<UnityEngine.UI.VerticalLayoutGroup>(chapterUI.gameObject, "main track");
+        ChapterLayoutController layout = chapter.layoutController = prefab.AddComponent<ChapterLayoutController>();
+        Set(layout, "chapter", chapter);
+        layout.comingFromCamp = LevelPrefab(prefab).GetComponent<Level>();
+        layout.comingFromCamp.Chapter = chapter;
+        Content(layout.comingFromCamp, typeof(LevelContentReturnFromCamp));
+        layout.LastLevel = LevelPrefab(prefab).GetComponent<Level>();
+        layout.LastLevel.ID = levels.Length;
+        ChapterTrackMain track = layout.mainTrack = Child<ChapterTrackMain>(prefab, "main track");
+        track.chapter = chapter;
+        track.Code = "M";
+        for (int i = 0; i < levels.Length; i++)
+        {
+            ChapterTrackLevelSlotUI slot = Child<ChapterTrackLevelSlotUI>(track.gameObject, "slot " + i);
+            slot.ID = i;
+            slot.chapter = chapter;
+            slot.track = track;
+            track.slots.Add(slot);
+            if (levels[i] == null)
+            {
+                continue;
+            }
+            Level level = slot.level = LevelPrefab(track.gameObject).GetComponent<Level>();
+            level.ID = i;
+            level.Chapter = chapter;
+            level.Track = track;
+            level.LevelSlot = slot;
+            LevelContent content = Content(level, levels[i]);
+            if (content is LevelContentHappening)
+            {
+                content.code = PlainHappening;
+            }
+        }
+        root.GetComponent<ChapterFactory>().chapterPrefabs.Add(prefab.AsPrefab());
+        return configuration;
+    }
+
+    /// <summary>The run prefab: squad, backpack with two sockets, economy, timer, trash bin and a world of one act with two chapters.</summary>
+    private static GameObject RunPrefab()
+    {
+        GameObject prefab = PrefabRoot("run");
+        Run run = prefab.AddComponent<Run>();
+        run.playerSquad = prefab.AddComponent<PlayerSquad>();
+        run.economy = prefab.AddComponent<EconomyManager>();
+        run.timer = prefab.AddComponent<RunTimer>();
+        run.backpack = Child<Backpack>(prefab, "backpack");
+        Set(run.backpack, "_moduleRack", Rack(run.backpack.gameObject, 2));
+        run.trashBin = Rack(prefab, 1);
+        run.camp = Child<Camp>(prefab, "camp");
+        run.worldManager = prefab.AddComponent<WorldManager>();
+        Act act = Child<Act>(prefab, "act");
+        act.ID = 0;
+        act.Code = "act-one";
+        act.chaptersPerAct = 2;
+        act.lockConfig = Config<ActLockConfig>(act);
+        Represent<ActRider>(act);
+        run.worldManager.Acts.Add(act);
+        return prefab;
+    }
+
+    // ---- battles: characters, enemies, abilities ----
+
+    // ---- racks, modules and loot ----
+
     /// <summary>
     /// A module as the designer makes one, held where ModuleFactory loads it (configuration under
     /// modules/configurations, prefab under modules/prefabs, by name): jacks of the given colours,
-    /// an ability without actions, and the drop slots it can be looted for. Give it in NewScene's content.
+    /// an ability without actions, sounds, and the drop slots it can be looted for.
     /// </summary>
     public static ModuleConfiguration HoldModule(string name, JackColor[] inputs, JackColor[] outputs, params ModuleDropSlot[] dropSlots)
     {
         var configuration = ScriptableObject.CreateInstance<ModuleConfiguration>();
         configuration.name = name;
         configuration.DropSlots.AddRange(dropSlots);
-        GameObject prefab = Prefab(name);
+        var prefab = new GameObject(name);
+        prefab.SetActive(false);
         Module module = prefab.AddComponent<Module>();
         module.Configuration = configuration;
-        Set(module, "_moduleSettings", Config<ModuleSettings>(prefab, module));
-        Set(module, "_representationConfig", Config<RepresentationConfig>(prefab, module));
-        Set(module, "_chargeConfig", Config<GravitonChargeConfig>(prefab, module));
         module.fmodSoundConfig = prefab.AddComponent<FMODSoundConfig>();
-        Set(module, "_socketPlacement", Config<ModuleSocketPlacement>(prefab, module));
+        Set(module, "_moduleSettings", Config<ModuleSettings>(module));
+        Set(module, "_representationConfig", Config<RepresentationConfig>(module));
+        Set(module, "_chargeConfig", Config<GravitonChargeConfig>(module));
+        Set(module, "_socketPlacement", Config<ModuleSocketPlacement>(module));
         Set(module.SocketPlacement, "_fMODSoundConfig", module.fmodSoundConfig);
-        Set(module, "_statusEffectBucket", Config<StatusEffectBucket>(prefab, module));
-        Set(module, "_moduleDurability", Config<ModuleDurability>(prefab, module));
-        Set(module, "_moduleTrading", Config<ModuleTrading>(prefab, module));
+        Set(module, "_statusEffectBucket", Config<StatusEffectBucket>(module));
+        Set(module, "_moduleDurability", Config<ModuleDurability>(module));
+        Set(module, "_moduleTrading", Config<ModuleTrading>(module));
         module.ModuleWiring = prefab.AddComponent<ModuleWiring>();
         Set(module.ModuleWiring, "_module", module);
-        module.inputJackConfig = Config<ModuleInputJackConfig>(prefab, module);
-        module.inputJackConfig.inputs = inputs.Select((color, i) => Jack<InputJack, JackPluggingConfigInputJack, InputJackUI>(module, module.inputJackConfig, color, i)).ToList();
-        module.outputJackConfig = Config<ModuleOutputJackConfig>(prefab, module);
-        module.outputJackConfig.outputs = outputs.Select((color, i) => Jack<OutputJack, JackPluggingConfigOutputJack, OutputJackUI>(module, module.outputJackConfig, color, inputs.Length + i)).ToList();
-        var abilityObject = new GameObject("ability");
-        abilityObject.transform.SetParent(prefab.transform, false);
+        module.inputJackConfig = Config<ModuleInputJackConfig>(module);
+        module.inputJackConfig.inputs = inputs.Select((color, i) => Jack<InputJack, JackPluggingConfigInputJack, InputJackUI>(module.inputJackConfig, color, i)).ToList();
+        module.outputJackConfig = Config<ModuleOutputJackConfig>(module);
+        module.outputJackConfig.outputs = outputs.Select((color, i) => Jack<OutputJack, JackPluggingConfigOutputJack, OutputJackUI>(module.outputJackConfig, color, inputs.Length + i)).ToList();
         module.ModuleAbility = prefab.AddComponent<ModuleAbility>();
         Set(module.ModuleAbility, "_module", module);
-        module.ModuleAbility.Ability = abilityObject.AddComponent<Ability>();
-        Set(module.ModuleAbility.Ability, "_abilityCarrier", module);
-        Set(module.ModuleAbility.Ability, "_actionBucket", Config<ActionBucket>(abilityObject, module.ModuleAbility.Ability));
+        Ability ability = module.ModuleAbility.Ability = Child<Ability>(prefab, "ability");
+        Set(ability, "_abilityCarrier", module);
+        Set(ability, "_actionBucket", Config<ActionBucket>(ability));
         Resources.Add("modules/configurations/" + name, configuration);
-        Resources.Add("modules/prefabs/" + name, prefab);
+        Resources.Add("modules/prefabs/" + name, prefab.AsPrefab());
         return configuration;
     }
 
-    private static TJack Jack<TJack, TPlugging, TUI>(Module module, ModuleJackConfig jackConfig, JackColor color, int id) where TJack : Jack where TPlugging : JackPluggingConfig where TUI : JackUI
+    /// <summary>A jack of the module on a child, with its configs and its view (clicked as the player does).</summary>
+    private static TJack Jack<TJack, TPlugging, TUI>(ModuleJackConfig jackConfig, JackColor color, int id) where TJack : Jack where TPlugging : JackPluggingConfig where TUI : JackUI
     {
-        var gameObject = new GameObject(typeof(TJack).Name + " " + id);
-        gameObject.transform.SetParent(module.transform, false);
-        TJack jack = gameObject.AddComponent<TJack>();
+        TJack jack = Child<TJack>(jackConfig.gameObject, typeof(TJack).Name + " " + id);
         jack.ID = id;
         jack.jackConfig = jackConfig;
-        jack.colorConfig = Config<JackColorConfig>(gameObject, jack);
+        jack.colorConfig = Config<JackColorConfig>(jack);
         Set(jack.colorConfig, "color", color);
-        jack.lockConfig = Config<JackLockConfig>(gameObject, jack);
-        jack.pluggingConfig = Config<TPlugging>(gameObject, jack);
-        Set(jack, "_chargeConfig", Config<GravitonChargeConfig>(gameObject, jack));
-        Set(jack, "_statusEffectConfig", Config<StatusEffectBucket>(gameObject, jack));
-        RepresentationConfig representation = Config<RepresentationConfig>(gameObject, jack);
-        Set(jack, "_representationConfig", representation);
-        TUI ui = gameObject.AddComponent<TUI>();
-        ui.representationConfig = representation;
-        Set(ui, "animator", gameObject.AddComponent<Animator>());
-        representation.Representations.Add(ui);
+        jack.lockConfig = Config<JackLockConfig>(jack);
+        jack.pluggingConfig = Config<TPlugging>(jack);
+        Set(jack, "_chargeConfig", Config<GravitonChargeConfig>(jack));
+        Set(jack, "_statusEffectConfig", Config<StatusEffectBucket>(jack));
+        Set(jack, "_representationConfig", Config<RepresentationConfig>(jack));
+        TUI ui = jack.gameObject.AddComponent<TUI>();
+        ui.representationConfig = jack.RepresentationConfig;
+        Set(ui, "animator", jack.gameObject.AddComponent<Animator>());
+        jack.RepresentationConfig.Representations.Add(ui);
         return jack;
     }
 
-    /// <summary>A rack of empty sockets owned by the given owner; a wiring rack spawns wires from its own wire prefab.</summary>
-    public static ModuleRack Rack(string name, int sockets, bool allowsWiring, MonoBehaviour owner = null)
+    /// <summary>
+    /// A rack of empty sockets (each with its view and sounds) owned by the owner, on a child of the
+    /// parent or on its own; its wiring config spawns wires from its own wire prefab when it allows wiring.
+    /// </summary>
+    public static ModuleRack Rack(string name, int sockets, bool allowsWiring, MonoBehaviour owner = null, GameObject parent = null)
     {
-        var gameObject = new GameObject(name);
-        ModuleRack rack = gameObject.AddComponent<ModuleRack>();
+        ModuleRack rack = parent == null ? new GameObject(name).AddComponent<ModuleRack>() : Child<ModuleRack>(parent, name);
         Set(rack, "rackOwner", owner);
-        rack.wiringConfig = gameObject.AddComponent<ModuleRackWiringConfig>();
+        rack.wiringConfig = rack.gameObject.AddComponent<ModuleRackWiringConfig>();
         rack.wiringConfig.moduleRack = rack;
         Set(rack.wiringConfig, "allowsWiring", allowsWiring);
-        GameObject wirePrefab = rack.wiringConfig.wirePrefab = Prefab("wire");
+        var wirePrefab = new GameObject("wire");
+        wirePrefab.SetActive(false);
         Wire wire = wirePrefab.AddComponent<Wire>();
-        Set(wire, "representationConfig", Config<RepresentationConfig>(wirePrefab, wire));
-        Set(wire, "chargeConfig", Config<GravitonChargeConfig>(wirePrefab, wire));
+        Set(wire, "representationConfig", Config<RepresentationConfig>(wire));
+        Set(wire, "chargeConfig", Config<GravitonChargeConfig>(wire));
+        rack.wiringConfig.wirePrefab = wirePrefab.AsPrefab();
         for (int i = 0; i < sockets; i++)
         {
-            var socketObject = new GameObject("socket " + i);
-            socketObject.transform.SetParent(gameObject.transform, false);
-            SocketModule socket = socketObject.AddComponent<SocketModule>();
+            SocketModule socket = Child<SocketModule>(rack.gameObject, "socket " + i);
             socket.ID = i;
             socket.Rack = rack;
             socket.interactivity = new SocketModuleInteractivity();
-            Set(socket, "fMODSoundConfig", socketObject.AddComponent<FMODSoundConfig>());
-            RepresentationConfig representation = Config<RepresentationConfig>(socketObject, socket);
-            Set(socket, "representationConfig", representation);
-            var view = socketObject.AddComponent<SocketModuleRepresentationPhysical>();
-            view.representationConfig = representation;
-            representation.Representations.Add(view);
+            Set(socket, "fMODSoundConfig", socket.gameObject.AddComponent<FMODSoundConfig>());
+            Represent<SocketModuleRepresentationPhysical>(socket);
             rack.Sockets.Add(socket);
         }
         return rack;
@@ -172,10 +498,9 @@ public static class Designer
     /// <summary>A UI button with the given specificity, its Button's click wired to the specificity's Click as the prefab holds it.</summary>
     public static T Button<T>(string name) where T : UIButtonSpecificity
     {
-        var gameObject = new GameObject(name);
-        var button = gameObject.AddComponent<UnityEngine.UI.Button>();
-        UIButton uiButton = gameObject.AddComponent<UIButton>();
-        T specificity = gameObject.AddComponent<T>();
+        var button = new GameObject(name).AddComponent<UnityEngine.UI.Button>();
+        UIButton uiButton = button.gameObject.AddComponent<UIButton>();
+        T specificity = button.gameObject.AddComponent<T>();
         uiButton.button = button;
         uiButton.specificity = specificity;
         Set(specificity, "_uiButton", uiButton);
@@ -197,42 +522,47 @@ public static class Designer
         return button;
     }
 
-    /// <summary>
-    /// Modules of one rarity dropped by the treasure class of the given level (made on the scene's
-    /// TreasureManager if it has none), each with chance 1, as the treasure tables import them.
-    /// </summary>
-    public static TreasureClass Treasure(int level, ModuleRarity rarity, params string[] modules)
+    /// <summary>The world message prefab of the main scene's MessagingManager, so that errors shown on modules and jacks are recorded.</summary>
+    public static void WorldMessages(GameObject root)
     {
-        TreasureManager manager = BasicManager<TreasureManager>.instance;
-        TreasureClass treasureClass = manager.GetTreasureClass(level);
-        if (treasureClass == null)
+        var prefab = new GameObject("world message");
+        prefab.SetActive(false);
+        prefab.AddComponent<MessageUIWorld>();
+        Set(root.GetComponent<MessagingManager>(), "_prefabMessageWorld", prefab.AsPrefab());
+    }
+
+    /// <summary>
+    /// A treasure table of the main scene's TreasureManager: modules of one rarity dropped by the
+    /// treasure class of the given level (made if it has none), each with chance 1.
+    /// </summary>
+    public static void Treasure(GameObject root, int level, ModuleRarity rarity, params string[] modules)
+    {
+        TreasureManager manager = root.GetComponent<TreasureManager>();
+        if (manager.GetTreasureClass(level) == null)
         {
-            treasureClass = ScriptableObject.CreateInstance<TreasureClass>();
+            var treasureClass = ScriptableObject.CreateInstance<TreasureClass>();
             treasureClass.name = "treasure class " + level;
             treasureClass.Level = level;
             manager.TreasureClasses.Add(treasureClass);
         }
-        foreach (string module in modules)
-        {
-            treasureClass.AddModuleDropInformation(new ModuleDropData { moduleData = new DataObjectModule { fileName = module }, rarity = rarity, chance = 1f });
-        }
-        return treasureClass;
+        var table = new DataObjectTreasureClass { id = level };
+        table.moduleDropData.AddRange(modules.Select(m => new ModuleDropData { moduleData = new DataObjectModule { fileName = m }, rarity = rarity, chance = 1f }));
+        Get<List<TextAsset>>(manager, "_treasureDataTables").Add(new TextAsset(JsonUtility.ToJson(table)));
     }
 
     /// <summary>
-    /// The loot selection prefab of the scene's LootFactory: a rack of loot sockets (each barred with
-    /// locks and chains once passed over), its sequence and its animations.
+    /// The loot selection prefab of the main scene's LootFactory: a rack of loot sockets (each barred
+    /// with locks and chains once passed over), its sequence and its animations.
     /// </summary>
-    public static void LootSelectionPrefab(int sockets)
+    public static void LootSelectionPrefab(GameObject root, int sockets)
     {
-        GameObject prefab = Prefab("loot selection");
+        var prefab = new GameObject("loot selection");
+        prefab.SetActive(false);
         LootSelection lootSelection = prefab.AddComponent<LootSelection>();
-        Set(lootSelection, "<RepresentationConfig>k__BackingField", Config<RepresentationConfig>(prefab, lootSelection));
-        Set(lootSelection, "<SoundConfig>k__BackingField", prefab.AddComponent<FMODSoundConfig>());
-        ModuleRack rack = Rack("loot rack", sockets, false, lootSelection);
-        rack.transform.SetParent(prefab.transform, false);
-        Set(lootSelection, "<ModuleRack>k__BackingField", rack);
-        foreach (SocketModule socket in rack.Sockets)
+        Set(lootSelection, "RepresentationConfig", Config<RepresentationConfig>(lootSelection));
+        Set(lootSelection, "SoundConfig", prefab.AddComponent<FMODSoundConfig>());
+        Set(lootSelection, "ModuleRack", Rack("loot rack", sockets, false, lootSelection, prefab));
+        foreach (SocketModule socket in lootSelection.ModuleRack.Sockets)
         {
             var specificity = socket.gameObject.AddComponent<SocketModuleSpecificityLoot>();
             specificity.socket = socket;
@@ -241,47 +571,15 @@ public static class Designer
             var view = socket.gameObject.AddComponent<SocketModuleRepresentationPhysicalSpecificityLoot>();
             view.socketModuleRepresentationPhysical = socket.PhysicalRepresentation();
             socket.PhysicalRepresentation().specificity = view;
-            var chains = new GameObject("locks and chains");
-            chains.transform.SetParent(socket.transform, false);
-            Set(view, "<LocksAndChains>k__BackingField", chains.AddComponent<Canvas>());
+            Set(view, "LocksAndChains", Child<Canvas>(socket.gameObject, "locks and chains"));
             view.LocksAndChains.enabled = false;
         }
-        var sequenceObject = new GameObject("loot sequence");
-        sequenceObject.transform.SetParent(prefab.transform, false);
-        LootSelectionSequence sequence = sequenceObject.AddComponent<LootSelectionSequence>();
+        LootSelectionSequence sequence = Child<LootSelectionSequence>(prefab, "loot sequence");
         sequence.LootSelection = lootSelection;
-        Set(lootSelection, "<LootSequence>k__BackingField", sequence);
+        Set(lootSelection, "LootSequence", sequence);
         lootSelection.Animations = prefab.AddComponent<LootSelectionAnimations>();
         Set(lootSelection.Animations, "_lootSelection", lootSelection);
-        Set(BasicManager<LootFactory>.instance, "lootSelectionPrefab", prefab);
-    }
-
-    /// <summary>
-    /// The least of a run that modules and loot need, made current on the RunManager: its economy
-    /// with the given plasma, an empty squad, a backpack rack and a trash bin. It is not saved.
-    /// </summary>
-    public static Run MinimalRun(int plasma, int backpackSockets)
-    {
-        var gameObject = new GameObject("run");
-        Run run = gameObject.AddComponent<Run>();
-        run.cannotBeSaved = true;
-        run.economy = gameObject.AddComponent<EconomyManager>();
-        run.economy.Plasma = plasma;
-        run.playerSquad = gameObject.AddComponent<PlayerSquad>();
-        run.backpack = new GameObject("backpack").AddComponent<Backpack>();
-        run.backpack.transform.SetParent(gameObject.transform, false);
-        Set(run.backpack, "_moduleRack", Rack("backpack rack", backpackSockets, false, run.backpack));
-        run.trashBin = Rack("trash bin", 1, false);
-        BasicManager<RunManager>.instance.currentRun = run;
-        return run;
-    }
-
-    /// <summary>The world message prefab of the scene's MessagingManager, so that errors shown on modules and jacks are recorded.</summary>
-    public static void WorldMessages()
-    {
-        GameObject prefab = Prefab("world message");
-        prefab.AddComponent<MessageUIWorld>();
-        Set(BasicManager<MessagingManager>.instance, "_prefabMessageWorld", prefab);
+        Set(root.GetComponent<LootFactory>(), "lootSelectionPrefab", prefab.AsPrefab());
     }
 
     // ---- store, camp, happenings and unlocks ----

@@ -12,19 +12,22 @@ public class LootSelectionTests
     [Fact]
     public void SilverLootOffersUncommonModulesOfTheClass_PickOnce_RerollCostsAndRises_SkipPays()
     {
-        Designer.NewScene(() =>
+        Designer.RunDesign design = null;
+        Designer.NewScene(root =>
         {
+            design = Designer.RunContent(root);
             foreach (string module in Offered.Append("module-common").Append("module-next"))
             {
                 Designer.HoldModule(module, new JackColor[0], new[] { JackColor.red }, ModuleDropSlot.source, ModuleDropSlot.passthrough, ModuleDropSlot.output);
             }
+            Designer.WorldMessages(root);
+            Designer.LootSelectionPrefab(root, 3);
+            Designer.Treasure(root, 4, ModuleRarity.uncommon, Offered);
+            Designer.Treasure(root, 4, ModuleRarity.common, "module-common");
+            Designer.Treasure(root, 5, ModuleRarity.uncommon, "module-next");
         });
-        Designer.WorldMessages();
-        Designer.LootSelectionPrefab(3);
-        Designer.Treasure(4, ModuleRarity.uncommon, Offered);
-        Designer.Treasure(4, ModuleRarity.common, "module-common");
-        Designer.Treasure(5, ModuleRarity.uncommon, "module-next");
-        Run run = Designer.MinimalRun(5, 4);
+        Run run = Designer.StartNewRun(design);
+        run.economy.Plasma = 5;
 
         LootSelection selection = Loot();
         Assert.All(selection.LootData.ModuleData, m => Assert.Contains(m.fileName, Offered));
@@ -45,13 +48,14 @@ public class LootSelectionTests
         Module other = selection.LootModules.Last(m => m);
         Assert.True(controller.TryBeginRepositionOperation(picked));
         Designer.Step();
-        Assert.Contains(picked, run.backpack.ModuleRack.Modules);
+        var focused = (PlayerCharacter)ModularScreen.instance.focusConfig.Focusing;
+        Assert.Contains(picked, focused.ModuleRack.Modules);
         Assert.True(picked.ModuleTrading.BelongsToPlayer);
         Assert.False(controller.TryBeginRepositionOperation(other));
         Designer.Step();
         Assert.Contains(other, selection.LootModules);
         Assert.Contains(BasicManager<MessagingManager>.instance.Messages, m => m.Code == "error-nomorelootpicks");
-        Assert.Single(run.backpack.ModuleRack.Modules);
+        Assert.Single(run.playerSquad.Modules(), m => m.Configuration.name != "module-effectorplasmaconverter-standard");
         selection.Continue();
         Designer.Step(5);
 

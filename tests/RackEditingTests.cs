@@ -12,12 +12,12 @@ public class RackEditingTests
     public void JackClicksWireMatchingColours_RepositionMovesAndSwaps_TrashAndUnplugButtons()
     {
         ModuleConfiguration source = null, sink = null;
-        Designer.NewScene(() =>
+        Designer.NewScene(root =>
         {
             source = Designer.HoldModule("module-source", new JackColor[0], new[] { JackColor.red, JackColor.green });
             sink = Designer.HoldModule("module-sink", new[] { JackColor.red, JackColor.blue }, new JackColor[0]);
+            Designer.WorldMessages(root);
         });
-        Designer.WorldMessages();
         ModuleRack rack = Designer.Rack("rack", 2, true);
         ModuleRack otherRack = Designer.Rack("other rack", 1, true);
         ModuleRack trashBin = Designer.Rack("trash bin", 1, false);
