@@ -45,16 +45,12 @@ public static class ProgramHost
 
     /// <summary>
     /// As the engine's entering play mode does, once more in the same process (tests): what an earlier
-    /// Setup left is destroyed, the objects held under Resources are let go, and the managers' static
-    /// instances are forgotten.
+    /// Setup, or a test built without one, left is destroyed, the objects held under Resources are let
+    /// go, and the managers' static instances are forgotten.
     /// </summary>
     private static void NewPlaySession()
     {
         Application.QuitRequested = false;
-        if (_root == null)
-        {
-            return;
-        }
         foreach (GameObject gameObject in UnityEngine.Object.FindObjectsOfType<GameObject>(true).Where(g => g.transform.parent == null))
         {
             UnityEngine.Object.DestroyImmediate(gameObject);
