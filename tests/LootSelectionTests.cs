@@ -3,7 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The loot after a battle: the modules offered for a grade, picking one, rerolling and skipping.
+/// The loot after a battle in a new run: the modules offered for a grade, picking one (into the
+/// focused character's rack while it has room, as the game places it), rerolling and skipping.
 /// </summary>
 public class LootSelectionTests
 {
@@ -84,10 +85,7 @@ public class LootSelectionTests
         System.Action onOffered = () => offered = true;
         selection.LootModulesInstantiated += onOffered;
         action();
-        for (int frame = 0; frame < 200 && !offered; frame++)
-        {
-            Designer.Step();
-        }
+        Designer.StepUntil(() => offered, 200);
         selection.LootModulesInstantiated -= onOffered;
         Assert.True(offered);
     }
