@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -284,19 +285,10 @@ public static class Designer
         return preview;
     }
 
-    /// <summary>A module rack with the given number of sockets on a child of the owner.</summary>
+    /// <summary>A module rack with the given number of sockets on a child of the owner (see the racks section); a player character's allows wiring.</summary>
     private static ModuleRack Rack(GameObject owner, int sockets)
     {
-        ModuleRack rack = Child<ModuleRack>(owner, "rack");
-        for (int i = 0; i < sockets; i++)
-        {
-            SocketModule socket = Child<SocketModule>(rack.gameObject, "socket " + i);
-            socket.ID = i;
-            socket.Rack = rack;
-            Set(socket, "representationConfig", Config<RepresentationConfig>(socket));
-            rack.Sockets.Add(socket);
-        }
-        return rack;
+        return Rack("rack", sockets, owner.GetComponent<PlayerCharacter>() != null, owner.GetComponent<IHasModuleRack>() as MonoBehaviour, owner);
     }
 
     /// <summary>A module's data, configuration and prefab under Resources by file name.</summary>
@@ -721,6 +713,182 @@ public static class Designer
     }
 
     // ---- racks, modules and loot ----
+
+    /// <summary>
+    /// A module as the designer makes one, held where ModuleFactory loads it (configuration under
+    /// modules/configurations, prefab under modules/prefabs, by name): jacks of the given colours,
+    /// an ability without actions, sounds, and the drop slots it can be looted for.
+    /// </summary>
+    public static ModuleConfiguration HoldModule(string name, JackColor[] inputs, JackColor[] outputs, params ModuleDropSlot[] dropSlots)
+    {
+        var configuration = ScriptableObject.CreateInstance<ModuleConfiguration>();
+        configuration.name = name;
+        configuration.DropSlots.AddRange(dropSlots);
+        var prefab = new GameObject(name);
+        prefab.SetActive(false);
+        Module module = prefab.AddComponent<Module>();
+        module.Configuration = configuration;
+        module.fmodSoundConfig = prefab.AddComponent<FMODSoundConfig>();
+        Set(module, "_moduleSettings", Config<ModuleSettings>(module));
+        Set(module, "_representationConfig", Config<RepresentationConfig>(module));
+        Set(module, "_chargeConfig", Config<GravitonChargeConfig>(module));
+        Set(module, "_socketPlacement", Config<ModuleSocketPlacement>(module));
+        Set(module.SocketPlacement, "_fMODSoundConfig", module.fmodSoundConfig);
+        Set(module, "_statusEffectBucket", Config<StatusEffectBucket>(module));
+        Set(module, "_moduleDurability", Config<ModuleDurability>(module));
+        Set(module, "_moduleTrading", Config<ModuleTrading>(module));
+        module.ModuleWiring = prefab.AddComponent<ModuleWiring>();
+        Set(module.ModuleWiring, "_module", module);
+        module.inputJackConfig = Config<ModuleInputJackConfig>(module);
+        module.inputJackConfig.inputs = inputs.Select((color, i) => Jack<InputJack, JackPluggingConfigInputJack, InputJackUI>(module.inputJackConfig, color, i)).ToList();
+        module.outputJackConfig = Config<ModuleOutputJackConfig>(module);
+        module.outputJackConfig.outputs = outputs.Select((color, i) => Jack<OutputJack, JackPluggingConfigOutputJack, OutputJackUI>(module.outputJackConfig, color, inputs.Length + i)).ToList();
+        module.ModuleAbility = prefab.AddComponent<ModuleAbility>();
+        Set(module.ModuleAbility, "_module", module);
+        Ability ability = module.ModuleAbility.Ability = Child<Ability>(prefab, "ability");
+        Set(ability, "_abilityCarrier", module);
+        Set(ability, "_actionBucket", Config<ActionBucket>(ability));
+        Resources.Add("modules/configurations/" + name, configuration);
+        Resources.Add("modules/prefabs/" + name, prefab.AsPrefab());
+        return configuration;
+    }
+
+    /// <summary>A jack of the module on a child, with its configs and its view (clicked as the player does).</summary>
+    private static TJack Jack<TJack, TPlugging, TUI>(ModuleJackConfig jackConfig, JackColor color, int id) where TJack : Jack where TPlugging : JackPluggingConfig where TUI : JackUI
+    {
+        TJack jack = Child<TJack>(jackConfig.gameObject, typeof(TJack).Name + " " + id);
+        jack.ID = id;
+        jack.jackConfig = jackConfig;
+        jack.colorConfig = Config<JackColorConfig>(jack);
+        Set(jack.colorConfig, "color", color);
+        jack.lockConfig = Config<JackLockConfig>(jack);
+        jack.pluggingConfig = Config<TPlugging>(jack);
+        Set(jack, "_chargeConfig", Config<GravitonChargeConfig>(jack));
+        Set(jack, "_statusEffectConfig", Config<StatusEffectBucket>(jack));
+        Set(jack, "_representationConfig", Config<RepresentationConfig>(jack));
+        TUI ui = jack.gameObject.AddComponent<TUI>();
+        ui.representationConfig = jack.RepresentationConfig;
+        Set(ui, "animator", jack.gameObject.AddComponent<Animator>());
+        jack.RepresentationConfig.Representations.Add(ui);
+        return jack;
+    }
+
+    /// <summary>
+    /// A rack of empty sockets (each with its view and sounds) owned by the owner, on a child of the
+    /// parent or on its own; its wiring config spawns wires from its own wire prefab when it allows wiring.
+    /// </summary>
+    public static ModuleRack Rack(string name, int sockets, bool allowsWiring, MonoBehaviour owner = null, GameObject parent = null)
+    {
+        ModuleRack rack = parent == null ? new GameObject(name).AddComponent<ModuleRack>() : Child<ModuleRack>(parent, name);
+        Set(rack, "rackOwner", owner);
+        rack.wiringConfig = rack.gameObject.AddComponent<ModuleRackWiringConfig>();
+        rack.wiringConfig.moduleRack = rack;
+        Set(rack.wiringConfig, "allowsWiring", allowsWiring);
+        var wirePrefab = new GameObject("wire");
+        wirePrefab.SetActive(false);
+        Wire wire = wirePrefab.AddComponent<Wire>();
+        Set(wire, "representationConfig", Config<RepresentationConfig>(wire));
+        Set(wire, "chargeConfig", Config<GravitonChargeConfig>(wire));
+        rack.wiringConfig.wirePrefab = wirePrefab.AsPrefab();
+        for (int i = 0; i < sockets; i++)
+        {
+            SocketModule socket = Child<SocketModule>(rack.gameObject, "socket " + i);
+            socket.ID = i;
+            socket.Rack = rack;
+            socket.interactivity = new SocketModuleInteractivity();
+            Set(socket, "fMODSoundConfig", socket.gameObject.AddComponent<FMODSoundConfig>());
+            Represent<SocketModuleRepresentationPhysical>(socket);
+            rack.Sockets.Add(socket);
+        }
+        return rack;
+    }
+
+    /// <summary>A UI button with the given specificity, its Button's click wired to the specificity's Click as the prefab holds it.</summary>
+    public static T Button<T>(string name) where T : UIButtonSpecificity
+    {
+        var button = new GameObject(name).AddComponent<UnityEngine.UI.Button>();
+        UIButton uiButton = button.gameObject.AddComponent<UIButton>();
+        T specificity = button.gameObject.AddComponent<T>();
+        uiButton.button = button;
+        uiButton.specificity = specificity;
+        Set(specificity, "_uiButton", uiButton);
+        button.onClick.AddListener(specificity.Click);
+        return specificity;
+    }
+
+    /// <summary>
+    /// The unplug button of a player character's rack view. The view (on the rack) is left disabled:
+    /// its own start wants the player character, and the button only reads the rack from it.
+    /// </summary>
+    public static ModularScreenUnplugRackButton UnplugButton(ModuleRack rack)
+    {
+        var view = rack.gameObject.AddComponent<ModuleRackPhysicalRepresentationPlayerCharacter>();
+        view.enabled = false;
+        Set(view, "moduleRack", rack);
+        ModularScreenUnplugRackButton button = Button<ModularScreenUnplugRackButton>("unplug button");
+        Set(button, "_moduleRackPhysicalRepresentationPlayerCharacter", view);
+        return button;
+    }
+
+    /// <summary>The world message prefab of the main scene's MessagingManager, so that errors shown on modules and jacks are recorded.</summary>
+    public static void WorldMessages(GameObject root)
+    {
+        var prefab = new GameObject("world message");
+        prefab.SetActive(false);
+        prefab.AddComponent<MessageUIWorld>();
+        Set(root.GetComponent<MessagingManager>(), "_prefabMessageWorld", prefab.AsPrefab());
+    }
+
+    /// <summary>
+    /// A treasure table of the main scene's TreasureManager: modules of one rarity dropped by the
+    /// treasure class of the given level (made if it has none), each with chance 1.
+    /// </summary>
+    public static void Treasure(GameObject root, int level, ModuleRarity rarity, params string[] modules)
+    {
+        TreasureManager manager = root.GetComponent<TreasureManager>();
+        if (manager.GetTreasureClass(level) == null)
+        {
+            var treasureClass = ScriptableObject.CreateInstance<TreasureClass>();
+            treasureClass.name = "treasure class " + level;
+            treasureClass.Level = level;
+            manager.TreasureClasses.Add(treasureClass);
+        }
+        var table = new DataObjectTreasureClass { id = level };
+        table.moduleDropData.AddRange(modules.Select(m => new ModuleDropData { moduleData = new DataObjectModule { fileName = m }, rarity = rarity, chance = 1f }));
+        Get<List<TextAsset>>(manager, "_treasureDataTables").Add(new TextAsset(JsonUtility.ToJson(table)));
+    }
+
+    /// <summary>
+    /// The loot selection prefab of the main scene's LootFactory: a rack of loot sockets (each barred
+    /// with locks and chains once passed over), its sequence and its animations.
+    /// </summary>
+    public static void LootSelectionPrefab(GameObject root, int sockets)
+    {
+        var prefab = new GameObject("loot selection");
+        prefab.SetActive(false);
+        LootSelection lootSelection = prefab.AddComponent<LootSelection>();
+        Set(lootSelection, "RepresentationConfig", Config<RepresentationConfig>(lootSelection));
+        Set(lootSelection, "SoundConfig", prefab.AddComponent<FMODSoundConfig>());
+        Set(lootSelection, "ModuleRack", Rack("loot rack", sockets, false, lootSelection, prefab));
+        foreach (SocketModule socket in lootSelection.ModuleRack.Sockets)
+        {
+            var specificity = socket.gameObject.AddComponent<SocketModuleSpecificityLoot>();
+            specificity.socket = socket;
+            specificity.LootSelection = lootSelection;
+            Set(socket, "_specificity", specificity);
+            var view = socket.gameObject.AddComponent<SocketModuleRepresentationPhysicalSpecificityLoot>();
+            view.socketModuleRepresentationPhysical = socket.PhysicalRepresentation();
+            socket.PhysicalRepresentation().specificity = view;
+            Set(view, "LocksAndChains", Child<Canvas>(socket.gameObject, "locks and chains"));
+            view.LocksAndChains.enabled = false;
+        }
+        LootSelectionSequence sequence = Child<LootSelectionSequence>(prefab, "loot sequence");
+        sequence.LootSelection = lootSelection;
+        Set(lootSelection, "LootSequence", sequence);
+        lootSelection.Animations = prefab.AddComponent<LootSelectionAnimations>();
+        Set(lootSelection.Animations, "_lootSelection", lootSelection);
+        Set(root.GetComponent<LootFactory>(), "lootSelectionPrefab", prefab.AsPrefab());
+    }
 
     // ---- store, camp, happenings and unlocks ----
 
