@@ -16,6 +16,11 @@ namespace FMOD.Studio
         {
             _volume[0] = volume;
         }
+
+        public void getVolume(out float volume)
+        {
+            volume = _volume[0];
+        }
     }
 
     public struct EventInstance
