@@ -127,6 +127,13 @@ public static class Designer
         uiButton.button.OnPointerClick(new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left });
     }
 
+    /// <summary>The data collection toggle (the analytics manager's), whose change the designer hands to the manager.</summary>
+    public static Toggle AnalyticsToggle()
+    {
+        AnalyticsManager.instance.toggle.onValueChanged.AddListener(AnalyticsManager.instance.ToggleAnalyticsTransmission);
+        return AnalyticsManager.instance.toggle;
+    }
+
     /// <summary>A game cycle of the progression, held by the progression manager, needing the given successful runs.</summary>
     public static GameCycle Cycle(float successfulRunsToUnlock)
     {
