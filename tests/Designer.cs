@@ -127,6 +127,23 @@ public static class Designer
         uiButton.button.OnPointerClick(new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left });
     }
 
+    /// <summary>The feedback form on the left feedback screen: text and email fields, cancel and submit, and the status panel with continue.</summary>
+    public static (TMP_InputField text, UIButton submit) FeedbackForm()
+    {
+        FeedbackScreenLeft form = Control<FeedbackScreenLeft>(ScreenCanvas(BasicManager<ScreenManager>.instance.FeedbackLeft), "FeedbackForm");
+        Transform formPanel = Control<RectTransform>(form.transform, "FormPanel");
+        Transform statusPanel = Control<RectTransform>(form.transform, "StatusPanel");
+        SetSerialized(form, "_formPanel", formPanel.gameObject);
+        SetSerialized(form, "_textInput", Control<TMP_InputField>(formPanel, "Text"));
+        SetSerialized(form, "_emailInput", Control<TMP_InputField>(formPanel, "Email"));
+        SetSerialized(form, "_cancelButton", UIButton(formPanel, "Cancel"));
+        SetSerialized(form, "_submitButton", UIButton(formPanel, "Submit"));
+        SetSerialized(form, "_statusPanel", statusPanel.gameObject);
+        SetSerialized(form, "_statusLocalizedDisplay", Control<LocalizedDisplay>(statusPanel, "Status"));
+        SetSerialized(form, "_continueButton", UIButton(statusPanel, "Continue"));
+        return (formPanel.Find("Text").GetComponent<TMP_InputField>(), formPanel.Find("Submit").GetComponent<UIButton>());
+    }
+
     /// <summary>The data collection toggle (the analytics manager's), whose change the designer hands to the manager.</summary>
     public static Toggle AnalyticsToggle()
     {
