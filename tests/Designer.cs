@@ -378,27 +378,6 @@ public static class Designer
 
     // ---- settings, console, services and screens ----
 
-    /// <summary>Sets a serialized field, or the field behind a [field: SerializeField] property, as the inspector does.</summary>
-    public static T SetSerialized<T>(T target, string name, object value)
-    {
-        SerializedField(target, name).SetValue(target, value);
-        return target;
-    }
-
-    private static FieldInfo SerializedField(object target, string name)
-    {
-        const BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo field = t.GetField(name, any) ?? t.GetField("<" + name + ">k__BackingField", any);
-            if (field != null)
-            {
-                return field;
-            }
-        }
-        throw new MissingFieldException(target.GetType().Name, name);
-    }
-
     /// <summary>
     /// An input action in a map of the scene's input asset (Global unless given; enabled as its map is), routed by
     /// an InputRouter to the button action in the owner's serialized field, as the designer binds a key; give it
@@ -406,49 +385,41 @@ public static class Designer
     /// </summary>
     public static InputAction Bind(object owner, string field, InputActionMap map = null)
     {
-        var button = (InputActionButton)SerializedField(owner, field).GetValue(owner);
         InputAction action = (map ?? BasicManager<InputManager>.instance.GlobalActionMap).AddAction(field, InputActionType.Button);
         action.Enable();
         var routerObject = new GameObject("InputRouter " + field);
         routerObject.SetActive(false);
         InputRouter router = routerObject.AddComponent<InputRouter>();
-        var pairs = (IList)SerializedField(router, "_inputActionButtonPairs").GetValue(router);
+        var pairs = Get<IList>(router, "_inputActionButtonPairs");
         object pair = Activator.CreateInstance(pairs.GetType().GetGenericArguments()[0], true);
-        SetSerialized(pair, "InputActionReference", InputActionReference.Create(action));
-        SetSerialized(pair, "InputActionButton", button);
+        Set(pair, "InputActionReference", InputActionReference.Create(action));
+        Set(pair, "InputActionButton", Get<InputActionButton>(owner, field));
         pairs.Add(pair);
         routerObject.SetActive(true);
         return action;
     }
 
     /// <summary>The canvas of a screen half, shown with the half, to hold its controls (hidden while they are built).</summary>
-    public static Transform ScreenCanvas(ScreenHalf half)
+    public static GameObject ScreenCanvas(ScreenHalf half)
     {
         var canvas = new GameObject(half.name + " canvas");
         canvas.SetActive(false);
         canvas.transform.SetParent(half.transform, false);
         half.screenHalfCanvas = canvas.AddComponent<ScreenHalfCanvas>();
-        return canvas.transform;
-    }
-
-    /// <summary>A child object holding the given control.</summary>
-    public static T Control<T>(Transform parent, string name) where T : Component
-    {
-        var control = new GameObject(name);
-        control.transform.SetParent(parent, false);
-        return control.AddComponent<T>();
+        return canvas;
     }
 
     /// <summary>A UI button with its sound config; with a specificity, the button's onClick calls the specificity's Click.</summary>
-    public static UIButton UIButton(Transform parent, string name, Type specificity = null)
+    public static UIButton UIButton(GameObject parent, string name, Type specificity = null)
     {
-        Button button = Control<Button>(parent, name);
+        Button button = Child<Button>(parent, name);
         UIButton uiButton = button.gameObject.AddComponent<UIButton>();
         uiButton.button = button;
-        SetSerialized(uiButton, "fMODSoundConfig", button.gameObject.AddComponent<FMODSoundConfig>());
+        Set(uiButton, "fMODSoundConfig", button.gameObject.AddComponent<FMODSoundConfig>());
         if (specificity != null)
         {
-            uiButton.specificity = SetSerialized((UIButtonSpecificity)button.gameObject.AddComponent(specificity), "_uiButton", uiButton);
+            uiButton.specificity = (UIButtonSpecificity)button.gameObject.AddComponent(specificity);
+            Set(uiButton.specificity, "_uiButton", uiButton);
             button.onClick.AddListener(uiButton.specificity.Click);
         }
         return uiButton;
@@ -463,18 +434,20 @@ public static class Designer
     /// <summary>The feedback form on the left feedback screen: text and email fields, cancel and submit, and the status panel with continue.</summary>
     public static (TMP_InputField text, UIButton submit) FeedbackForm()
     {
-        FeedbackScreenLeft form = Control<FeedbackScreenLeft>(ScreenCanvas(BasicManager<ScreenManager>.instance.FeedbackLeft), "FeedbackForm");
-        Transform formPanel = Control<RectTransform>(form.transform, "FormPanel");
-        Transform statusPanel = Control<RectTransform>(form.transform, "StatusPanel");
-        SetSerialized(form, "_formPanel", formPanel.gameObject);
-        SetSerialized(form, "_textInput", Control<TMP_InputField>(formPanel, "Text"));
-        SetSerialized(form, "_emailInput", Control<TMP_InputField>(formPanel, "Email"));
-        SetSerialized(form, "_cancelButton", UIButton(formPanel, "Cancel"));
-        SetSerialized(form, "_submitButton", UIButton(formPanel, "Submit"));
-        SetSerialized(form, "_statusPanel", statusPanel.gameObject);
-        SetSerialized(form, "_statusLocalizedDisplay", Control<LocalizedDisplay>(statusPanel, "Status"));
-        SetSerialized(form, "_continueButton", UIButton(statusPanel, "Continue"));
-        return (formPanel.Find("Text").GetComponent<TMP_InputField>(), formPanel.Find("Submit").GetComponent<UIButton>());
+        FeedbackScreenLeft form = Child<FeedbackScreenLeft>(ScreenCanvas(BasicManager<ScreenManager>.instance.FeedbackLeft), "FeedbackForm");
+        GameObject formPanel = Child<RectTransform>(form.gameObject, "FormPanel").gameObject;
+        GameObject statusPanel = Child<RectTransform>(form.gameObject, "StatusPanel").gameObject;
+        var text = Child<TMP_InputField>(formPanel, "Text");
+        UIButton submit = UIButton(formPanel, "Submit");
+        Set(form, "_formPanel", formPanel);
+        Set(form, "_textInput", text);
+        Set(form, "_emailInput", Child<TMP_InputField>(formPanel, "Email"));
+        Set(form, "_cancelButton", UIButton(formPanel, "Cancel"));
+        Set(form, "_submitButton", submit);
+        Set(form, "_statusPanel", statusPanel);
+        Set(form, "_statusLocalizedDisplay", Child<LocalizedDisplay>(statusPanel, "Status"));
+        Set(form, "_continueButton", UIButton(statusPanel, "Continue"));
+        return (text, submit);
     }
 
     /// <summary>The data collection toggle (the analytics manager's), whose change the designer hands to the manager.</summary>
@@ -484,16 +457,6 @@ public static class Designer
         return AnalyticsManager.instance.toggle;
     }
 
-    /// <summary>A game cycle of the progression, held by the progression manager, needing the given successful runs.</summary>
-    public static GameCycle Cycle(float successfulRunsToUnlock)
-    {
-        GameCycle cycle = Control<GameCycle>(BasicManager<ProgressionManager>.instance.transform, "Cycle");
-        cycle.CycleData = ScriptableObject.CreateInstance<GameCycleData>();
-        cycle.CycleData.SuccessfulRunsToUnlock = successfulRunsToUnlock;
-        BasicManager<ProgressionManager>.instance.Cycles.Add(cycle);
-        return cycle;
-    }
-
     /// <summary>
     /// The settings screen's controls: the settings menu (game, data and Twitch riders, its buttons, toggles and
     /// fields; clear data in the data segment, quit run as the exit run button), the music volume slider (bus
@@ -501,34 +464,39 @@ public static class Designer
     /// </summary>
     public static (Slider music, Slider speed, Toggle colourBlind, UIButton clearData, UIButton quitRun) SettingsControls()
     {
-        Transform canvas = ScreenCanvas(BasicManager<ScreenManager>.instance.settingsScreen);
-        SettingsMenu menu = Control<SettingsMenu>(canvas, "SettingsMenu");
+        GameObject canvas = ScreenCanvas(BasicManager<ScreenManager>.instance.settingsScreen);
+        SettingsMenu menu = Child<SettingsMenu>(canvas, "SettingsMenu");
         foreach (string rider in new[] { "GameSettings", "DataSettings", "TwitchSettings" })
         {
-            UIButton riderButton = UIButton(menu.transform, rider, typeof(SettingsMenuRider));
-            SetSerialized(riderButton.specificity, "_settingsMenu", menu);
-            SetSerialized(riderButton.specificity, "_facePlace", Control<Image>(riderButton.transform, "FacePlate"));
-            SetSerialized(riderButton.gameObject.AddComponent<SelectableUI>(), "_runtimeSet", BasicManager<InputManager>.instance.GameInputController.SelectionRuntimeSet);
-            SetSerialized(menu, "_rider" + rider, riderButton.specificity);
+            UIButton riderButton = UIButton(menu.gameObject, rider, typeof(SettingsMenuRider));
+            Set(riderButton.specificity, "_settingsMenu", menu);
+            Set(riderButton.specificity, "_facePlace", Child<Image>(riderButton.gameObject, "FacePlate"));
+            Set(riderButton.gameObject.AddComponent<SelectableUI>(), "_runtimeSet", BasicManager<InputManager>.instance.GameInputController.SelectionRuntimeSet);
+            Set(menu, "_rider" + rider, riderButton.specificity);
         }
-        Transform clearDataSegment = Control<RectTransform>(menu.transform, "ClearDataSegment");
-        SetSerialized(menu, "_clearDataSegment", clearDataSegment.gameObject);
-        SetSerialized(menu, "_dataCollectionSegment", Control<RectTransform>(menu.transform, "DataCollectionSegment").gameObject);
-        SetSerialized(menu, "_closeButton", UIButton(menu.transform, "Close"));
-        SetSerialized(menu, "_exitRunButton", UIButton(menu.transform, "QuitRun", typeof(UIButtonSpecificitySettingsQuitRun)));
-        SetSerialized(menu, "_abandonRunButton", UIButton(menu.transform, "AbandonRun", typeof(UIButtonSpecificitySettingsAbandonRun)));
-        foreach (string toggle in new[] { "_fullScreenToggle", "_colorBlindModeToggle", "_fullControlToggle", "_twitchToggle" })
+        GameObject clearDataSegment = Child<RectTransform>(menu.gameObject, "ClearDataSegment").gameObject;
+        UIButton quitRun = UIButton(menu.gameObject, "QuitRun", typeof(UIButtonSpecificitySettingsQuitRun));
+        var colourBlind = Child<Toggle>(menu.gameObject, "ColourBlindMode");
+        Set(menu, "_clearDataSegment", clearDataSegment);
+        Set(menu, "_dataCollectionSegment", Child<RectTransform>(menu.gameObject, "DataCollectionSegment").gameObject);
+        Set(menu, "_closeButton", UIButton(menu.gameObject, "Close"));
+        Set(menu, "_exitRunButton", quitRun);
+        Set(menu, "_abandonRunButton", UIButton(menu.gameObject, "AbandonRun", typeof(UIButtonSpecificitySettingsAbandonRun)));
+        Set(menu, "_colorBlindModeToggle", colourBlind);
+        foreach (string toggle in new[] { "_fullScreenToggle", "_fullControlToggle", "_twitchToggle" })
         {
-            SetSerialized(menu, toggle, Control<Toggle>(menu.transform, toggle));
+            Set(menu, toggle, Child<Toggle>(menu.gameObject, toggle));
         }
-        SetSerialized(menu, "_twitchChannelNameInputField", Control<TMP_InputField>(menu.transform, "TwitchChannelName"));
-        SetSerialized(menu, "_twitchChannelTokenInputField", Control<TMP_InputField>(menu.transform, "TwitchChannelToken"));
-        Slider music = Control<Slider>(canvas, "MusicVolume");
-        SetSerialized(SetSerialized(SetSerialized(music.gameObject.AddComponent<VolumeSlider>(), "_slider", music), "_busName", "bus:/Music"), "_playerPrefsKey", "MusicVolume");
-        Slider speed = Control<Slider>(canvas, "GameSpeed");
+        Set(menu, "_twitchChannelNameInputField", Child<TMP_InputField>(menu.gameObject, "TwitchChannelName"));
+        Set(menu, "_twitchChannelTokenInputField", Child<TMP_InputField>(menu.gameObject, "TwitchChannelToken"));
+        var music = Child<Slider>(canvas, "MusicVolume");
+        VolumeSlider volume = music.gameObject.AddComponent<VolumeSlider>();
+        Set(volume, "_slider", music);
+        Set(volume, "_busName", "bus:/Music");
+        Set(volume, "_playerPrefsKey", "MusicVolume");
+        var speed = Child<Slider>(canvas, "GameSpeed");
         speed.maxValue = 2f;
-        SetSerialized(speed.gameObject.AddComponent<GameSpeedSlider>(), "_slider", speed);
-        return (music, speed, menu.transform.Find("_colorBlindModeToggle").GetComponent<Toggle>(),
-            UIButton(clearDataSegment, "ClearData", typeof(UIButtonSpecificitySettingsClearData)), menu.transform.Find("QuitRun").GetComponent<UIButton>());
+        Set(speed.gameObject.AddComponent<GameSpeedSlider>(), "_slider", speed);
+        return (music, speed, colourBlind, UIButton(clearDataSegment, "ClearData", typeof(UIButtonSpecificitySettingsClearData)), quitRun);
     }
 }

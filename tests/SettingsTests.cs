@@ -32,10 +32,9 @@ public class SettingsTests
     [Fact]
     public void ClearData_OnTheTitle_RemovesTheSaveGameAndTheProgression()
     {
-        Designer.NewScene();
+        GameCycle cycle = Designer.NewRunScene().Cycle;
         var settings = Designer.SettingsControls();
         ProgressionManager progression = BasicManager<ProgressionManager>.instance;
-        GameCycle cycle = Designer.Cycle(2f);
         cycle.CurrentScore = 34;
         progression.TotalRunsWon = 3;
         progression.Save();
