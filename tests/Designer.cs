@@ -457,6 +457,16 @@ public static class Designer
         return AnalyticsManager.instance.toggle;
     }
 
+    /// <summary>The title landscape scene's content: the landscape with its animator and sounds.</summary>
+    public static void TitleLandscapeScene()
+    {
+        GameObject landscape = PrefabRoot("TitleLandscape");
+        TitleLandscape title = landscape.AddComponent<TitleLandscape>();
+        Set(title, "animator", landscape.AddComponent<Animator>());
+        Set(title, "fmodSoundConfig", landscape.AddComponent<FMODSoundConfig>());
+        UnityEngine.SceneManagement.SceneManager.AddContent("titlelandscape", landscape.AsPrefab());
+    }
+
     /// <summary>
     /// The settings screen's controls: the settings menu (game, data and Twitch riders, its buttons, toggles and
     /// fields; clear data in the data segment, quit run as the exit run button), the music volume slider (bus

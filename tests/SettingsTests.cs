@@ -53,4 +53,24 @@ public class SettingsTests
         Assert.Equal(0, cycle.CurrentScore);
         Assert.False(progression.HasPlayedTutorial);
     }
+
+    [Fact]
+    public void QuitRun_DuringARun_EndsItAndReturnsToTheTitle()
+    {
+        Designer.RunDesign design = Designer.NewRunScene();
+        var settings = Designer.SettingsControls();
+        Designer.TitleLandscapeScene();
+        Run run = Designer.StartNewRun(design);
+        int ended = 0;
+        BasicManager<RunManager>.instance.runEnded.AddListener(() => ended++);
+        Designer.Bind(ScreenManager.instance, "_toggleSettingsInputAction").Give(1f);
+        Designer.Step();
+
+        Designer.Click(settings.quitRun);
+        Designer.StepUntil(() => Game.instance.GamePhase == GamePhase.title);
+
+        Assert.Equal(1, ended);
+        Assert.True(run == null);
+        Assert.True(ScreenManager.instance.titleScreenRight.enabled);
+    }
 }
