@@ -457,6 +457,12 @@ public static class Designer
         return AnalyticsManager.instance.toggle;
     }
 
+    /// <summary>The plasma cheat button, on the level screen.</summary>
+    public static UIButton CheatPlasmaButton()
+    {
+        return UIButton(ScreenCanvas(BasicManager<ScreenManager>.instance.levelScreen), "CheatPlasma", typeof(UIButtonSpecificityCheatPlasma));
+    }
+
     /// <summary>The title landscape scene's content: the landscape with its animator and sounds.</summary>
     public static void TitleLandscapeScene()
     {
