@@ -1,13 +1,8 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using TMPro;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.InputSystem;
-using UnityEngine.UI;
 
 /// <summary>
 /// The shared test helper: plays the designer's part. It starts the main scene through the host and builds
@@ -383,17 +378,22 @@ public static class Designer
     /// an InputRouter to the button action in the owner's serialized field, as the designer binds a key; give it
     /// input with Give(1f).
     /// </summary>
-    public static InputAction Bind(object owner, string field, InputActionMap map = null)
+    public static UnityEngine.InputSystem.InputAction Bind(object owner, string field, UnityEngine.InputSystem.InputActionMap map = null)
     {
-        InputAction action = (map ?? BasicManager<InputManager>.instance.GlobalActionMap).AddAction(field, InputActionType.Button);
+        return Route(owner, field, "_inputActionButtonPairs", "InputActionButton", map ?? BasicManager<InputManager>.instance.GlobalActionMap, UnityEngine.InputSystem.InputActionType.Button);
+    }
+
+    private static UnityEngine.InputSystem.InputAction Route(object owner, string field, string pairsField, string assetField, UnityEngine.InputSystem.InputActionMap map, UnityEngine.InputSystem.InputActionType type)
+    {
+        UnityEngine.InputSystem.InputAction action = map.AddAction(field, type);
         action.Enable();
         var routerObject = new GameObject("InputRouter " + field);
         routerObject.SetActive(false);
         InputRouter router = routerObject.AddComponent<InputRouter>();
-        var pairs = Get<IList>(router, "_inputActionButtonPairs");
+        var pairs = Get<System.Collections.IList>(router, pairsField);
         object pair = Activator.CreateInstance(pairs.GetType().GetGenericArguments()[0], true);
-        Set(pair, "InputActionReference", InputActionReference.Create(action));
-        Set(pair, "InputActionButton", Get<InputActionButton>(owner, field));
+        Set(pair, "InputActionReference", UnityEngine.InputSystem.InputActionReference.Create(action));
+        Set(pair, assetField, Get<object>(owner, field));
         pairs.Add(pair);
         routerObject.SetActive(true);
         return action;
@@ -412,7 +412,7 @@ public static class Designer
     /// <summary>A UI button with its sound config; with a specificity, the button's onClick calls the specificity's Click.</summary>
     public static UIButton UIButton(GameObject parent, string name, Type specificity = null)
     {
-        Button button = Child<Button>(parent, name);
+        UnityEngine.UI.Button button = Child<UnityEngine.UI.Button>(parent, name);
         UIButton uiButton = button.gameObject.AddComponent<UIButton>();
         uiButton.button = button;
         Set(uiButton, "fMODSoundConfig", button.gameObject.AddComponent<FMODSoundConfig>());
@@ -428,20 +428,20 @@ public static class Designer
     /// <summary>A left click on a UI button, as the event system hands it on.</summary>
     public static void Click(UIButton uiButton)
     {
-        uiButton.button.OnPointerClick(new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left });
+        uiButton.button.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { button = UnityEngine.EventSystems.PointerEventData.InputButton.Left });
     }
 
     /// <summary>The feedback form on the left feedback screen: text and email fields, cancel and submit, and the status panel with continue.</summary>
-    public static (TMP_InputField text, UIButton submit) FeedbackForm()
+    public static (TMPro.TMP_InputField text, UIButton submit) FeedbackForm()
     {
         FeedbackScreenLeft form = Child<FeedbackScreenLeft>(ScreenCanvas(BasicManager<ScreenManager>.instance.FeedbackLeft), "FeedbackForm");
         GameObject formPanel = Child<RectTransform>(form.gameObject, "FormPanel").gameObject;
         GameObject statusPanel = Child<RectTransform>(form.gameObject, "StatusPanel").gameObject;
-        var text = Child<TMP_InputField>(formPanel, "Text");
+        var text = Child<TMPro.TMP_InputField>(formPanel, "Text");
         UIButton submit = UIButton(formPanel, "Submit");
         Set(form, "_formPanel", formPanel);
         Set(form, "_textInput", text);
-        Set(form, "_emailInput", Child<TMP_InputField>(formPanel, "Email"));
+        Set(form, "_emailInput", Child<TMPro.TMP_InputField>(formPanel, "Email"));
         Set(form, "_cancelButton", UIButton(formPanel, "Cancel"));
         Set(form, "_submitButton", submit);
         Set(form, "_statusPanel", statusPanel);
@@ -451,7 +451,7 @@ public static class Designer
     }
 
     /// <summary>The data collection toggle (the analytics manager's), whose change the designer hands to the manager.</summary>
-    public static Toggle AnalyticsToggle()
+    public static UnityEngine.UI.Toggle AnalyticsToggle()
     {
         AnalyticsManager.instance.toggle.onValueChanged.AddListener(AnalyticsManager.instance.ToggleAnalyticsTransmission);
         return AnalyticsManager.instance.toggle;
@@ -478,7 +478,7 @@ public static class Designer
     /// fields; clear data in the data segment, quit run as the exit run button), the music volume slider (bus
     /// "bus:/Music", stored as "MusicVolume") and the game speed slider (0 to 2).
     /// </summary>
-    public static (Slider music, Slider speed, Toggle colourBlind, UIButton clearData, UIButton quitRun) SettingsControls()
+    public static (UnityEngine.UI.Slider music, UnityEngine.UI.Slider speed, UnityEngine.UI.Toggle colourBlind, UIButton clearData, UIButton quitRun) SettingsControls()
     {
         GameObject canvas = ScreenCanvas(BasicManager<ScreenManager>.instance.settingsScreen);
         SettingsMenu menu = Child<SettingsMenu>(canvas, "SettingsMenu");
@@ -486,13 +486,13 @@ public static class Designer
         {
             UIButton riderButton = UIButton(menu.gameObject, rider, typeof(SettingsMenuRider));
             Set(riderButton.specificity, "_settingsMenu", menu);
-            Set(riderButton.specificity, "_facePlace", Child<Image>(riderButton.gameObject, "FacePlate"));
+            Set(riderButton.specificity, "_facePlace", Child<UnityEngine.UI.Image>(riderButton.gameObject, "FacePlate"));
             Set(riderButton.gameObject.AddComponent<SelectableUI>(), "_runtimeSet", BasicManager<InputManager>.instance.GameInputController.SelectionRuntimeSet);
             Set(menu, "_rider" + rider, riderButton.specificity);
         }
         GameObject clearDataSegment = Child<RectTransform>(menu.gameObject, "ClearDataSegment").gameObject;
         UIButton quitRun = UIButton(menu.gameObject, "QuitRun", typeof(UIButtonSpecificitySettingsQuitRun));
-        var colourBlind = Child<Toggle>(menu.gameObject, "ColourBlindMode");
+        var colourBlind = Child<UnityEngine.UI.Toggle>(menu.gameObject, "ColourBlindMode");
         Set(menu, "_clearDataSegment", clearDataSegment);
         Set(menu, "_dataCollectionSegment", Child<RectTransform>(menu.gameObject, "DataCollectionSegment").gameObject);
         Set(menu, "_closeButton", UIButton(menu.gameObject, "Close"));
@@ -501,16 +501,16 @@ public static class Designer
         Set(menu, "_colorBlindModeToggle", colourBlind);
         foreach (string toggle in new[] { "_fullScreenToggle", "_fullControlToggle", "_twitchToggle" })
         {
-            Set(menu, toggle, Child<Toggle>(menu.gameObject, toggle));
+            Set(menu, toggle, Child<UnityEngine.UI.Toggle>(menu.gameObject, toggle));
         }
-        Set(menu, "_twitchChannelNameInputField", Child<TMP_InputField>(menu.gameObject, "TwitchChannelName"));
-        Set(menu, "_twitchChannelTokenInputField", Child<TMP_InputField>(menu.gameObject, "TwitchChannelToken"));
-        var music = Child<Slider>(canvas, "MusicVolume");
+        Set(menu, "_twitchChannelNameInputField", Child<TMPro.TMP_InputField>(menu.gameObject, "TwitchChannelName"));
+        Set(menu, "_twitchChannelTokenInputField", Child<TMPro.TMP_InputField>(menu.gameObject, "TwitchChannelToken"));
+        var music = Child<UnityEngine.UI.Slider>(canvas, "MusicVolume");
         VolumeSlider volume = music.gameObject.AddComponent<VolumeSlider>();
         Set(volume, "_slider", music);
         Set(volume, "_busName", "bus:/Music");
         Set(volume, "_playerPrefsKey", "MusicVolume");
-        var speed = Child<Slider>(canvas, "GameSpeed");
+        var speed = Child<UnityEngine.UI.Slider>(canvas, "GameSpeed");
         speed.maxValue = 2f;
         Set(speed.gameObject.AddComponent<GameSpeedSlider>(), "_slider", speed);
         return (music, speed, colourBlind, UIButton(clearDataSegment, "ClearData", typeof(UIButtonSpecificitySettingsClearData)), quitRun);
