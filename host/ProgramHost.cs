@@ -45,17 +45,13 @@ public static class ProgramHost
 
     /// <summary>
     /// As the engine's entering play mode does, once more in the same process (tests): what an earlier
-    /// Setup left is destroyed, the objects held under Resources are let go, the managers' static
-    /// instances are forgotten, and time runs at its normal scale again.
+    /// Setup, or a test built without one, left is destroyed, the objects held under Resources are let
+    /// go, the managers' static instances are forgotten, and time runs at its normal scale again.
     /// </summary>
     private static void NewPlaySession()
     {
         Application.QuitRequested = false;
         Time.timeScale = 1f;
-        if (_root == null)
-        {
-            return;
-        }
         foreach (GameObject gameObject in UnityEngine.Object.FindObjectsOfType<GameObject>(true).Where(g => g.transform.parent == null))
         {
             UnityEngine.Object.DestroyImmediate(gameObject);
