@@ -46,11 +46,13 @@ public static class ProgramHost
     /// <summary>
     /// As the engine's entering play mode does, once more in the same process (tests): what an earlier
     /// Setup, or a test built without one, left is destroyed, the objects held under Resources and the
-    /// scenes' content are let go, and the managers' static instances are forgotten.
+    /// scenes' content are let go, the managers' static instances are forgotten, and time runs at its
+    /// normal scale again.
     /// </summary>
     private static void NewPlaySession()
     {
         Application.QuitRequested = false;
+        Time.timeScale = 1f;
         Resources.Clear();
         UnityEngine.SceneManagement.SceneManager.ClearContent();
         foreach (GameObject gameObject in UnityEngine.Object.FindObjectsOfType<GameObject>(true).Where(g => g.transform.parent == null))

@@ -894,8 +894,27 @@ public static class Designer
 
     // ---- settings, console, services and screens ----
 
-    // UIButton, Click and Bind(owner, field) as on branch i18a (to be kept once, from there, when merged).
+    /// <summary>
+    /// An input action in a map of the scene's input asset (Global unless given; enabled as its map is), routed by
+    /// an InputRouter to the button action in the owner's serialized field, as the designer binds a key; give it
+    /// input with Give(1f).
+    /// </summary>
+    public static UnityEngine.InputSystem.InputAction Bind(object owner, string field, UnityEngine.InputSystem.InputActionMap map = null)
+    {
+        return Route(owner, field, "_inputActionButtonPairs", "InputActionButton", map ?? BasicManager<InputManager>.instance.GlobalActionMap, UnityEngine.InputSystem.InputActionType.Button);
+    }
 
+    /// <summary>The canvas of a screen half, shown with the half, to hold its controls (hidden while they are built).</summary>
+    public static GameObject ScreenCanvas(ScreenHalf half)
+    {
+        var canvas = new GameObject(half.name + " canvas");
+        canvas.SetActive(false);
+        canvas.transform.SetParent(half.transform, false);
+        half.screenHalfCanvas = canvas.AddComponent<ScreenHalfCanvas>();
+        return canvas;
+    }
+
+    /// <summary>A UI button with its sound config; with a specificity, the button's onClick calls the specificity's Click.</summary>
     public static UIButton UIButton(GameObject parent, string name, Type specificity = null)
     {
         UnityEngine.UI.Button button = Child<UnityEngine.UI.Button>(parent, name);
@@ -911,14 +930,95 @@ public static class Designer
         return uiButton;
     }
 
+    /// <summary>A left click on a UI button, as the event system hands it on.</summary>
     public static void Click(UIButton uiButton)
     {
         uiButton.button.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { button = UnityEngine.EventSystems.PointerEventData.InputButton.Left });
     }
 
-    public static UnityEngine.InputSystem.InputAction Bind(object owner, string field, UnityEngine.InputSystem.InputActionMap map = null)
+    /// <summary>The feedback form on the left feedback screen: text and email fields, cancel and submit, and the status panel with continue.</summary>
+    public static (TMPro.TMP_InputField text, UIButton submit) FeedbackForm()
     {
-        return Route(owner, field, "_inputActionButtonPairs", "InputActionButton", map ?? BasicManager<InputManager>.instance.GlobalActionMap, UnityEngine.InputSystem.InputActionType.Button);
+        FeedbackScreenLeft form = Child<FeedbackScreenLeft>(ScreenCanvas(BasicManager<ScreenManager>.instance.FeedbackLeft), "FeedbackForm");
+        GameObject formPanel = Child<RectTransform>(form.gameObject, "FormPanel").gameObject;
+        GameObject statusPanel = Child<RectTransform>(form.gameObject, "StatusPanel").gameObject;
+        var text = Child<TMPro.TMP_InputField>(formPanel, "Text");
+        UIButton submit = UIButton(formPanel, "Submit");
+        Set(form, "_formPanel", formPanel);
+        Set(form, "_textInput", text);
+        Set(form, "_emailInput", Child<TMPro.TMP_InputField>(formPanel, "Email"));
+        Set(form, "_cancelButton", UIButton(formPanel, "Cancel"));
+        Set(form, "_submitButton", submit);
+        Set(form, "_statusPanel", statusPanel);
+        Set(form, "_statusLocalizedDisplay", Child<LocalizedDisplay>(statusPanel, "Status"));
+        Set(form, "_continueButton", UIButton(statusPanel, "Continue"));
+        return (text, submit);
+    }
+
+    /// <summary>The data collection toggle (the analytics manager's), whose change the designer hands to the manager.</summary>
+    public static UnityEngine.UI.Toggle AnalyticsToggle()
+    {
+        AnalyticsManager.instance.toggle.onValueChanged.AddListener(AnalyticsManager.instance.ToggleAnalyticsTransmission);
+        return AnalyticsManager.instance.toggle;
+    }
+
+    /// <summary>The plasma cheat button, on the level screen.</summary>
+    public static UIButton CheatPlasmaButton()
+    {
+        return UIButton(ScreenCanvas(BasicManager<ScreenManager>.instance.levelScreen), "CheatPlasma", typeof(UIButtonSpecificityCheatPlasma));
+    }
+
+    /// <summary>The title landscape scene's content: the landscape with its animator and sounds.</summary>
+    public static void TitleLandscapeScene()
+    {
+        GameObject landscape = PrefabRoot("TitleLandscape");
+        TitleLandscape title = landscape.AddComponent<TitleLandscape>();
+        Set(title, "animator", landscape.AddComponent<Animator>());
+        Set(title, "fmodSoundConfig", landscape.AddComponent<FMODSoundConfig>());
+        UnityEngine.SceneManagement.SceneManager.AddContent("titlelandscape", landscape.AsPrefab());
+    }
+
+    /// <summary>
+    /// The settings screen's controls: the settings menu (game, data and Twitch riders, its buttons, toggles and
+    /// fields; clear data in the data segment, quit run as the exit run button), the music volume slider (bus
+    /// "bus:/Music", stored as "MusicVolume") and the game speed slider (0 to 2).
+    /// </summary>
+    public static (UnityEngine.UI.Slider music, UnityEngine.UI.Slider speed, UnityEngine.UI.Toggle colourBlind, UIButton clearData, UIButton quitRun) SettingsControls()
+    {
+        GameObject canvas = ScreenCanvas(BasicManager<ScreenManager>.instance.settingsScreen);
+        SettingsMenu menu = Child<SettingsMenu>(canvas, "SettingsMenu");
+        foreach (string rider in new[] { "GameSettings", "DataSettings", "TwitchSettings" })
+        {
+            UIButton riderButton = UIButton(menu.gameObject, rider, typeof(SettingsMenuRider));
+            Set(riderButton.specificity, "_settingsMenu", menu);
+            Set(riderButton.specificity, "_facePlace", Child<UnityEngine.UI.Image>(riderButton.gameObject, "FacePlate"));
+            Set(riderButton.gameObject.AddComponent<SelectableUI>(), "_runtimeSet", BasicManager<InputManager>.instance.GameInputController.SelectionRuntimeSet);
+            Set(menu, "_rider" + rider, riderButton.specificity);
+        }
+        GameObject clearDataSegment = Child<RectTransform>(menu.gameObject, "ClearDataSegment").gameObject;
+        UIButton quitRun = UIButton(menu.gameObject, "QuitRun", typeof(UIButtonSpecificitySettingsQuitRun));
+        var colourBlind = Child<UnityEngine.UI.Toggle>(menu.gameObject, "ColourBlindMode");
+        Set(menu, "_clearDataSegment", clearDataSegment);
+        Set(menu, "_dataCollectionSegment", Child<RectTransform>(menu.gameObject, "DataCollectionSegment").gameObject);
+        Set(menu, "_closeButton", UIButton(menu.gameObject, "Close"));
+        Set(menu, "_exitRunButton", quitRun);
+        Set(menu, "_abandonRunButton", UIButton(menu.gameObject, "AbandonRun", typeof(UIButtonSpecificitySettingsAbandonRun)));
+        Set(menu, "_colorBlindModeToggle", colourBlind);
+        foreach (string toggle in new[] { "_fullScreenToggle", "_fullControlToggle", "_twitchToggle" })
+        {
+            Set(menu, toggle, Child<UnityEngine.UI.Toggle>(menu.gameObject, toggle));
+        }
+        Set(menu, "_twitchChannelNameInputField", Child<TMPro.TMP_InputField>(menu.gameObject, "TwitchChannelName"));
+        Set(menu, "_twitchChannelTokenInputField", Child<TMPro.TMP_InputField>(menu.gameObject, "TwitchChannelToken"));
+        var music = Child<UnityEngine.UI.Slider>(canvas, "MusicVolume");
+        VolumeSlider volume = music.gameObject.AddComponent<VolumeSlider>();
+        Set(volume, "_slider", music);
+        Set(volume, "_busName", "bus:/Music");
+        Set(volume, "_playerPrefsKey", "MusicVolume");
+        var speed = Child<UnityEngine.UI.Slider>(canvas, "GameSpeed");
+        speed.maxValue = 2f;
+        Set(speed.gameObject.AddComponent<GameSpeedSlider>(), "_slider", speed);
+        return (music, speed, colourBlind, UIButton(clearDataSegment, "ClearData", typeof(UIButtonSpecificitySettingsClearData)), quitRun);
     }
 
     /// <summary>
