@@ -52,6 +52,7 @@ public static class ProgramHost
     {
         Application.QuitRequested = false;
         Resources.Clear();
+        UnityEngine.SceneManagement.SceneManager.ClearContent();
         if (_root == null)
         {
             return;
