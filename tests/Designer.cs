@@ -336,6 +336,7 @@ public static class Designer
             level.LevelSlot = slot;
             var content = (LevelContent)level.gameObject.AddComponent(levels[i]);
             content.code = content is LevelContentHappening ? PlainHappening : content.code;
+            content.Level = level;
             Set(level, "_content", content);
         }
         root.GetComponent<ChapterFactory>().chapterPrefabs.Add(prefab.AsPrefab());
@@ -370,6 +371,281 @@ public static class Designer
     // ---- racks, modules and loot ----
 
     // ---- store, camp, happenings and unlocks ----
+
+    /// <summary>
+    /// The next play session on the same data folder (the game started again), with the same
+    /// designer's part, and its first frame.
+    /// </summary>
+    public static GameObject NextSession(System.Action<GameObject> designer)
+    {
+        GameObject root = ProgramHost.Setup(designer);
+        Step();
+        return root;
+    }
+
+    /// <summary>A selectable part, in the main scene's set of selectables that navigation goes through.</summary>
+    public static T Selectable<T>(Transform parent) where T : global::Selectable
+    {
+        var child = new GameObject(typeof(T).Name);
+        child.SetActive(false);
+        child.transform.SetParent(parent, false);
+        T selectable = child.AddComponent<T>();
+        Set(selectable, "_runtimeSet", parent.root.GetComponent<InputManager>().GameInputController.SelectionRuntimeSet);
+        child.SetActive(true);
+        return selectable;
+    }
+
+    /// <summary>A character preview with the parts it shows a character on (sprite, names, lock, module unlock bar and slider).</summary>
+    public static T CharacterPreview<T>(Transform parent) where T : CharacterPreview
+    {
+        T preview = Child<T>(parent.gameObject);
+        Transform p = preview.transform;
+        Set(preview, "_characterSprite", Child<UnityEngine.UI.Image>(p.gameObject));
+        Set(preview, "_characterSpriteAnimator", Child<Animator>(p.gameObject));
+        Set(preview, "animator", Child<Animator>(p.gameObject));
+        foreach (string field in new[] { "_displayNameShadow", "_displayName", "_displayFlavor", "_displayDescription", "_displayQuote" })
+        {
+            if (field.StartsWith("_displayName", StringComparison.Ordinal) || preview is SelectionScreenCharacterPreview)
+            {
+                LocalizedDisplay display = Child<LocalizedDisplay>(p.gameObject, field);
+                display.display = Child<TMPro.TextMeshProUGUI>(display.transform.gameObject);
+                Set(preview, field, display);
+            }
+        }
+        if (preview is SelectionScreenCharacterPreview)
+        {
+            Set(preview, "Selectable", Selectable<SelectableUI>(p));
+        }
+        Set(preview, "_questionMark", Child<UnityEngine.UI.Image>(p.gameObject));
+        Set(preview, "_lockAndChains", Child<Transform>(p.gameObject, "lock and chains").gameObject);
+        UnlockBarModulesCharacterPreview bar = Child<UnlockBarModulesCharacterPreview>(p.gameObject);
+        Set(bar, "_preview", preview);
+        Set(bar, "bitPrefab", Child<UIElement>(p.gameObject, "bit").gameObject);
+        Set(bar, "layoutGroup", bar.transform);
+        Set(bar, "_description", Child<TMPro.TextMeshProUGUI>(bar.transform.gameObject));
+        Set(preview, "_unlockBar", bar);
+        UnlockSliderModulesCharacterPreview slider = Child<UnlockSliderModulesCharacterPreview>(p.gameObject);
+        Set(slider, "_preview", preview);
+        Set(slider, "_slider", Child<UnityEngine.UI.Slider>(slider.transform.gameObject));
+        Set(slider, "_fill", Child<UnityEngine.UI.Image>(slider.transform.gameObject));
+        Set(preview, "_slider", slider);
+        return preview;
+    }
+
+    /// <summary>
+    /// The character selection screen's parts in the main scene, played on the main root before it
+    /// wakes: a selector for each character, the two previews and the rack that shows the salvaged
+    /// module.
+    /// </summary>
+    public static void CharacterSelection(GameObject root, params PlayerCharacterConfiguration[] characters)
+    {
+        PlayerCharacterSelectionManager selection = root.GetComponent<PlayerCharacterSelectionManager>();
+        var selectors = (System.Collections.Generic.List<SelectionScreenSelector>)typeof(PlayerCharacterSelectionManager).GetField("_characterSelectors", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(selection);
+        foreach (PlayerCharacterConfiguration character in characters)
+        {
+            SelectionScreenSelector selector = Child<SelectionScreenSelector>(root.transform.gameObject, "selector " + character.name);
+            Set(selector, "_representedCharacter", character);
+            selectors.Add(selector);
+        }
+        Set(selection, "_preview1", CharacterPreview<SelectionScreenCharacterPreview>(root.transform));
+        Set(selection, "_preview2", CharacterPreview<SelectionScreenCharacterPreview>(root.transform));
+        ModuleRack rack = Child<ModuleRack>(root.transform.gameObject, "salvaged module rack");
+        rack.Sockets.Add(Child<SocketModule>(rack.transform.gameObject));
+        rack.rackUI = Child<ModuleRackPhysicalRepresentationSelectionScreen>(rack.transform.gameObject);
+        Set(rack.rackUI, "moduleRack", rack);
+        Set(selection, "_moduleRack", rack);
+    }
+
+    /// <summary>
+    /// A happening's data as its "Happenings" text resource holds it: its code and its chance to be
+    /// picked in each chapter of the main scope's content. Played before the main root wakes, since
+    /// the level content factory reads them as it wakes.
+    /// </summary>
+    public static void HappeningData(string code, params (int chapter, float chance)[] chances)
+    {
+        var xml = new System.Text.StringBuilder("<Happening Code=\"" + code + "\"><SpawnChances>");
+        foreach (var (chapter, chance) in chances)
+        {
+            foreach (ContentScope scope in Enum.GetValues(typeof(ContentScope)))
+            {
+                xml.Append("<SpawnChance Scope=\"" + scope + "\" Chapter=\"" + chapter + "\" Chance=\"" + chance.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\" />");
+            }
+        }
+        Resources.Add("Happenings/" + code, new TextAsset(xml.Append("</SpawnChances></Happening>").ToString()) { name = code });
+    }
+
+    /// <summary>The content of a level on the main track of a chapter prefab (from RunContent), to set its designer data.</summary>
+    public static T LevelContent<T>(GameObject root, int chapter, int level) where T : LevelContent
+    {
+        return (T)root.GetComponent<ChapterFactory>().chapterPrefabs[chapter].GetComponent<ChapterLayoutController>().mainTrack.slots[level].level.Content;
+    }
+
+    /// <summary>A button of a prefab with its rules (specificity), clickable through its Button.</summary>
+    public static T Button<T>(GameObject parent) where T : UIButtonSpecificity
+    {
+        UIButton button = Child<UIButton>(parent, typeof(T).Name);
+        button.button = button.gameObject.AddComponent<UnityEngine.UI.Button>();
+        T specificity = button.gameObject.AddComponent<T>();
+        button.specificity = specificity;
+        Set(specificity, "_uiButton", button);
+        return specificity;
+    }
+
+    /// <summary>
+    /// A happening prefab of the given kind (its specificity) for the level content factory: the
+    /// happening with its code, and its exit button.
+    /// </summary>
+    public static GameObject HappeningPrefab<T>(GameObject root, string code) where T : HappeningSpecificity
+    {
+        GameObject prefab = PrefabRoot(code);
+        Happening happening = prefab.AddComponent<Happening>();
+        happening.Code = code;
+        happening.specificity = prefab.AddComponent<T>();
+        happening.specificity.happening = happening;
+        UIButtonSpecificityHappeningExit exit = Button<UIButtonSpecificityHappeningExit>(prefab);
+        Set(exit, "_happening", happening);
+        Set(exit, "_animator", exit.gameObject.AddComponent<Animator>());
+        ((System.Collections.Generic.List<GameObject>)typeof(LevelContentFactory).GetField("happeningPrefabs", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(root.GetComponent<LevelContentFactory>())).Add(prefab.AsPrefab());
+        return prefab;
+    }
+
+    /// <summary>
+    /// The store prefab of the level content factory: the store with its rack of goods, its view, the
+    /// deal button and the exit button.
+    /// </summary>
+    public static StoreModular StorePrefab(GameObject root, int sockets = 6)
+    {
+        GameObject prefab = PrefabRoot("store");
+        StoreModular store = prefab.AddComponent<StoreModular>();
+        ModuleRack rack = Rack(prefab, sockets);
+        Set(rack, "rackOwner", store);
+        Set(store, "_moduleRack", rack);
+        StoreUI view = Represent<StoreUI>(store);
+        UIButtonSpecificityStoreScreenModularDealButton deal = Button<UIButtonSpecificityStoreScreenModularDealButton>(view.gameObject);
+        Set(deal, "_superordinateRepresentation", view);
+        UIButtonSpecificityHappeningExit exit = Button<UIButtonSpecificityHappeningExit>(view.gameObject);
+        Set(exit, "_happening", store);
+        Set(exit, "_animator", exit.gameObject.AddComponent<Animator>());
+        Set(root.GetComponent<LevelContentFactory>(), "_storeModularPrefab", prefab.AsPrefab());
+        return store;
+    }
+
+    /// <summary>The camp in the main scene (its structures come with CampStructure), played on the main root before it wakes.</summary>
+    public static Camp Camp(GameObject root)
+    {
+        return Child<Camp>(root.GetComponent<ScreenManager>().campScreen.gameObject, "camp");
+    }
+
+    /// <summary>
+    /// A camp structure: its configuration (plasma to unlock), the structure in the camp with its
+    /// tooltip and sound, and its unlock controller in the main scene's progression.
+    /// </summary>
+    public static CampStructure CampStructure(GameObject root, Camp camp, string name, int plasmaToUnlock)
+    {
+        var configuration = ScriptableObject.CreateInstance<CampStructureConfiguration>();
+        configuration.name = name;
+        configuration.PlasmaToUnlock = plasmaToUnlock;
+        CampStructure structure = Child<CampStructure>(camp.gameObject, name);
+        structure.Code = name;
+        structure.Camp = camp;
+        structure.Configuration = configuration;
+        Set(structure, "fMODSoundConfig", structure.gameObject.AddComponent<FMODSoundConfig>());
+        TooltipEntity tooltip = Represent<TooltipEntity>(structure);
+        TooltipSpecificityCampStructure tooltipSpecificity = tooltip.gameObject.AddComponent<TooltipSpecificityCampStructure>();
+        tooltipSpecificity.tooltip = tooltip;
+        Set(tooltipSpecificity, "animator", tooltip.gameObject.AddComponent<Animator>());
+        tooltip.specificity = tooltipSpecificity;
+        camp.campStructures.Add(structure);
+        CampStructureUnlockController unlock = Child<CampStructureUnlockController>(root, "unlock " + name);
+        unlock.Configuration = configuration;
+        root.GetComponent<ProgressionManager>().CampStructureUnlockControllers.Add(unlock);
+        return structure;
+    }
+
+    /// <summary>The structure's vending machine: once unlocked it opens a store of (up to four of) the given modules.</summary>
+    public static CampStructureSpecificityVendingMachine VendingMachine(CampStructure structure, params string[] moduleFileNames)
+    {
+        var vendingMachine = structure.gameObject.AddComponent<CampStructureSpecificityVendingMachine>();
+        Set(vendingMachine, "_campStructure", structure);
+        var modules = (System.Collections.Generic.List<DataObjectModule>)typeof(CampStructureSpecificityVendingMachine).GetField("_possibleModuleData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(vendingMachine);
+        foreach (string fileName in moduleFileNames)
+        {
+            modules.Add(new DataObjectModule { fileName = fileName, TradingConfig = new DataObjectModuleTrading { treasureClass = 1, rarity = ModuleRarity.common } });
+        }
+        structure.Specificity = vendingMachine;
+        return vendingMachine;
+    }
+
+    /// <summary>A module unlock table: each module unlocks after the given share of a successful run's points.</summary>
+    public static CharacterModuleUnlockTable ModuleUnlockTable(params (ModuleConfiguration module, float successfulRuns)[] requirements)
+    {
+        var table = ScriptableObject.CreateInstance<CharacterModuleUnlockTable>();
+        foreach (var (module, runs) in requirements)
+        {
+            table.ModuleUnlockRequirements.Add(new ModuleUnlockRequirement { Module = module, SuccessfulRunsToUnlock = runs });
+        }
+        return table;
+    }
+
+    /// <summary>
+    /// The main scene's progression content, played on the main root before it wakes: the game cycles
+    /// (each one's unlocked characters, the character it unlocks and the successful runs that takes),
+    /// a module unlock controller for each character with an unlock table, the global module unlocks
+    /// and the unlock mode of the main scope.
+    /// </summary>
+    public static void Progression(GameObject root, GameCycleData[] cycles, PlayerCharacterConfiguration[] characters, params (ModuleConfiguration module, float successfulRuns)[] globalUnlocks)
+    {
+        ProgressionManager progression = root.GetComponent<ProgressionManager>();
+        Set(root.GetComponent<ScopeManager>().GameScopeConfiguration, "UnlockMode", UnlockMode.Unlocks);
+        for (int i = 0; i < cycles.Length; i++)
+        {
+            GameCycle cycle = Child<GameCycle>(root.transform.gameObject, "cycle " + (i + 1));
+            cycle.ID = cycles[i].ID = i + 1;
+            cycle.CycleData = cycles[i];
+            progression.Cycles.Add(cycle);
+        }
+        var controllers = (System.Collections.Generic.List<CharacterModuleUnlockController>)typeof(ProgressionManager).GetField("_characterModuleUnlockControllers", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(progression);
+        foreach (PlayerCharacterConfiguration character in characters)
+        {
+            CharacterModuleUnlockController controller = Child<CharacterModuleUnlockController>(root.transform.gameObject, "unlocks " + character.name);
+            controller.Character = character;
+            controllers.Add(controller);
+        }
+        foreach (var (module, runs) in globalUnlocks)
+        {
+            progression.GlobalModuleUnlockController._moduleUnlockRequirements.Add(new ModuleUnlockRequirement { Module = module, SuccessfulRunsToUnlock = runs });
+        }
+    }
+
+    /// <summary>A game cycle's data: the characters playable in it, and the one it unlocks after the given successful runs.</summary>
+    public static GameCycleData Cycle(PlayerCharacterConfiguration characterToUnlock, float successfulRunsToUnlock, params PlayerCharacterConfiguration[] unlockedCharacters)
+    {
+        var data = ScriptableObject.CreateInstance<GameCycleData>();
+        data.characterToUnlock = characterToUnlock;
+        data.SuccessfulRunsToUnlock = successfulRunsToUnlock;
+        data.UnlockedCharacters.AddRange(unlockedCharacters);
+        return data;
+    }
+
+    /// <summary>
+    /// The unlock screen's parts in the main scene: its rack for unlocked modules with the rack's view,
+    /// the three character previews, the score display and its sound.
+    /// </summary>
+    public static UnlockScreen UnlockScreen(GameObject root)
+    {
+        UnlockScreen screen = root.GetComponent<ScreenManager>().unlockScreen;
+        Transform t = screen.transform;
+        screen.ModuleRack = Child<ModuleRack>(t.gameObject);
+        screen.ModuleRack.rackUI = Child<ModuleRackPhysicalRepresentationUnlockScreen>(t.gameObject);
+        Set(screen.ModuleRack.rackUI, "moduleRack", screen.ModuleRack);
+        Set(screen, "_preview1", CharacterPreview<UnlockScreenCharacterPreview>(t));
+        Set(screen, "_preview2", CharacterPreview<UnlockScreenCharacterPreview>(t));
+        Set(screen, "_preview3", CharacterPreview<UnlockScreenCharacterPreview>(t));
+        Set(screen, "_canvasGroupScoreDisplay", Child<CanvasGroup>(t.gameObject));
+        Set(screen, "_scoreDisplay", Child<TMPro.TextMeshProUGUI>(t.gameObject));
+        Set(screen, "_fMODSoundConfig", Child<FMODSoundConfig>(t.gameObject));
+        return screen;
+    }
 
     // ---- settings, console, services and screens ----
 }
