@@ -160,7 +160,7 @@ public static class Designer
         PlayerCharacterSelectionManager selection = root.GetComponent<PlayerCharacterSelectionManager>();
         Set(selection, "_preview1", Preview(root, design.Character1));
         Set(selection, "_preview2", Preview(root, design.Character2));
-        ModuleAsset("module-effectorplasmaconverter-standard");
+        ModuleAsset("module-effectorplasmaconverter-standard", new DataObjectModuleTrading { belongsToPlayer = true });
         levels = levels.Length == 0 ? new[] { typeof(LevelContentHappening), typeof(LevelContentHappening) } : levels;
         GameObject happening = PrefabRoot(PlainHappening);
         happening.AddComponent<Happening>().Code = PlainHappening;
@@ -249,6 +249,8 @@ public static class Designer
     private static ModuleRack Rack(GameObject owner, int sockets)
     {
         ModuleRack rack = Child<ModuleRack>(owner, "rack");
+        rack.wiringConfig = rack.gameObject.AddComponent<ModuleRackWiringConfig>();
+        rack.wiringConfig.moduleRack = rack;
         for (int i = 0; i < sockets; i++)
         {
             SocketModule socket = Child<SocketModule>(rack.gameObject, "socket " + i);
@@ -260,10 +262,10 @@ public static class Designer
         return rack;
     }
 
-    /// <summary>A module's data, configuration and prefab under Resources by file name.</summary>
-    private static void ModuleAsset(string fileName)
+    /// <summary>A module's data (with its trading data, when given), configuration and prefab under Resources by file name.</summary>
+    private static void ModuleAsset(string fileName, DataObjectModuleTrading trading = null)
     {
-        var data = new DataObjectModule { fileName = fileName };
+        var data = new DataObjectModule { fileName = fileName, TradingConfig = trading };
         Resources.Add("modules/data/" + fileName, new TextAsset(data.Serialize().OuterXml) { name = fileName });
         var configuration = ScriptableObject.CreateInstance<ModuleConfiguration>();
         configuration.name = fileName;
@@ -280,6 +282,8 @@ public static class Designer
         module.modificationConfig.modificationValue = prefab.AddComponent<ValueObject>();
         module.inputJackConfig = Config<ModuleInputJackConfig>(module);
         module.outputJackConfig = Config<ModuleOutputJackConfig>(module);
+        module.ModuleWiring = prefab.AddComponent<ModuleWiring>();
+        Set(module.ModuleWiring, "_module", module);
         Resources.Add("modules/prefabs/" + fileName, prefab.AsPrefab());
     }
 
@@ -528,6 +532,45 @@ public static class Designer
         Set(exit, "_animator", exit.gameObject.AddComponent<Animator>());
         Set(root.GetComponent<LevelContentFactory>(), "_storeModularPrefab", prefab.AsPrefab());
         return store;
+    }
+
+    /// <summary>
+    /// Goods for a store: each module's data, configuration and prefab under Resources (as
+    /// ModuleAsset), and its data as a store holds it, at the given treasure class and rarity.
+    /// </summary>
+    public static System.Collections.Generic.List<DataObjectModule> Goods(int treasureClass, ModuleRarity rarity, params string[] fileNames)
+    {
+        var goods = new System.Collections.Generic.List<DataObjectModule>();
+        foreach (string fileName in fileNames)
+        {
+            ModuleAsset(fileName);
+            goods.Add(new DataObjectModule { fileName = fileName, TradingConfig = new DataObjectModuleTrading { treasureClass = treasureClass, rarity = rarity } });
+        }
+        return goods;
+    }
+
+    /// <summary>The treasure manager's treasure classes (levels 1 to the given one) that trading prices are reckoned by.</summary>
+    public static void TreasureClasses(GameObject root, int levels)
+    {
+        for (int level = 1; level <= levels; level++)
+        {
+            var treasureClass = ScriptableObject.CreateInstance<TreasureClass>();
+            treasureClass.name = "treasureclass-" + level;
+            treasureClass.Level = level;
+            Get<System.Collections.Generic.List<TreasureClass>>(root.GetComponent<TreasureManager>(), "_treasureClasses").Add(treasureClass);
+        }
+    }
+
+    /// <summary>
+    /// Clicks a button as the player does, through its Button: the click reaches the button's rules
+    /// (specificity) as the prefab's onClick entry has it, only while the Button is interactable.
+    /// </summary>
+    public static void Click(UIButtonSpecificity specificity)
+    {
+        UnityEngine.UI.Button button = specificity.GetComponent<UIButton>().button;
+        button.onClick.AddListener(specificity.Click);
+        button.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { button = UnityEngine.EventSystems.PointerEventData.InputButton.Left });
+        button.onClick.RemoveListener(specificity.Click);
     }
 
     /// <summary>The camp in the main scene (its structures come with CampStructure), played on the main root before it wakes.</summary>
