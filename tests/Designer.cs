@@ -573,31 +573,29 @@ public static class Designer
         button.onClick.RemoveListener(specificity.Click);
     }
 
-    /// <summary>The camp in the main scene (its structures come with CampStructure), played on the main root before it wakes.</summary>
-    public static Camp Camp(GameObject root)
-    {
-        return Child<Camp>(root.GetComponent<ScreenManager>().campScreen.gameObject, "camp");
-    }
-
     /// <summary>
-    /// A camp structure: its configuration (plasma to unlock), the structure in the camp with its
-    /// tooltip and sound, and its unlock controller in the main scene's progression.
+    /// A camp structure on the run prefab's camp: its configuration (plasma to unlock), the structure
+    /// with its tooltip and sound, and its unlock controller in the main scene's progression.
     /// </summary>
-    public static CampStructure CampStructure(GameObject root, Camp camp, string name, int plasmaToUnlock)
+    public static CampStructure CampStructure(GameObject root, RunDesign design, string name, int plasmaToUnlock)
     {
         var configuration = ScriptableObject.CreateInstance<CampStructureConfiguration>();
         configuration.name = name;
         configuration.PlasmaToUnlock = plasmaToUnlock;
-        CampStructure structure = Child<CampStructure>(camp.gameObject, name);
+        Camp camp = design.RunPrefab.GetComponent<Run>().camp;
+        GameObject part = PrefabRoot(name);
+        CampStructure structure = part.AddComponent<CampStructure>();
         structure.Code = name;
         structure.Camp = camp;
         structure.Configuration = configuration;
-        Set(structure, "fMODSoundConfig", structure.gameObject.AddComponent<FMODSoundConfig>());
+        Set(structure, "fMODSoundConfig", part.AddComponent<FMODSoundConfig>());
         TooltipEntity tooltip = Represent<TooltipEntity>(structure);
         TooltipSpecificityCampStructure tooltipSpecificity = tooltip.gameObject.AddComponent<TooltipSpecificityCampStructure>();
         tooltipSpecificity.tooltip = tooltip;
         Set(tooltipSpecificity, "animator", tooltip.gameObject.AddComponent<Animator>());
         tooltip.specificity = tooltipSpecificity;
+        part.transform.SetParent(camp.transform, false);
+        part.AsPrefab();
         camp.campStructures.Add(structure);
         CampStructureUnlockController unlock = Child<CampStructureUnlockController>(root, "unlock " + name);
         unlock.Configuration = configuration;
@@ -605,16 +603,12 @@ public static class Designer
         return structure;
     }
 
-    /// <summary>The structure's vending machine: once unlocked it opens a store of (up to four of) the given modules.</summary>
-    public static CampStructureSpecificityVendingMachine VendingMachine(CampStructure structure, params string[] moduleFileNames)
+    /// <summary>The structure's vending machine: once unlocked it opens a store of up to four of the given goods.</summary>
+    public static CampStructureSpecificityVendingMachine VendingMachine(CampStructure structure, System.Collections.Generic.List<DataObjectModule> goods)
     {
         var vendingMachine = structure.gameObject.AddComponent<CampStructureSpecificityVendingMachine>();
         Set(vendingMachine, "_campStructure", structure);
-        var modules = (System.Collections.Generic.List<DataObjectModule>)typeof(CampStructureSpecificityVendingMachine).GetField("_possibleModuleData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(vendingMachine);
-        foreach (string fileName in moduleFileNames)
-        {
-            modules.Add(new DataObjectModule { fileName = fileName, TradingConfig = new DataObjectModuleTrading { treasureClass = 1, rarity = ModuleRarity.common } });
-        }
+        Set(vendingMachine, "_possibleModuleData", goods);
         structure.Specificity = vendingMachine;
         return vendingMachine;
     }
