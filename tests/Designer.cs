@@ -412,7 +412,7 @@ public static class Designer
             if (field.StartsWith("_displayName", StringComparison.Ordinal) || preview is SelectionScreenCharacterPreview)
             {
                 LocalizedDisplay display = Child<LocalizedDisplay>(p.gameObject, field);
-                display.display = Child<TMPro.TextMeshProUGUI>(display.transform.gameObject);
+                display.display = Child<TMPro.TextMeshProUGUI>(display.gameObject);
                 Set(preview, field, display);
             }
         }
@@ -426,36 +426,40 @@ public static class Designer
         Set(bar, "_preview", preview);
         Set(bar, "bitPrefab", Child<UIElement>(p.gameObject, "bit").gameObject);
         Set(bar, "layoutGroup", bar.transform);
-        Set(bar, "_description", Child<TMPro.TextMeshProUGUI>(bar.transform.gameObject));
+        Set(bar, "_description", Child<TMPro.TextMeshProUGUI>(bar.gameObject));
         Set(preview, "_unlockBar", bar);
         UnlockSliderModulesCharacterPreview slider = Child<UnlockSliderModulesCharacterPreview>(p.gameObject);
         Set(slider, "_preview", preview);
-        Set(slider, "_slider", Child<UnityEngine.UI.Slider>(slider.transform.gameObject));
-        Set(slider, "_fill", Child<UnityEngine.UI.Image>(slider.transform.gameObject));
+        Set(slider, "_slider", Child<UnityEngine.UI.Slider>(slider.gameObject));
+        Set(slider, "_fill", Child<UnityEngine.UI.Image>(slider.gameObject));
         Set(preview, "_slider", slider);
         return preview;
     }
 
     /// <summary>
     /// The character selection screen's parts in the main scene, played on the main root before it
-    /// wakes: a selector for each character, the two previews and the rack that shows the salvaged
-    /// module.
+    /// wakes: a selector for each of the given characters (beside those the scene has), the two
+    /// previews (showing the characters those of the scene showed) and the rack that shows the
+    /// salvaged module.
     /// </summary>
     public static void CharacterSelection(GameObject root, params PlayerCharacterConfiguration[] characters)
     {
         PlayerCharacterSelectionManager selection = root.GetComponent<PlayerCharacterSelectionManager>();
-        var selectors = (System.Collections.Generic.List<SelectionScreenSelector>)typeof(PlayerCharacterSelectionManager).GetField("_characterSelectors", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(selection);
         foreach (PlayerCharacterConfiguration character in characters)
         {
-            SelectionScreenSelector selector = Child<SelectionScreenSelector>(root.transform.gameObject, "selector " + character.name);
+            SelectionScreenSelector selector = Child<SelectionScreenSelector>(root, "selector " + character.name);
             Set(selector, "_representedCharacter", character);
-            selectors.Add(selector);
+            Get<List<SelectionScreenSelector>>(selection, "_characterSelectors").Add(selector);
         }
-        Set(selection, "_preview1", CharacterPreview<SelectionScreenCharacterPreview>(root.transform));
-        Set(selection, "_preview2", CharacterPreview<SelectionScreenCharacterPreview>(root.transform));
-        ModuleRack rack = Child<ModuleRack>(root.transform.gameObject, "salvaged module rack");
-        rack.Sockets.Add(Child<SocketModule>(rack.transform.gameObject));
-        rack.rackUI = Child<ModuleRackPhysicalRepresentationSelectionScreen>(rack.transform.gameObject);
+        foreach (string field in new[] { "_preview1", "_preview2" })
+        {
+            SelectionScreenCharacterPreview preview = CharacterPreview<SelectionScreenCharacterPreview>(root.transform);
+            preview.Character = Get<SelectionScreenCharacterPreview>(selection, field)?.Character;
+            Set(selection, field, preview);
+        }
+        ModuleRack rack = Child<ModuleRack>(root, "salvaged module rack");
+        rack.Sockets.Add(Child<SocketModule>(rack.gameObject));
+        rack.rackUI = Child<ModuleRackPhysicalRepresentationSelectionScreen>(rack.gameObject);
         Set(rack.rackUI, "moduleRack", rack);
         Set(selection, "_moduleRack", rack);
     }
@@ -496,21 +500,39 @@ public static class Designer
     }
 
     /// <summary>
-    /// A happening prefab of the given kind (its specificity) for the level content factory: the
-    /// happening with its code, and its exit button.
+    /// A happening prefab of the given kind (its specificity, whose parts the given action adds) for
+    /// the level content factory: the happening with its code, and its exit button.
     /// </summary>
-    public static GameObject HappeningPrefab<T>(GameObject root, string code) where T : HappeningSpecificity
+    public static GameObject HappeningPrefab<T>(GameObject root, string code, Action<T> parts = null) where T : HappeningSpecificity
     {
         GameObject prefab = PrefabRoot(code);
         Happening happening = prefab.AddComponent<Happening>();
         happening.Code = code;
-        happening.specificity = prefab.AddComponent<T>();
-        happening.specificity.happening = happening;
+        T specificity = prefab.AddComponent<T>();
+        happening.specificity = specificity;
+        specificity.happening = happening;
+        parts?.Invoke(specificity);
         UIButtonSpecificityHappeningExit exit = Button<UIButtonSpecificityHappeningExit>(prefab);
         Set(exit, "_happening", happening);
         Set(exit, "_animator", exit.gameObject.AddComponent<Animator>());
-        ((System.Collections.Generic.List<GameObject>)typeof(LevelContentFactory).GetField("happeningPrefabs", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(root.GetComponent<LevelContentFactory>())).Add(prefab.AsPrefab());
+        Get<List<GameObject>>(root.GetComponent<LevelContentFactory>(), "happeningPrefabs").Add(prefab.AsPrefab());
         return prefab;
+    }
+
+    /// <summary>The end-of-run happening prefab (code happening-endofrun): the won run's scores, counted up on its displays.</summary>
+    public static GameObject EndOfRunPrefab(GameObject root)
+    {
+        return HappeningPrefab<HappeningSpecificityEndOfRun>(root, "happening-endofrun", endOfRun =>
+        {
+            Set(endOfRun, "_soundConfig", endOfRun.gameObject.AddComponent<FMODSoundConfig>());
+            Set(endOfRun, "_imageChar1", Child<UnityEngine.UI.Image>(endOfRun.gameObject));
+            Set(endOfRun, "_imageChar2", Child<UnityEngine.UI.Image>(endOfRun.gameObject));
+            foreach (string display in new[] { "_scoreResultLevelsCompleted", "_scoreResultBossesDefeated", "_scoreResultUnlockTotal" })
+            {
+                Set(endOfRun, display, Child<TMPro.TextMeshProUGUI>(endOfRun.gameObject, display));
+            }
+            Set(endOfRun, "_scoreResultsRoot", Child<Transform>(endOfRun.gameObject, "other scores"));
+        });
     }
 
     /// <summary>
@@ -625,28 +647,32 @@ public static class Designer
     }
 
     /// <summary>
-    /// The main scene's progression content, played on the main root before it wakes: the game cycles
-    /// (each one's unlocked characters, the character it unlocks and the successful runs that takes),
-    /// a module unlock controller for each character with an unlock table, the global module unlocks
-    /// and the unlock mode of the main scope.
+    /// The main scene's progression content, played on the main root before it wakes: the unlock mode
+    /// of the main scope set to unlocks, the game cycles in place of those the scene had (each one's
+    /// playable characters, the character it unlocks and the successful runs that takes), a module
+    /// unlock controller for each character (with its unlock table) and the global module unlocks.
     /// </summary>
     public static void Progression(GameObject root, GameCycleData[] cycles, PlayerCharacterConfiguration[] characters, params (ModuleConfiguration module, float successfulRuns)[] globalUnlocks)
     {
         ProgressionManager progression = root.GetComponent<ProgressionManager>();
         Set(root.GetComponent<ScopeManager>().GameScopeConfiguration, "UnlockMode", UnlockMode.Unlocks);
+        foreach (GameCycle cycle in progression.Cycles)
+        {
+            UnityEngine.Object.DestroyImmediate(cycle.gameObject);
+        }
+        progression.Cycles.Clear();
         for (int i = 0; i < cycles.Length; i++)
         {
-            GameCycle cycle = Child<GameCycle>(root.transform.gameObject, "cycle " + (i + 1));
+            GameCycle cycle = Child<GameCycle>(root, "cycle " + (i + 1));
             cycle.ID = cycles[i].ID = i + 1;
             cycle.CycleData = cycles[i];
             progression.Cycles.Add(cycle);
         }
-        var controllers = (System.Collections.Generic.List<CharacterModuleUnlockController>)typeof(ProgressionManager).GetField("_characterModuleUnlockControllers", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(progression);
         foreach (PlayerCharacterConfiguration character in characters)
         {
-            CharacterModuleUnlockController controller = Child<CharacterModuleUnlockController>(root.transform.gameObject, "unlocks " + character.name);
+            CharacterModuleUnlockController controller = Child<CharacterModuleUnlockController>(root, "unlocks " + character.name);
             controller.Character = character;
-            controllers.Add(controller);
+            Get<List<CharacterModuleUnlockController>>(progression, "_characterModuleUnlockControllers").Add(controller);
         }
         foreach (var (module, runs) in globalUnlocks)
         {
