@@ -388,30 +388,30 @@ public static class Designer
     }
 
     /// <summary>A selectable part, in the main scene's set of selectables that navigation goes through.</summary>
-    public static T Selectable<T>(Transform parent) where T : global::Selectable
+    public static T Selectable<T>(GameObject parent) where T : global::Selectable
     {
         var child = new GameObject(typeof(T).Name);
         child.SetActive(false);
-        child.transform.SetParent(parent, false);
+        child.transform.SetParent(parent.transform, false);
         T selectable = child.AddComponent<T>();
-        Set(selectable, "_runtimeSet", parent.root.GetComponent<InputManager>().GameInputController.SelectionRuntimeSet);
+        Set(selectable, "_runtimeSet", parent.transform.root.GetComponent<InputManager>().GameInputController.SelectionRuntimeSet);
         child.SetActive(true);
         return selectable;
     }
 
     /// <summary>A character preview with the parts it shows a character on (sprite, names, lock, module unlock bar and slider).</summary>
-    public static T CharacterPreview<T>(Transform parent) where T : CharacterPreview
+    public static T CharacterPreview<T>(GameObject parent) where T : CharacterPreview
     {
-        T preview = Child<T>(parent.gameObject);
-        Transform p = preview.transform;
-        Set(preview, "_characterSprite", Child<UnityEngine.UI.Image>(p.gameObject));
-        Set(preview, "_characterSpriteAnimator", Child<Animator>(p.gameObject));
-        Set(preview, "animator", Child<Animator>(p.gameObject));
+        T preview = Child<T>(parent);
+        GameObject p = preview.gameObject;
+        Set(preview, "_characterSprite", Child<UnityEngine.UI.Image>(p));
+        Set(preview, "_characterSpriteAnimator", Child<Animator>(p));
+        Set(preview, "animator", Child<Animator>(p));
         foreach (string field in new[] { "_displayNameShadow", "_displayName", "_displayFlavor", "_displayDescription", "_displayQuote" })
         {
             if (field.StartsWith("_displayName", StringComparison.Ordinal) || preview is SelectionScreenCharacterPreview)
             {
-                LocalizedDisplay display = Child<LocalizedDisplay>(p.gameObject, field);
+                LocalizedDisplay display = Child<LocalizedDisplay>(p, field);
                 display.display = Child<TMPro.TextMeshProUGUI>(display.gameObject);
                 Set(preview, field, display);
             }
@@ -420,15 +420,15 @@ public static class Designer
         {
             Set(preview, "Selectable", Selectable<SelectableUI>(p));
         }
-        Set(preview, "_questionMark", Child<UnityEngine.UI.Image>(p.gameObject));
-        Set(preview, "_lockAndChains", Child<Transform>(p.gameObject, "lock and chains").gameObject);
-        UnlockBarModulesCharacterPreview bar = Child<UnlockBarModulesCharacterPreview>(p.gameObject);
+        Set(preview, "_questionMark", Child<UnityEngine.UI.Image>(p));
+        Set(preview, "_lockAndChains", Child<Transform>(p, "lock and chains").gameObject);
+        UnlockBarModulesCharacterPreview bar = Child<UnlockBarModulesCharacterPreview>(p);
         Set(bar, "_preview", preview);
-        Set(bar, "bitPrefab", Child<UIElement>(p.gameObject, "bit").gameObject);
+        Set(bar, "bitPrefab", Child<UIElement>(p, "bit").gameObject);
         Set(bar, "layoutGroup", bar.transform);
         Set(bar, "_description", Child<TMPro.TextMeshProUGUI>(bar.gameObject));
         Set(preview, "_unlockBar", bar);
-        UnlockSliderModulesCharacterPreview slider = Child<UnlockSliderModulesCharacterPreview>(p.gameObject);
+        UnlockSliderModulesCharacterPreview slider = Child<UnlockSliderModulesCharacterPreview>(p);
         Set(slider, "_preview", preview);
         Set(slider, "_slider", Child<UnityEngine.UI.Slider>(slider.gameObject));
         Set(slider, "_fill", Child<UnityEngine.UI.Image>(slider.gameObject));
@@ -453,7 +453,7 @@ public static class Designer
         }
         foreach (string field in new[] { "_preview1", "_preview2" })
         {
-            SelectionScreenCharacterPreview preview = CharacterPreview<SelectionScreenCharacterPreview>(root.transform);
+            SelectionScreenCharacterPreview preview = CharacterPreview<SelectionScreenCharacterPreview>(root);
             preview.Character = Get<SelectionScreenCharacterPreview>(selection, field)?.Character;
             Set(selection, field, preview);
         }
@@ -560,9 +560,9 @@ public static class Designer
     /// Goods for a store: each module's data, configuration and prefab under Resources (as
     /// ModuleAsset), and its data as a store holds it, at the given treasure class and rarity.
     /// </summary>
-    public static System.Collections.Generic.List<DataObjectModule> Goods(int treasureClass, ModuleRarity rarity, params string[] fileNames)
+    public static List<DataObjectModule> Goods(int treasureClass, ModuleRarity rarity, params string[] fileNames)
     {
-        var goods = new System.Collections.Generic.List<DataObjectModule>();
+        var goods = new List<DataObjectModule>();
         foreach (string fileName in fileNames)
         {
             ModuleAsset(fileName);
@@ -579,7 +579,7 @@ public static class Designer
             var treasureClass = ScriptableObject.CreateInstance<TreasureClass>();
             treasureClass.name = "treasureclass-" + level;
             treasureClass.Level = level;
-            Get<System.Collections.Generic.List<TreasureClass>>(root.GetComponent<TreasureManager>(), "_treasureClasses").Add(treasureClass);
+            Get<List<TreasureClass>>(root.GetComponent<TreasureManager>(), "_treasureClasses").Add(treasureClass);
         }
     }
 
@@ -626,7 +626,7 @@ public static class Designer
     }
 
     /// <summary>The structure's vending machine: once unlocked it opens a store of up to four of the given goods.</summary>
-    public static CampStructureSpecificityVendingMachine VendingMachine(CampStructure structure, System.Collections.Generic.List<DataObjectModule> goods)
+    public static CampStructureSpecificityVendingMachine VendingMachine(CampStructure structure, List<DataObjectModule> goods)
     {
         var vendingMachine = structure.gameObject.AddComponent<CampStructureSpecificityVendingMachine>();
         Set(vendingMachine, "_campStructure", structure);
@@ -694,20 +694,19 @@ public static class Designer
     /// The unlock screen's parts in the main scene: its rack for unlocked modules with the rack's view,
     /// the three character previews, the score display and its sound.
     /// </summary>
-    public static UnlockScreen UnlockScreen(GameObject root)
+    public static void UnlockScreen(GameObject root)
     {
         UnlockScreen screen = root.GetComponent<ScreenManager>().unlockScreen;
-        Transform t = screen.transform;
-        screen.ModuleRack = Child<ModuleRack>(t.gameObject);
-        screen.ModuleRack.rackUI = Child<ModuleRackPhysicalRepresentationUnlockScreen>(t.gameObject);
+        GameObject t = screen.gameObject;
+        screen.ModuleRack = Child<ModuleRack>(t);
+        screen.ModuleRack.rackUI = Child<ModuleRackPhysicalRepresentationUnlockScreen>(t);
         Set(screen.ModuleRack.rackUI, "moduleRack", screen.ModuleRack);
         Set(screen, "_preview1", CharacterPreview<UnlockScreenCharacterPreview>(t));
         Set(screen, "_preview2", CharacterPreview<UnlockScreenCharacterPreview>(t));
         Set(screen, "_preview3", CharacterPreview<UnlockScreenCharacterPreview>(t));
-        Set(screen, "_canvasGroupScoreDisplay", Child<CanvasGroup>(t.gameObject));
-        Set(screen, "_scoreDisplay", Child<TMPro.TextMeshProUGUI>(t.gameObject));
-        Set(screen, "_fMODSoundConfig", Child<FMODSoundConfig>(t.gameObject));
-        return screen;
+        Set(screen, "_canvasGroupScoreDisplay", Child<CanvasGroup>(t));
+        Set(screen, "_scoreDisplay", Child<TMPro.TextMeshProUGUI>(t));
+        Set(screen, "_fMODSoundConfig", Child<FMODSoundConfig>(t));
     }
 
     // ---- settings, console, services and screens ----
