@@ -44,19 +44,15 @@ public static class ProgramHost
     }
 
     /// <summary>
-    /// As the engine's entering play mode does, once more in the same process (tests): what an earlier
-    /// Setup left is destroyed, the objects held under Resources and the scenes' content are let go,
-    /// and the managers' static instances are forgotten.
+    /// As the engine's entering play mode does, once more in the same process (tests): what was left
+    /// (by an earlier Setup, or built by a test without one) is destroyed, the objects held under
+    /// Resources and the scenes' content are let go, and the managers' static instances are forgotten.
     /// </summary>
     private static void NewPlaySession()
     {
         Application.QuitRequested = false;
         Resources.Clear();
         UnityEngine.SceneManagement.SceneManager.ClearContent();
-        if (_root == null)
-        {
-            return;
-        }
         foreach (GameObject gameObject in UnityEngine.Object.FindObjectsOfType<GameObject>(true).Where(g => g.transform.parent == null))
         {
             UnityEngine.Object.DestroyImmediate(gameObject);
