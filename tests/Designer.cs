@@ -168,7 +168,7 @@ public static class Designer
         PlayerCharacterSelectionManager selection = root.GetComponent<PlayerCharacterSelectionManager>();
         Set(selection, "_preview1", Preview(root, design.Character1));
         Set(selection, "_preview2", Preview(root, design.Character2));
-        ModuleAsset("module-effectorplasmaconverter-standard");
+        ModuleAsset("module-effectorplasmaconverter-standard", new DataObjectModuleTrading { belongsToPlayer = true });
         levels = levels.Length == 0 ? new[] { typeof(LevelContentHappening), typeof(LevelContentHappening) } : levels;
         GameObject happening = PrefabRoot(PlainHappening);
         happening.AddComponent<Happening>().Code = PlainHappening;
@@ -291,10 +291,10 @@ public static class Designer
         return Rack("rack", sockets, owner.GetComponent<PlayerCharacter>() != null, owner.GetComponent<IHasModuleRack>() as MonoBehaviour, owner);
     }
 
-    /// <summary>A module's data, configuration and prefab under Resources by file name.</summary>
-    private static void ModuleAsset(string fileName)
+    /// <summary>A module's data (with its trading data, when given), configuration and prefab under Resources by file name.</summary>
+    private static void ModuleAsset(string fileName, DataObjectModuleTrading trading = null)
     {
-        var data = new DataObjectModule { fileName = fileName };
+        var data = new DataObjectModule { fileName = fileName, TradingConfig = trading };
         Resources.Add("modules/data/" + fileName, new TextAsset(data.Serialize().OuterXml) { name = fileName });
         var configuration = ScriptableObject.CreateInstance<ModuleConfiguration>();
         configuration.name = fileName;
@@ -311,6 +311,8 @@ public static class Designer
         module.modificationConfig.modificationValue = prefab.AddComponent<ValueObject>();
         module.inputJackConfig = Config<ModuleInputJackConfig>(module);
         module.outputJackConfig = Config<ModuleOutputJackConfig>(module);
+        module.ModuleWiring = prefab.AddComponent<ModuleWiring>();
+        Set(module.ModuleWiring, "_module", module);
         Resources.Add("modules/prefabs/" + fileName, prefab.AsPrefab());
     }
 
@@ -547,11 +549,6 @@ public static class Designer
         ActionElementCharacterDeath dying = hp.deathAction.gameObject.AddComponent<ActionElementCharacterDeath>();
         dying.hPConfig = hp;
         hp.deathAction.ActionElements.Add(dying);
-        if (character is PlayerCharacter playerCharacter)
-        {
-            playerCharacter.ModuleRack.wiringConfig = playerCharacter.ModuleRack.gameObject.AddComponent<ModuleRackWiringConfig>();
-            playerCharacter.ModuleRack.wiringConfig.moduleRack = playerCharacter.ModuleRack;
-        }
 
         CombatantTurnSystem turnSystem = Part<CombatantTurnSystem>(character, "_turnSystem");
         turnSystem.InitialPhasing = initialPhasing;
@@ -891,6 +888,339 @@ public static class Designer
     }
 
     // ---- store, camp, happenings and unlocks ----
+
+    /// <summary>
+    /// The next play session on the same data folder (the game started again), with the same
+    /// designer's part, and its first frame.
+    /// </summary>
+    public static GameObject NextSession(System.Action<GameObject> designer)
+    {
+        GameObject root = ProgramHost.Setup(designer);
+        Step();
+        return root;
+    }
+
+    /// <summary>A selectable part, in the main scene's set of selectables that navigation goes through.</summary>
+    public static T Selectable<T>(GameObject parent) where T : global::Selectable
+    {
+        var child = new GameObject(typeof(T).Name);
+        child.SetActive(false);
+        child.transform.SetParent(parent.transform, false);
+        T selectable = child.AddComponent<T>();
+        Set(selectable, "_runtimeSet", parent.transform.root.GetComponent<InputManager>().GameInputController.SelectionRuntimeSet);
+        child.SetActive(true);
+        return selectable;
+    }
+
+    /// <summary>A character preview with the parts it shows a character on (sprite, names, lock, module unlock bar and slider).</summary>
+    public static T CharacterPreview<T>(GameObject parent) where T : CharacterPreview
+    {
+        T preview = Child<T>(parent);
+        GameObject p = preview.gameObject;
+        Set(preview, "_characterSprite", Child<UnityEngine.UI.Image>(p));
+        Set(preview, "_characterSpriteAnimator", Child<Animator>(p));
+        Set(preview, "animator", Child<Animator>(p));
+        foreach (string field in new[] { "_displayNameShadow", "_displayName", "_displayFlavor", "_displayDescription", "_displayQuote" })
+        {
+            if (field.StartsWith("_displayName", StringComparison.Ordinal) || preview is SelectionScreenCharacterPreview)
+            {
+                LocalizedDisplay display = Child<LocalizedDisplay>(p, field);
+                display.display = Child<TMPro.TextMeshProUGUI>(display.gameObject);
+                Set(preview, field, display);
+            }
+        }
+        if (preview is SelectionScreenCharacterPreview)
+        {
+            Set(preview, "Selectable", Selectable<SelectableUI>(p));
+        }
+        Set(preview, "_questionMark", Child<UnityEngine.UI.Image>(p));
+        Set(preview, "_lockAndChains", Child<Transform>(p, "lock and chains").gameObject);
+        UnlockBarModulesCharacterPreview bar = Child<UnlockBarModulesCharacterPreview>(p);
+        Set(bar, "_preview", preview);
+        Set(bar, "bitPrefab", Child<UIElement>(p, "bit").gameObject);
+        Set(bar, "layoutGroup", bar.transform);
+        Set(bar, "_description", Child<TMPro.TextMeshProUGUI>(bar.gameObject));
+        Set(preview, "_unlockBar", bar);
+        UnlockSliderModulesCharacterPreview slider = Child<UnlockSliderModulesCharacterPreview>(p);
+        Set(slider, "_preview", preview);
+        Set(slider, "_slider", Child<UnityEngine.UI.Slider>(slider.gameObject));
+        Set(slider, "_fill", Child<UnityEngine.UI.Image>(slider.gameObject));
+        Set(preview, "_slider", slider);
+        return preview;
+    }
+
+    /// <summary>
+    /// The character selection screen's parts in the main scene, played on the main root before it
+    /// wakes: a selector for each of the given characters (beside those the scene has), the two
+    /// previews (showing the characters those of the scene showed) and the rack that shows the
+    /// salvaged module.
+    /// </summary>
+    public static void CharacterSelection(GameObject root, params PlayerCharacterConfiguration[] characters)
+    {
+        PlayerCharacterSelectionManager selection = root.GetComponent<PlayerCharacterSelectionManager>();
+        foreach (PlayerCharacterConfiguration character in characters)
+        {
+            SelectionScreenSelector selector = Child<SelectionScreenSelector>(root, "selector " + character.name);
+            Set(selector, "_representedCharacter", character);
+            Get<List<SelectionScreenSelector>>(selection, "_characterSelectors").Add(selector);
+        }
+        foreach (string field in new[] { "_preview1", "_preview2" })
+        {
+            SelectionScreenCharacterPreview preview = CharacterPreview<SelectionScreenCharacterPreview>(root);
+            preview.Character = Get<SelectionScreenCharacterPreview>(selection, field)?.Character;
+            Set(selection, field, preview);
+        }
+        ModuleRack rack = Child<ModuleRack>(root, "salvaged module rack");
+        rack.Sockets.Add(Child<SocketModule>(rack.gameObject));
+        rack.rackUI = Child<ModuleRackPhysicalRepresentationSelectionScreen>(rack.gameObject);
+        Set(rack.rackUI, "moduleRack", rack);
+        Set(selection, "_moduleRack", rack);
+    }
+
+    /// <summary>
+    /// A happening's data as its "Happenings" text resource holds it: its code and its chance to be
+    /// picked in each chapter of the main scope's content. Played before the main root wakes, since
+    /// the level content factory reads them as it wakes.
+    /// </summary>
+    public static void HappeningData(string code, params (int chapter, float chance)[] chances)
+    {
+        var xml = new System.Text.StringBuilder("<Happening Code=\"" + code + "\"><SpawnChances>");
+        foreach (var (chapter, chance) in chances)
+        {
+            foreach (ContentScope scope in Enum.GetValues(typeof(ContentScope)))
+            {
+                xml.Append("<SpawnChance Scope=\"" + scope + "\" Chapter=\"" + chapter + "\" Chance=\"" + chance.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\" />");
+            }
+        }
+        Resources.Add("Happenings/" + code, new TextAsset(xml.Append("</SpawnChances></Happening>").ToString()) { name = code });
+    }
+
+    /// <summary>The content of a level on the main track of a chapter prefab (from RunContent), to set its designer data.</summary>
+    public static T LevelContent<T>(GameObject root, int chapter, int level) where T : LevelContent
+    {
+        return (T)root.GetComponent<ChapterFactory>().chapterPrefabs[chapter].GetComponent<ChapterLayoutController>().mainTrack.slots[level].level.Content;
+    }
+
+    /// <summary>A button of a prefab with its rules (specificity), clickable through its Button.</summary>
+    public static T Button<T>(GameObject parent) where T : UIButtonSpecificity
+    {
+        UIButton button = Child<UIButton>(parent, typeof(T).Name);
+        button.button = button.gameObject.AddComponent<UnityEngine.UI.Button>();
+        T specificity = button.gameObject.AddComponent<T>();
+        button.specificity = specificity;
+        Set(specificity, "_uiButton", button);
+        return specificity;
+    }
+
+    /// <summary>
+    /// A happening prefab of the given kind (its specificity, whose parts the given action adds) for
+    /// the level content factory: the happening with its code, and its exit button.
+    /// </summary>
+    public static GameObject HappeningPrefab<T>(GameObject root, string code, Action<T> parts = null) where T : HappeningSpecificity
+    {
+        GameObject prefab = PrefabRoot(code);
+        Happening happening = prefab.AddComponent<Happening>();
+        happening.Code = code;
+        T specificity = prefab.AddComponent<T>();
+        happening.specificity = specificity;
+        specificity.happening = happening;
+        parts?.Invoke(specificity);
+        UIButtonSpecificityHappeningExit exit = Button<UIButtonSpecificityHappeningExit>(prefab);
+        Set(exit, "_happening", happening);
+        Set(exit, "_animator", exit.gameObject.AddComponent<Animator>());
+        Get<List<GameObject>>(root.GetComponent<LevelContentFactory>(), "happeningPrefabs").Add(prefab.AsPrefab());
+        return prefab;
+    }
+
+    /// <summary>The end-of-run happening prefab (code happening-endofrun): the won run's scores, counted up on its displays.</summary>
+    public static GameObject EndOfRunPrefab(GameObject root)
+    {
+        return HappeningPrefab<HappeningSpecificityEndOfRun>(root, "happening-endofrun", endOfRun =>
+        {
+            Set(endOfRun, "_soundConfig", endOfRun.gameObject.AddComponent<FMODSoundConfig>());
+            Set(endOfRun, "_imageChar1", Child<UnityEngine.UI.Image>(endOfRun.gameObject));
+            Set(endOfRun, "_imageChar2", Child<UnityEngine.UI.Image>(endOfRun.gameObject));
+            foreach (string display in new[] { "_scoreResultLevelsCompleted", "_scoreResultBossesDefeated", "_scoreResultUnlockTotal" })
+            {
+                Set(endOfRun, display, Child<TMPro.TextMeshProUGUI>(endOfRun.gameObject, display));
+            }
+            Set(endOfRun, "_scoreResultsRoot", Child<Transform>(endOfRun.gameObject, "other scores"));
+        });
+    }
+
+    /// <summary>
+    /// The store prefab of the level content factory: the store with its rack of goods, its view, the
+    /// deal button and the exit button.
+    /// </summary>
+    public static StoreModular StorePrefab(GameObject root, int sockets = 6)
+    {
+        GameObject prefab = PrefabRoot("store");
+        StoreModular store = prefab.AddComponent<StoreModular>();
+        ModuleRack rack = Rack(prefab, sockets);
+        Set(rack, "rackOwner", store);
+        Set(store, "_moduleRack", rack);
+        StoreUI view = Represent<StoreUI>(store);
+        UIButtonSpecificityStoreScreenModularDealButton deal = Button<UIButtonSpecificityStoreScreenModularDealButton>(view.gameObject);
+        Set(deal, "_superordinateRepresentation", view);
+        UIButtonSpecificityHappeningExit exit = Button<UIButtonSpecificityHappeningExit>(view.gameObject);
+        Set(exit, "_happening", store);
+        Set(exit, "_animator", exit.gameObject.AddComponent<Animator>());
+        Set(root.GetComponent<LevelContentFactory>(), "_storeModularPrefab", prefab.AsPrefab());
+        return store;
+    }
+
+    /// <summary>
+    /// Goods for a store: each module's data, configuration and prefab under Resources (as
+    /// ModuleAsset), and its data as a store holds it, at the given treasure class and rarity.
+    /// </summary>
+    public static List<DataObjectModule> Goods(int treasureClass, ModuleRarity rarity, params string[] fileNames)
+    {
+        var goods = new List<DataObjectModule>();
+        foreach (string fileName in fileNames)
+        {
+            ModuleAsset(fileName);
+            goods.Add(new DataObjectModule { fileName = fileName, TradingConfig = new DataObjectModuleTrading { treasureClass = treasureClass, rarity = rarity } });
+        }
+        return goods;
+    }
+
+    /// <summary>The treasure manager's treasure classes (levels 1 to the given one) that trading prices are reckoned by.</summary>
+    public static void TreasureClasses(GameObject root, int levels)
+    {
+        for (int level = 1; level <= levels; level++)
+        {
+            var treasureClass = ScriptableObject.CreateInstance<TreasureClass>();
+            treasureClass.name = "treasureclass-" + level;
+            treasureClass.Level = level;
+            Get<List<TreasureClass>>(root.GetComponent<TreasureManager>(), "_treasureClasses").Add(treasureClass);
+        }
+    }
+
+    /// <summary>
+    /// Clicks a button as the player does, through its Button: the click reaches the button's rules
+    /// (specificity) as the prefab's onClick entry has it, only while the Button is interactable.
+    /// </summary>
+    public static void Click(UIButtonSpecificity specificity)
+    {
+        UnityEngine.UI.Button button = specificity.GetComponent<UIButton>().button;
+        button.onClick.AddListener(specificity.Click);
+        button.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { button = UnityEngine.EventSystems.PointerEventData.InputButton.Left });
+        button.onClick.RemoveListener(specificity.Click);
+    }
+
+    /// <summary>
+    /// A camp structure on the run prefab's camp: its configuration (plasma to unlock), the structure
+    /// with its tooltip and sound, and its unlock controller in the main scene's progression.
+    /// </summary>
+    public static CampStructure CampStructure(GameObject root, RunDesign design, string name, int plasmaToUnlock)
+    {
+        var configuration = ScriptableObject.CreateInstance<CampStructureConfiguration>();
+        configuration.name = name;
+        configuration.PlasmaToUnlock = plasmaToUnlock;
+        Camp camp = design.RunPrefab.GetComponent<Run>().camp;
+        GameObject part = PrefabRoot(name);
+        CampStructure structure = part.AddComponent<CampStructure>();
+        structure.Code = name;
+        structure.Camp = camp;
+        structure.Configuration = configuration;
+        Set(structure, "fMODSoundConfig", part.AddComponent<FMODSoundConfig>());
+        TooltipEntity tooltip = Represent<TooltipEntity>(structure);
+        TooltipSpecificityCampStructure tooltipSpecificity = tooltip.gameObject.AddComponent<TooltipSpecificityCampStructure>();
+        tooltipSpecificity.tooltip = tooltip;
+        Set(tooltipSpecificity, "animator", tooltip.gameObject.AddComponent<Animator>());
+        tooltip.specificity = tooltipSpecificity;
+        part.transform.SetParent(camp.transform, false);
+        part.AsPrefab();
+        camp.campStructures.Add(structure);
+        CampStructureUnlockController unlock = Child<CampStructureUnlockController>(root, "unlock " + name);
+        unlock.Configuration = configuration;
+        root.GetComponent<ProgressionManager>().CampStructureUnlockControllers.Add(unlock);
+        return structure;
+    }
+
+    /// <summary>The structure's vending machine: once unlocked it opens a store of up to four of the given goods.</summary>
+    public static CampStructureSpecificityVendingMachine VendingMachine(CampStructure structure, List<DataObjectModule> goods)
+    {
+        var vendingMachine = structure.gameObject.AddComponent<CampStructureSpecificityVendingMachine>();
+        Set(vendingMachine, "_campStructure", structure);
+        Set(vendingMachine, "_possibleModuleData", goods);
+        structure.Specificity = vendingMachine;
+        return vendingMachine;
+    }
+
+    /// <summary>A module unlock table: each module unlocks after the given share of a successful run's points.</summary>
+    public static CharacterModuleUnlockTable ModuleUnlockTable(params (ModuleConfiguration module, float successfulRuns)[] requirements)
+    {
+        var table = ScriptableObject.CreateInstance<CharacterModuleUnlockTable>();
+        foreach (var (module, runs) in requirements)
+        {
+            table.ModuleUnlockRequirements.Add(new ModuleUnlockRequirement { Module = module, SuccessfulRunsToUnlock = runs });
+        }
+        return table;
+    }
+
+    /// <summary>
+    /// The main scene's progression content, played on the main root before it wakes: the unlock mode
+    /// of the main scope set to unlocks, the game cycles in place of those the scene had (each one's
+    /// playable characters, the character it unlocks and the successful runs that takes), a module
+    /// unlock controller for each character (with its unlock table) and the global module unlocks.
+    /// </summary>
+    public static void Progression(GameObject root, GameCycleData[] cycles, PlayerCharacterConfiguration[] characters, params (ModuleConfiguration module, float successfulRuns)[] globalUnlocks)
+    {
+        ProgressionManager progression = root.GetComponent<ProgressionManager>();
+        Set(root.GetComponent<ScopeManager>().GameScopeConfiguration, "UnlockMode", UnlockMode.Unlocks);
+        foreach (GameCycle cycle in progression.Cycles)
+        {
+            UnityEngine.Object.DestroyImmediate(cycle.gameObject);
+        }
+        progression.Cycles.Clear();
+        for (int i = 0; i < cycles.Length; i++)
+        {
+            GameCycle cycle = Child<GameCycle>(root, "cycle " + (i + 1));
+            cycle.ID = cycles[i].ID = i + 1;
+            cycle.CycleData = cycles[i];
+            progression.Cycles.Add(cycle);
+        }
+        foreach (PlayerCharacterConfiguration character in characters)
+        {
+            CharacterModuleUnlockController controller = Child<CharacterModuleUnlockController>(root, "unlocks " + character.name);
+            controller.Character = character;
+            Get<List<CharacterModuleUnlockController>>(progression, "_characterModuleUnlockControllers").Add(controller);
+        }
+        foreach (var (module, runs) in globalUnlocks)
+        {
+            progression.GlobalModuleUnlockController._moduleUnlockRequirements.Add(new ModuleUnlockRequirement { Module = module, SuccessfulRunsToUnlock = runs });
+        }
+    }
+
+    /// <summary>A game cycle's data: the characters playable in it, and the one it unlocks after the given successful runs.</summary>
+    public static GameCycleData Cycle(PlayerCharacterConfiguration characterToUnlock, float successfulRunsToUnlock, params PlayerCharacterConfiguration[] unlockedCharacters)
+    {
+        var data = ScriptableObject.CreateInstance<GameCycleData>();
+        data.characterToUnlock = characterToUnlock;
+        data.SuccessfulRunsToUnlock = successfulRunsToUnlock;
+        data.UnlockedCharacters.AddRange(unlockedCharacters);
+        return data;
+    }
+
+    /// <summary>
+    /// The unlock screen's parts in the main scene: its rack for unlocked modules with the rack's view,
+    /// the three character previews, the score display and its sound.
+    /// </summary>
+    public static void UnlockScreen(GameObject root)
+    {
+        UnlockScreen screen = root.GetComponent<ScreenManager>().unlockScreen;
+        GameObject t = screen.gameObject;
+        screen.ModuleRack = Child<ModuleRack>(t);
+        screen.ModuleRack.rackUI = Child<ModuleRackPhysicalRepresentationUnlockScreen>(t);
+        Set(screen.ModuleRack.rackUI, "moduleRack", screen.ModuleRack);
+        Set(screen, "_preview1", CharacterPreview<UnlockScreenCharacterPreview>(t));
+        Set(screen, "_preview2", CharacterPreview<UnlockScreenCharacterPreview>(t));
+        Set(screen, "_preview3", CharacterPreview<UnlockScreenCharacterPreview>(t));
+        Set(screen, "_canvasGroupScoreDisplay", Child<CanvasGroup>(t));
+        Set(screen, "_scoreDisplay", Child<TMPro.TextMeshProUGUI>(t));
+        Set(screen, "_fMODSoundConfig", Child<FMODSoundConfig>(t));
+    }
 
     // ---- settings, console, services and screens ----
 
