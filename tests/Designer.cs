@@ -435,9 +435,7 @@ public static class Designer
         Set(inflictionMarker, "_shadow", Child<TMPro.TextMeshProUGUI>(marker, "shadow"));
         Set(inflictionMarker, "_lifeTime", 1f);
         Set(battleScreen, "_inflictionMarkerPrefab", marker.AsPrefab());
-        GameObject worldMessage = PrefabRoot("world message");
-        worldMessage.AddComponent<MessageUIWorld>();
-        Set(root.GetComponent<MessagingManager>(), "_prefabMessageWorld", worldMessage.AsPrefab());
+        WorldMessages(root);
         BattleManager battleManager = root.GetComponent<BattleManager>();
         GameObject battle = PrefabRoot("battle");
         LevelContentBattle content = battle.AddComponent<LevelContentBattle>();
@@ -721,8 +719,7 @@ public static class Designer
         var configuration = ScriptableObject.CreateInstance<ModuleConfiguration>();
         configuration.name = name;
         configuration.DropSlots.AddRange(dropSlots);
-        var prefab = new GameObject(name);
-        prefab.SetActive(false);
+        GameObject prefab = PrefabRoot(name);
         Module module = prefab.AddComponent<Module>();
         module.Configuration = configuration;
         module.fmodSoundConfig = prefab.AddComponent<FMODSoundConfig>();
@@ -781,8 +778,7 @@ public static class Designer
         rack.wiringConfig = rack.gameObject.AddComponent<ModuleRackWiringConfig>();
         rack.wiringConfig.moduleRack = rack;
         Set(rack.wiringConfig, "allowsWiring", allowsWiring);
-        var wirePrefab = new GameObject("wire");
-        wirePrefab.SetActive(false);
+        GameObject wirePrefab = PrefabRoot("wire");
         Wire wire = wirePrefab.AddComponent<Wire>();
         Set(wire, "representationConfig", Config<RepresentationConfig>(wire));
         Set(wire, "chargeConfig", Config<GravitonChargeConfig>(wire));
@@ -800,17 +796,10 @@ public static class Designer
         return rack;
     }
 
-    /// <summary>A UI button with the given specificity, its Button's click wired to the specificity's Click as the prefab holds it.</summary>
+    /// <summary>A UI button with the given specificity on a new object, its Button's click wired to the specificity's Click (see UIButton).</summary>
     public static T Button<T>(string name) where T : UIButtonSpecificity
     {
-        var button = new GameObject(name).AddComponent<UnityEngine.UI.Button>();
-        UIButton uiButton = button.gameObject.AddComponent<UIButton>();
-        T specificity = button.gameObject.AddComponent<T>();
-        uiButton.button = button;
-        uiButton.specificity = specificity;
-        Set(specificity, "_uiButton", uiButton);
-        button.onClick.AddListener(specificity.Click);
-        return specificity;
+        return Button<T>(new GameObject(name));
     }
 
     /// <summary>
@@ -830,8 +819,7 @@ public static class Designer
     /// <summary>The world message prefab of the main scene's MessagingManager, so that errors shown on modules and jacks are recorded.</summary>
     public static void WorldMessages(GameObject root)
     {
-        var prefab = new GameObject("world message");
-        prefab.SetActive(false);
+        GameObject prefab = PrefabRoot("world message");
         prefab.AddComponent<MessageUIWorld>();
         Set(root.GetComponent<MessagingManager>(), "_prefabMessageWorld", prefab.AsPrefab());
     }
@@ -861,8 +849,7 @@ public static class Designer
     /// </summary>
     public static void LootSelectionPrefab(GameObject root, int sockets)
     {
-        var prefab = new GameObject("loot selection");
-        prefab.SetActive(false);
+        GameObject prefab = PrefabRoot("loot selection");
         LootSelection lootSelection = prefab.AddComponent<LootSelection>();
         Set(lootSelection, "RepresentationConfig", Config<RepresentationConfig>(lootSelection));
         Set(lootSelection, "SoundConfig", prefab.AddComponent<FMODSoundConfig>());
@@ -1001,15 +988,10 @@ public static class Designer
         return (T)root.GetComponent<ChapterFactory>().chapterPrefabs[chapter].GetComponent<ChapterLayoutController>().mainTrack.slots[level].level.Content;
     }
 
-    /// <summary>A button of a prefab with its rules (specificity), clickable through its Button.</summary>
+    /// <summary>A button with its rules (specificity) on a child of the parent, clickable through its Button (see UIButton).</summary>
     public static T Button<T>(GameObject parent) where T : UIButtonSpecificity
     {
-        UIButton button = Child<UIButton>(parent, typeof(T).Name);
-        button.button = button.gameObject.AddComponent<UnityEngine.UI.Button>();
-        T specificity = button.gameObject.AddComponent<T>();
-        button.specificity = specificity;
-        Set(specificity, "_uiButton", button);
-        return specificity;
+        return (T)UIButton(parent, typeof(T).Name, typeof(T)).specificity;
     }
 
     /// <summary>
@@ -1102,10 +1084,10 @@ public static class Designer
     /// </summary>
     public static void Click(UIButtonSpecificity specificity)
     {
-        UnityEngine.UI.Button button = specificity.GetComponent<UIButton>().button;
-        button.onClick.AddListener(specificity.Click);
-        button.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { button = UnityEngine.EventSystems.PointerEventData.InputButton.Left });
-        button.onClick.RemoveListener(specificity.Click);
+        UIButton uiButton = specificity.GetComponent<UIButton>();
+        uiButton.button.onClick.AddListener(specificity.Click);
+        Click(uiButton);
+        uiButton.button.onClick.RemoveListener(specificity.Click);
     }
 
     /// <summary>

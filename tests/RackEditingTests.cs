@@ -78,7 +78,7 @@ public class RackEditingTests
 
     private static void Press(UIButtonSpecificity button)
     {
-        button.GetComponent<UnityEngine.UI.Button>().OnPointerClick(new PointerEventData(EventSystem.current));
+        Designer.Click(button.GetComponent<UIButton>());
         Designer.Step();
     }
 

@@ -85,8 +85,7 @@ namespace UnityEngine
 
         public static T[] LoadAll<T>(string path) where T : Object
         {
-            IEnumerable<T> text = typeof(T).IsAssignableFrom(typeof(TextAsset)) ? Files(path).Select(f => Read(f) as T) : Enumerable.Empty<T>();
-            return text.Concat(HeldIn(path, typeof(T)).Cast<T>()).ToArray();
+            return LoadAll(path, typeof(T)).Cast<T>().ToArray();
         }
 
         public static Object[] LoadAll(string path)
