@@ -59,9 +59,9 @@ public class AITargetingPreferenceSetTimelinePlacementGlobalDebuff : AITargeting
     {
         int endangeredCharacters = 0;
 
-        // The foreach casts each passing combatant to Character, so a combatant of another kind in
-        // the list fails the cast.
-        foreach (Character character in characters.Where(x => x != null && x.TurnSystem && x.TurnSystem.UpcomingTurn && IsTurnBeforeGravEquilibrium(x.TurnSystem.UpcomingTurn)))
+        // Only passing combatants that are Characters are counted; a combatant of another kind in
+        // the list is skipped.
+        foreach (Character character in characters.Where(x => x != null && x.TurnSystem && x.TurnSystem.UpcomingTurn && IsTurnBeforeGravEquilibrium(x.TurnSystem.UpcomingTurn)).OfType<Character>())
         {
             if (BasicManager<BattleManager>.instance.timeline.GetTimeStep(character.TurnSystem.UpcomingTurn.TimeData.Time(true,true, projectedInflictions)).globalThreatConfig.HasGlobalDebuff(character,false, projectedInflictions))
             {
