@@ -79,9 +79,9 @@ public class AITargetingPreferenceSetTimelinePlacementGlobalGravCharge : AITarge
     {
         int counting = 0;
 
-        // Combatants that are not Character are skipped by the foreach cast, and only turns before
+        // Combatants that are not Character are skipped by OfType, and only turns before
         // grav equilibrium count.
-        foreach (Character character in characters.Where(x => x != null && x.TurnSystem && x.TurnSystem.UpcomingTurn && IsTurnBeforeGravEquilibrium(x.TurnSystem.UpcomingTurn)))
+        foreach (Character character in characters.Where(x => x != null && x.TurnSystem && x.TurnSystem.UpcomingTurn && IsTurnBeforeGravEquilibrium(x.TurnSystem.UpcomingTurn)).OfType<Character>())
         {
             // The time step is looked up at the turn time shifted by the projected inflictions, so
             // a turn pushed into another step is judged there.
