@@ -151,11 +151,12 @@ public class AbilitySequenceModularRackFire : AbilitySequence
 
                 LogLine("NEXT: " + next.Code, LogType.status);
 
-                // A module without an ability is logged but never marked as begun, so it keeps
-                // being selected.
+                // A module without an ability is logged and marked as begun, so it is not
+                // selected again.
                 if (!next.Ability)
                 {
                     LogLine(next.Code + " has no ability to fire.", LogType.status);
+                    next.ModuleAbility.HasBegunActingThisTurn = true;
                 }
                 else
                 {
