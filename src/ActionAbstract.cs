@@ -124,9 +124,9 @@ public abstract class ActionAbstract : Basic, ISequenceSource, IHasConditions
     {
 	    if(Combatant != null)
 	    {
-		    // GetRackObject can be null when the combatant came from combatantReference, which
-		    // would throw here.
-		    return $"{Combatant.CombatantConfiguration.Name} {GetRackObject().Code}";
+		    // GetRackObject can be null when the combatant came from combatantReference; the
+		    // code is then left empty.
+		    return $"{Combatant.CombatantConfiguration.Name} {GetRackObject()?.Code}";
 	    }
 	    return base.Name();
     }
