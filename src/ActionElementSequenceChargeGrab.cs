@@ -17,8 +17,8 @@ public class ActionElementSequenceChargeGrab:ActionElementSequence
 		grabbedCharge = GrabCharge();
 		ChargeGrab().lastGrabbedCharge = grabbedCharge;
 		
-		// Throws if neither a direct target nor a resolved reference exists.
-		name = name + target.Code;
+		// Appends the target code only when a direct target or a resolved reference exists.
+		if (target) name = name + target.Code;
 
 		if (Timing().beforeResolution > 0)
 		{

@@ -26,7 +26,7 @@ public class ActionElementSequencePowerGrab : ActionElementSequence
         grabbedPower = GrabPower();
         PowerGrab().lastGrabbedPower = grabbedPower;
 
-        name += target.Code;
+        if (target) name += target.Code;
 
         if (Timing().beforeResolution > 0)
         {
@@ -60,7 +60,7 @@ public class ActionElementSequencePowerGrab : ActionElementSequence
             Debug.LogError(string.Format("[ActionElementSequencePowerGrab] Power Grab Mode {0} not implemented", PowerGrab().mode), this);
             return null;
         }
-        Debug.LogError("[ActionElementSequenceChargeGrab] Power Grab Target " + target.Code + " does not implement IhasPowerConfig", this);
+        Debug.LogError("[ActionElementSequenceChargeGrab] Power Grab Target " + (target ? target.Code : "none") + " does not implement IhasPowerConfig", this);
         return null;
     }
 }
