@@ -35,7 +35,11 @@ public class ActionElementSequenceCombatantCreationFromPrefab : ActionElementSeq
 				UnityEngine.Debug.Log($"[ActionElementSequenceNaturalDisasterCreationFromPrefab] Found {ActionElementCombatantCreation().lastCreatedCombatant.Code}", this);
 			}
 		}
-		// A value left over from an earlier run counts as found, so the prefab is not instantiated
+		else
+		{
+			ActionElementCombatantCreation().lastCreatedCombatant = null;
+		}
+		// Only a combatant found in this run counts as found, so the prefab is not instantiated
 		// again.
 		if (ActionElementCombatantCreation().lastCreatedCombatant == null)
 		{
