@@ -63,7 +63,7 @@ public class ActionElementSequenceRoll : ActionElementSequence, IChargeReference
 
         // Each matching passive generator module in the rack has about a one-in-three chance to
         // add 1, so two generators give at most +2.
-        if (Roll.Code == "generationroll")
+        if (Roll.Code == "generationroll" && Module())
         {
             foreach (Module generator in Module().SocketPlacement.Rack.Modules.Where(x => x.Configuration.name == "module-passivegeneratorroll"))
             {
