@@ -13,7 +13,7 @@ public class ActionElementSequenceWound : ActionElementSequence
 	
 	public HPConfig HPConfig => (ActionElement as ActionElementWound).hPConfig;
 	public Basic Entity() {
-		return hPConfig.Entity;
+		return HPConfig.Entity;
 	}
 	public Character Character() {
 		return Entity() as Character;
@@ -22,13 +22,13 @@ public class ActionElementSequenceWound : ActionElementSequence
 	public override void Start()
 	{
 		base.Start();
-		// Needs hPConfig and charge set before Start, or building the name throws.
-		name = "Wound  " + hPConfig.Entity.Code + " by " + charge.value.ToString();
+		// The charge is known only when the wound was queued with one.
+		name = "Wound  " + HPConfig.Entity.Code + (charge ? " by " + charge.value.ToString() : "");
 	}
 	
 	protected override IEnumerator Content()
 	{
-		int currentHP = hPConfig.CurrentHP;
+		int currentHP = HPConfig.CurrentHP;
 		
 		if (Timing().beforeResolution > 0)
         {
