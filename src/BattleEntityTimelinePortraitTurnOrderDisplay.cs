@@ -26,7 +26,7 @@ public class BattleEntityTimelinePortraitTurnOrderDisplay : LocalizedDisplay, IS
 		// being taken.
 		return BasicManager<SequenceQueue>.instance.CurrentSequence is InfoSequenceTurnOrderChanged && 
             !TurnSystem.ignoreWhenCheckingTurnOrder && 
-            !Turn().IsCurrentTurn;
+            !(Turn() && Turn().IsCurrentTurn);
 	}
 
 	protected override void OnEnable()
@@ -87,7 +87,7 @@ public class BattleEntityTimelinePortraitTurnOrderDisplay : LocalizedDisplay, IS
 			}
 
 			// Only positions 0 to 9 have localization keys; later positions show just the arrow.
-			if (Turn().OrderInfo.orderAfter < 10)
+			if (Turn() && Turn().OrderInfo.orderAfter < 10)
             {
 				return modifier + ("ui-timeline-order-" + Turn().OrderInfo.orderAfter).Localize();
             }
