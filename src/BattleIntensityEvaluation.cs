@@ -32,7 +32,7 @@ public class BattleIntensityEvaluation : MonoBehaviour
     private void RefreshIntensity(int newIntensity)
     {
         // Lower or equal requests are ignored, so intensity never drops during a battle.
-        if (newIntensity <= Intensity)
+        if (Math.Clamp(_battle.isBossBattle ? newIntensity + 1 : newIntensity, 0, 3) <= Intensity)
         {
             return;
         }
