@@ -58,7 +58,7 @@ public class BattleTurn : BasicSequence
     private void RefreshName()
     {
         // The name shows the turn's time in braces, then the combatant's name.
-        name = "{" + TimeData.Time(addAbilityExhaustion: true, addCurrentGravCharge: true) + "} Turn " + Combatant.CombatantConfiguration.Name;
+        name = "{" + TimeData.Time(addAbilityExhaustion: true, addCurrentGravCharge: true) + "} Turn " + Combatant?.CombatantConfiguration.Name;
     }
 
     protected override IEnumerator Content()
