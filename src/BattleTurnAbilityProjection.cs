@@ -87,9 +87,9 @@ public class BattleTurnAbilityProjection : MonoBehaviour
     /// </summary>
     protected void OnAfterAbility(AbilitySequence sequence)
     {
-            // The returned instruction is discarded, so this does not update
-            // ProjectedAbilityInstruction or mark the timeline dirty.
-            RefreshProjectedMove(ActionFactuality.projection);
+            // The returned instruction is stored, which updates
+            // ProjectedAbilityInstruction and marks the timeline dirty.
+            ProjectedAbilityInstruction = RefreshProjectedMove(ActionFactuality.projection);
     }
 
     /// <summary>
