@@ -49,7 +49,7 @@ public class BattleTurnSystem : MonoBehaviour, ISerializable
     }
 
     /// <summary>
-    /// Returns all turns so that they are ordered by Time (ASC), Initiative (DESC), Name (ASC). Then we can evaluate which turn comes next. Loop when necessary.
+    /// Returns all turns so that they are ordered by Time (ASC), Initiative (ASC), Name (ASC). Then we can evaluate which turn comes next. Loop when necessary.
     /// </summary>
     /// <param name="projectedInflictions">InflictionCharge Projection not yet applied that affects the lookahead (as count + factuality)</param>
     public IEnumerable<BattleTurn> GetUpcomingTurnsOrdered(IEnumerable<InflictionCharge> projectedInflictions = null)
@@ -211,7 +211,7 @@ public class BattleTurnSystem : MonoBehaviour, ISerializable
                 if (uniqueValues.Count > 0)
                 {
                     // use unoccupied
-                    randomInitializationBonus = uniqueValues.RandomElement();
+                    randomInitializationBonus = uniqueValues.RandomElement() - naturalDisaster.TurnSystem.InitialPhasing;
                 }
                 else
                 {
