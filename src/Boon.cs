@@ -51,11 +51,14 @@ public class Boon : Basic, ISerializable, IHasFMODSound
     }
 
     /// <summary>
-    /// The base adds nothing; subclasses call it and then write their own fields into the same
+    /// The base writes the code; subclasses call it and then write their own fields into the same
     /// object.
     /// </summary>
     public virtual DataObject ToDataObject(DataObject dataObject)
     {
+        DataObjectBoon castDataObject = dataObject as DataObjectBoon;
+        if (castDataObject != null)
+            castDataObject.code = Code;
         return dataObject;
     }
 }
