@@ -22,7 +22,7 @@ public class CampStructureSpecificityWorkshop : CampStructureSpecificity
 
     private void OnCampVisitStarted(LevelSequenceCampVisit visit)
     {
-        _moduleDataThisVisit.Clear();
+        _moduleDataThisVisit = new List<DataObjectModule>();
 
         if (TutorialManager.IsInstanceValid)
         {
