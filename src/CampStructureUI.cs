@@ -34,6 +34,7 @@ public class CampStructureUI : RepresentationPhysical, IHasAnimator, IPointerEnt
     private void OnLevelSequenceChanged(LevelSequence oldSequence, LevelSequence newSequence)
     {
         RefreshGameObjects();
+        ExchangeValuesWithAnimator();
     }
     
     private void RefreshGameObjects()
