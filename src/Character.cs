@@ -122,7 +122,7 @@ public class Character : Basic, IRepresentable, ICombatant, IHasSquad, IHasCharg
         
         // A click sets the target only when the querying combatant is not an enemy. In every other
         // case it focuses this character instead.
-        if (IsPossibleTargetOfTargetQuery() && !((SequenceQueue.instance.CurrentSequence as QueryTarget).TargetQuerySource.Action.Combatant as IHasSquad).IsEnemy())
+        if (IsPossibleTargetOfTargetQuery() && (!(SequenceQueue.instance.CurrentSequence as QueryTarget).TargetQuerySource || !((SequenceQueue.instance.CurrentSequence as QueryTarget).TargetQuerySource.Action.Combatant as IHasSquad).IsEnemy()))
         {
             (SequenceQueue.instance.CurrentSequence as QueryTargetCombatant).TargetedCombatant = this;
         }

@@ -78,7 +78,7 @@ public class Enemy : Character, ISerializable
 
         // During a target query started by a non-enemy, a left click picks this enemy as the
         // target and a right click only focuses it.
-        if (IsPossibleTargetOfTargetQuery() && !((BasicManager<SequenceQueue>.instance.CurrentSequence as QueryTarget).TargetQuerySource.Action.Combatant as IHasSquad).IsEnemy())
+        if (IsPossibleTargetOfTargetQuery() && (!(BasicManager<SequenceQueue>.instance.CurrentSequence as QueryTarget).TargetQuerySource || !((BasicManager<SequenceQueue>.instance.CurrentSequence as QueryTarget).TargetQuerySource.Action.Combatant as IHasSquad).IsEnemy()))
         {
             if (eventData is PointerEventData pointerEventData && pointerEventData.button == PointerEventData.InputButton.Right)
             {
