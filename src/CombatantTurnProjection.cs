@@ -79,7 +79,7 @@ public class CombatantTurnProjection : MonoBehaviour
                 if (projectedAbilityExhaustion == EarliestLatest.Earliest)
                     projectedTurnTime.AbilityExhaustion = ProjectedAbility.ProjectedExhaustionMinimum;
                 else
-                    projectedTurnTime.AbilityExhaustion = ProjectedAbility.ProjectedExhaustionMinimum;
+                    projectedTurnTime.AbilityExhaustion = ProjectedAbility.ProjectedExhaustionMaximum;
             }
         }
 
