@@ -18,7 +18,7 @@ public class ConditionEquilibriumBeforeProjectedTurn : Condition {
     protected bool DoesGravEquilibriumParticipateInBattle()
     {
         var grav_equilibrium = BasicManager<BattleManager>.instance.CurrentBattle?.Combatants(true).Find(x => x.CombatantConfiguration.Name == "naturaldisaster-gravequilibrium") as NaturalDisaster;
-        return grav_equilibrium.TurnSystem.specificity.IsParticipatingInCombat();
+        return grav_equilibrium != null && grav_equilibrium.TurnSystem.specificity.IsParticipatingInCombat();
     }
 
     protected int TimeOfNextGravEquilibriumTurn()
@@ -55,7 +55,7 @@ public class ConditionEquilibriumBeforeProjectedTurn : Condition {
         // config.
         var projectedTurnTime = combatant.TurnSystem.projectionConfig.ProjectedTurnTimeMaximum;
 
-        Debug.Log("Projected Turn time of " + combatant.CombatantConfiguration.Name + ": " + projectedTurnTime.Time() + " vs. " + TimeOfNextGravEquilibriumTurn() + " of Grav Equilibrium");
+        Debug.Log("Projected Turn time of " + combatant.CombatantConfiguration.Name + ": " + projectedTurnTime.Time() + " vs. " + (BasicManager<BattleManager>.instance.CurrentBattle && DoesGravEquilibriumParticipateInBattle() ? TimeOfNextGravEquilibriumTurn().ToString() : "none") + " of Grav Equilibrium");
 
         return IsGravEquilibriumBeforeTurnTime(projectedTurnTime.Time());
     }
