@@ -10,11 +10,11 @@ public class ConditionModuleIdentity : Condition
 	public override bool Met(BasicSequence sequence, Basic injectedObject = null)
 	{
 		if(targetReference && comparisonReference)
-		 return ((this.targetReference as IObjectReference).GetReference(sequence) == (this.comparisonReference as IObjectReference).GetReference(sequence));
+		 return ((this.targetReference is IObjectReference targetObject ? targetObject.GetReference(sequence) : this.targetReference) == (this.comparisonReference is IObjectReference comparisonObject ? comparisonObject.GetReference(sequence) : this.comparisonReference));
 		
 		if (!targetReference && injectedObject && comparisonReference)
 		{
-			return injectedObject == (this.comparisonReference as IObjectReference).GetReference(sequence);
+			return injectedObject == (this.comparisonReference is IObjectReference comparisonObject ? comparisonObject.GetReference(sequence) : this.comparisonReference);
 		}
 		Debug.LogError(this + ": has neither injected nor referenced target");
 		return false;
