@@ -27,7 +27,7 @@ public class ConditionSquad : Condition
   {
     if (squad == SquadChoice.alliedSquad)
     {
-      if (targetQuerySource)
+      if (targetQuerySource && targetQuerySource.Action)
         if (targetQuerySource.Action.GetRackObject() as Module is { } module)
           if (module.Owner() is Backpack backpack)
             return backpack.Squad;
@@ -44,7 +44,7 @@ public class ConditionSquad : Condition
     else
     {
       // Rival squad is derived from the backpack's squad via the current battle.
-      if (targetQuerySource)
+      if (targetQuerySource && targetQuerySource.Action)
         if (targetQuerySource.Action.GetRackObject() as Module is { } module)
           if (module.Owner() is Backpack backpack)
             return BasicManager<BattleManager>.instance.CurrentBattle.RivalSquad(backpack.Squad);
