@@ -28,6 +28,8 @@ public class ConditionSquadAbsolute : Condition
 
   public override bool Met(BasicSequence sequence, Basic injectedObject = null)
   {
+    _lastCheckedSquadMember = null;
+
     // A core, no reference needed
     if (_optionalTargetReference && _optionalTargetReference is IHasSquad)
     {
@@ -51,7 +53,7 @@ public class ConditionSquadAbsolute : Condition
     }
     
     
-    // If no branch matched, the value left over from the previous call is still checked here.
+    // If no branch matched, there is no member to check here.
     if (!_lastCheckedSquadMember)
     {
       Debug.LogError("[ConditionSquadAbsolute] No squad member to check", this);
