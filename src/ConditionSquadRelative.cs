@@ -68,9 +68,9 @@ public class ConditionSquadRelative : Condition
                 return (Object)targetHasSquad.Squad == (Object)squad;
             }
         }
-        // The injected object is the fallback target and is dereferenced without a check, so it
-        // must have a squad.
+        // The injected object is the fallback target; if it has no squad the condition is not
+        // met.
         IHasSquad hasSquad3 = injectedObject as IHasSquad;
-        return (Object)hasSquad3.Squad == (Object)squad;
+        return hasSquad3 != null && (Object)hasSquad3.Squad == (Object)squad;
     }
 }
