@@ -38,8 +38,8 @@ public class DisplayTimeToNextTurn : BasicDisplay, ISubordinateUI
             }
         }
 
-		// Unlike the lines above, this assumes a non-null combatant.
-		if (this.Combatant.TurnSystem.UpcomingTurn)
+		// Like the lines above, this skips a null combatant.
+		if (this.Combatant != null && this.Combatant.TurnSystem.UpcomingTurn)
 		{
 			// E.g. an upcoming turn at time 12 with current time 9 shows "3".
 			display.text = (this.Combatant.TurnSystem.UpcomingTurn.TimeData.Time(true, true, inflictionCharges) - BasicManager<BattleManager>.instance.timeline.CurrentTime).ToString();
