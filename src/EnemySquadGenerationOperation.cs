@@ -113,8 +113,8 @@ public class EnemySquadGenerationOperation : BasicOperation
     }
 
     /// <summary>
-    /// Weighted pick over all of the chapter's compositions. The log line uses First, which throws
-    /// if a composition has no entry for the current scope and chapter.
+    /// Weighted pick over all of the chapter's compositions. The log line uses GetSpawnChance, as
+    /// the pick does.
     /// </summary>
     protected DataObjectEnemySquadComposition PickEnemySquad(Chapter chapter)
     {
@@ -128,7 +128,7 @@ public class EnemySquadGenerationOperation : BasicOperation
         LogLine("Chapter " + chapter.ID + " potential squad picks: ", LogType.status);
         foreach (DataObjectEnemySquadComposition composition in chapter.EnemySquadCompositions)
         {
-            LogLine(composition.code + " (" + composition.spawnChances.First(x => x.scope == BasicManager<ScopeManager>.instance.ContentScope && x.chapter == chapter.ID).chance + ")", LogType.status);
+            LogLine(composition.code + " (" + composition.GetSpawnChance(chapter.ID) + ")", LogType.status);
         }
         LogLine("", LogType.status);
 
