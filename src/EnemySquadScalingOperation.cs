@@ -53,10 +53,13 @@ public class EnemySquadScalingOperation : BasicOperation
             continue;
         }
 
-        // First() throws when the squad has no unlocked scalable values.
-        float nextUpgradeCost = scalableValueSets.OrderBy(x => x.scalingData.PointsForUpgrade()).First().scalingData.PointsForUpgrade();
+        // The next upgrade cost is only logged when the squad has unlocked scalable values.
+        if (scalableValueSets.Count > 0)
+        {
+            float nextUpgradeCost = scalableValueSets.OrderBy(x => x.scalingData.PointsForUpgrade()).First().scalingData.PointsForUpgrade();
 
-        LogLine(nextUpgradeCost + " points for next upgrade, " + enemySquadData.remainingPowerPoints + " points remaining.", LogType.status);
+            LogLine(nextUpgradeCost + " points for next upgrade, " + enemySquadData.remainingPowerPoints + " points remaining.", LogType.status);
+        }
         LogLine("Scaling aborted. No more values to upgrade.", LogType.status);
     }
 }
