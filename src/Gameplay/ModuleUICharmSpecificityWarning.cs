@@ -225,6 +225,10 @@ namespace Gameplay
                 Module.ModuleWiring?.wiringChanged.RemoveListener(Charm.RefreshVisibility);
                 Module.ChargeConfig.ChargeValueChanged -= Charm.RefreshVisibility;
                 Module.SocketPlacement?.ChangedRack.RemoveListener(OnModuleRackChange);
+                if (Module.SocketPlacement != null && Module.SocketPlacement.Rack)
+                {
+                    UnregisterRackEvents(Module.SocketPlacement.Rack);
+                }
                 Module.StatusEffectBucket?.statusChanged.RemoveListener(Charm.RefreshVisibility);
                 Module.ModuleAbility?.sequencingStatusChanged.RemoveListener(Charm.RefreshVisibility);
                 if (Module.ModuleAbility is ModuleAbilityWithToggle moduleAbilityWithToggle)
