@@ -76,6 +76,10 @@ public class HHappeningSpecificityModuleTransmogrifier : HappeningSpecificityMod
 			BasicManager<MessagingManager>.instance.CreateScreenMessage(BasicManager<ScreenManager>.instance.eventScreenRight, MessageType.error, happening, "error-happening-station-alreadyused");
 			return;
 		}
+		else if (Status == HappeningStationStatus.inUse)
+		{
+			return;
+		}
 		else if (!IsModulePlaced())
 		{
 			BasicManager<MessagingManager>.instance.CreateScreenMessage(BasicManager<ScreenManager>.instance.eventScreenRight, MessageType.error, happening, "happening-error-nomodule");
@@ -97,8 +101,8 @@ public class HHappeningSpecificityModuleTransmogrifier : HappeningSpecificityMod
 		Module moduleToTransform = ModuleRack.Modules[0];
 		ForceSelectionToModule(moduleToTransform);
 
-		// inUse is neither hasBeenUsed nor blocks Click by itself; it marks the running
-		// transformation.
+		// inUse is not hasBeenUsed; it marks the running transformation, and Click ignores
+		// clicks while it is set.
 		Status = HappeningStationStatus.inUse;
 
 		yield return BasicManager<TimingManager>.instance.WaitForSeconds(0.3f);
