@@ -87,7 +87,7 @@ public class HappeningSpecificityChargingStation : HappeningSpecificityModuleSta
             this.happening.levelSequence.Level.SoundConfig?.Play("error");
             BasicManager<MessagingManager>.instance.CreateScreenMessage(BasicManager<ScreenManager>.instance.eventScreenRight, MessageType.error, happening, "happening-chargingstation-error-nomodule");
         }
-        else
+        else if (this.Status != HappeningStationStatus.inUse)
         {
             this.StartCoroutine(this.Use());
         }
