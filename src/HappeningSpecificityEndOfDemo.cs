@@ -35,7 +35,7 @@ public class HappeningSpecificityEndOfDemo : HappeningSpecificity
 
     private IEnumerator ReturnToTitleScreenFromEndOfDemo()
     {
-        yield return StartCoroutine(BasicManager<SceneManager>.instance.UnloadAllScenes());
+        yield return BasicManager<Game>.instance.StartCoroutine(BasicManager<SceneManager>.instance.UnloadAllScenes());
         yield return BasicManager<ScreenManager>.instance.StartCoroutine(BasicManager<ScreenManager>.instance.LoadTitleLandscape());
         BasicManager<Game>.instance.GamePhase = GamePhase.title;
         BasicManager<ScreenManager>.instance.SetToLayout(ScreenModeLeft.title, ScreenModeRight.title);
