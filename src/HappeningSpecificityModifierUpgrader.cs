@@ -66,7 +66,7 @@ public class HappeningSpecificityModifierUpgrader : HappeningSpecificityModuleSt
             // This branch shows no error sound, unlike the used branch.
             BasicManager<MessagingManager>.instance.CreateScreenMessage(BasicManager<ScreenManager>.instance.eventScreenRight, MessageType.error, happening, MessageCodeNoModule);
         }
-        else
+        else if (this.Status != HappeningStationStatus.inUse)
         {
             this.StartCoroutine(this.Use());
         }
