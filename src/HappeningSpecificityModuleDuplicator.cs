@@ -30,7 +30,7 @@ public class HappeningSpecificityModuleDuplicator : HappeningSpecificityModuleSt
     {
         base.Click();
 
-        if (this.Status == HappeningStationStatus.hasBeenUsed)
+        if (this.Status == HappeningStationStatus.hasBeenUsed || this.Status == HappeningStationStatus.inUse)
         {
             this.happening.levelSequence.Level.SoundConfig?.Play("error");
             BasicManager<MessagingManager>.instance.CreateScreenMessage(BasicManager<ScreenManager>.instance.eventScreenRight, MessageType.error, happening, "error-happening-station-alreadyused");
