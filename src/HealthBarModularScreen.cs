@@ -26,7 +26,7 @@ public class HealthBarModularScreen : HealthBar, ISubordinateUI {
         // Hidden with no current run, during a battle, or while a tutorial manager exists and the
         // rating window has not been opened.
         return BasicManager<RunManager>.IsInstanceValid && BasicManager<RunManager>.instance.currentRun
-            && !BasicManager<BattleManager>.instance.CurrentBattle
+            && (!BasicManager<BattleManager>.IsInstanceValid || !BasicManager<BattleManager>.instance.CurrentBattle)
              && (!BasicManager<TutorialManager>.IsInstanceValid || BasicManager<TutorialManager>.instance.hasOpenedWindowRating);
     }
 
