@@ -8,8 +8,8 @@ public class HookActionAfterTurn : Hook
 {
     public override void Start()
     {
-        // Start calls base.OnEnable rather than base.Start.
-        base.OnEnable();
+        // Start runs the base Start initialisation before registering.
+        base.Start();
         BasicManager<HookManager>.instance.onEndOfTurn.AddListener(Trigger);
     }
 
