@@ -50,7 +50,7 @@ public class HookActionOnChargeValueChanged : Hook
 
 	public override void OnDestroy()
 	{
-		base.OnDisable();
+		base.OnDestroy();
 		GravitonChargeConfig targetChargeConfig = _targetChargeConfig;
 		// Stays null when Start failed, so there is nothing to remove.
 		if (targetChargeConfig != null)
