@@ -6,10 +6,23 @@ using UnityEngine.Events;
 /// </summary>
 public class HookActionAfterBattle : Hook
 {
+    private bool started;
+
     public override void Start()
     {
         base.Start();
+        started = true;
         BasicManager<HookManager>.instance.afterBattle.AddListener(Trigger);
+    }
+
+    protected override void OnEnable()
+    {
+        base.OnEnable();
+        // Subscribes again after a disable; the first subscription happens in Start.
+        if (started && BasicManager<HookManager>.IsInstanceValid)
+        {
+            BasicManager<HookManager>.instance.afterBattle.AddListener(Trigger);
+        }
     }
 
     // this is different from the base method and shouldnt be called as such to avoid infinite loop.

@@ -6,10 +6,23 @@ using UnityEngine.Events;
 /// </summary>
 public class HookActionOnEndOfBattle : Hook
 {
+	private bool started;
+
 	public override void Start()
 	{
 		base.Start();
+		started = true;
 		BasicManager<HookManager>.instance.onEndOfBattle.AddListener(Trigger);
+	}
+
+	protected override void OnEnable()
+	{
+		base.OnEnable();
+		// Subscribes again after a disable; the first subscription happens in Start.
+		if (started && BasicManager<HookManager>.IsInstanceValid)
+		{
+			BasicManager<HookManager>.instance.onEndOfBattle.AddListener(Trigger);
+		}
 	}
 
 	public void Trigger(BattleSequence battle)
