@@ -10,6 +10,19 @@ public class HookActionOnEndOfTurn : Hook
 	{
 		base.Start();
 		BasicManager<HookManager>.instance.onEndOfTurn.AddListener(Trigger);
+		hasStarted = true;
+	}
+
+	private bool hasStarted;
+
+	protected override void OnEnable()
+	{
+		base.OnEnable();
+		// Start handles the first subscription; re-enabling subscribes again.
+		if (hasStarted)
+		{
+			BasicManager<HookManager>.instance.onEndOfTurn.AddListener(Trigger);
+		}
 	}
 
 	public void Trigger(BattleTurn turn)
