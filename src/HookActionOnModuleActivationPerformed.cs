@@ -8,6 +8,8 @@ public class HookActionOnModuleActivationPerformed : Hook
 	[SerializeField]
 	public List<ModuleActivationTriggersPerformed> conditionSpecifics = new List<ModuleActivationTriggersPerformed>();
 
+	private bool started;
+
 	/// <summary>
 	/// Every configured specific must appear in the event's list; an empty configuration matches
 	/// any performed activation.
@@ -29,6 +31,16 @@ public class HookActionOnModuleActivationPerformed : Hook
 	{
 		base.Start();
 		BasicManager<HookManager>.instance.onModuleActivationPerformed.AddListener(Trigger);
+		started = true;
+	}
+
+	protected override void OnEnable()
+	{
+		base.OnEnable();
+		if (started && BasicManager<HookManager>.IsInstanceValid)
+		{
+			BasicManager<HookManager>.instance.onModuleActivationPerformed.AddListener(Trigger);
+		}
 	}
 
 	protected void Trigger(ActionSequence sequence, List<ModuleActivationTriggersPerformed> specifics)
