@@ -4,6 +4,8 @@ public class HookActionOnModuleWiringChange : Hook
 {
 	public Basic moduleReference;
 
+	private bool started;
+
 	/// <summary>
 	/// Accepts a module directly or through one level of object reference, and returns null
 	/// otherwise.
@@ -26,6 +28,16 @@ public class HookActionOnModuleWiringChange : Hook
 	{
 		base.Start();
 		GetModule().ModuleWiring.wiringChanged.AddListener(Trigger);
+		started = true;
+	}
+
+	protected override void OnEnable()
+	{
+		base.OnEnable();
+		if (started && GetModule() != null)
+		{
+			GetModule().ModuleWiring.wiringChanged.AddListener(Trigger);
+		}
 	}
 
 	protected override void OnDisable()
