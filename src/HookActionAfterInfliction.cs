@@ -2,14 +2,27 @@ using UnityEngine;
 using UnityEngine.Events;
 
 /// <summary>
-/// Queues its action after each infliction; registers in Start, unregisters in OnDisable.
+/// Queues its action after each infliction; registers in Start and on re-enable, unregisters in
+/// OnDisable.
 /// </summary>
 public class HookActionAfterInfliction : Hook
 {
+    private bool started;
+
     public override void Start()
     {
         base.Start();
         BasicManager<HookManager>.instance.afterInfliction.AddListener(Trigger);
+        started = true;
+    }
+
+    protected override void OnEnable()
+    {
+        base.OnEnable();
+        if (started && BasicManager<HookManager>.IsInstanceValid)
+        {
+            BasicManager<HookManager>.instance.afterInfliction.AddListener(Trigger);
+        }
     }
 
     /// <summary>

@@ -6,10 +6,22 @@ using UnityEngine.Events;
 /// </summary>
 public class HookActionsAfterInfliction : HookMulti
 {
+	private bool started;
+
 	public override void Start()
 	{
 		base.Start();
 		BasicManager<HookManager>.instance.afterInfliction.AddListener(Trigger);
+		started = true;
+	}
+
+	protected override void OnEnable()
+	{
+		base.OnEnable();
+		if (started)
+		{
+			BasicManager<HookManager>.instance.afterInfliction.AddListener(Trigger);
+		}
 	}
 
 	public virtual void Trigger(InflictionSequence inflictionSequence)
