@@ -7,10 +7,22 @@ using UnityEngine.Events;
 [System.Obsolete("Use HookActionsBeforeInfliction instead")]
 public class HookActionBeforeInfliction : Hook
 {
+    private bool started;
+
     public override void Start()
     {
         base.Start();
         BasicManager<HookManager>.instance.beforeInfliction.AddListener(Trigger);
+        started = true;
+    }
+
+    protected override void OnEnable()
+    {
+        base.OnEnable();
+        if (started && BasicManager<HookManager>.IsInstanceValid)
+        {
+            BasicManager<HookManager>.instance.beforeInfliction.AddListener(Trigger);
+        }
     }
 
     public void OnValidate()

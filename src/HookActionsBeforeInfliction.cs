@@ -9,7 +9,18 @@ public class HookActionsBeforeInfliction : HookMulti
 	public override void Start()
 	{
 		base.Start();
+		BasicManager<HookManager>.instance.beforeInfliction.RemoveListener(Trigger);
 		BasicManager<HookManager>.instance.beforeInfliction.AddListener(Trigger);
+	}
+
+	protected override void OnEnable()
+	{
+		base.OnEnable();
+		if (BasicManager<HookManager>.IsInstanceValid)
+		{
+			BasicManager<HookManager>.instance.beforeInfliction.RemoveListener(Trigger);
+			BasicManager<HookManager>.instance.beforeInfliction.AddListener(Trigger);
+		}
 	}
 
 	public virtual void Trigger(InflictionSequence inflictionSequence)
