@@ -81,7 +81,7 @@ public class InflictionProjectionManager : BasicManager<InflictionProjectionMana
                 
             // Each target's projection config adjusts the raw charge after all inflictions are
             // collected, so the UI shows the modified values.
-            foreach (var x in _projectedTargetedInflictions.Where(x => x is InflictionCharge))
+            foreach (var x in _projectedTargetedInflictions.Where(x => x is InflictionCharge && x.Target != null && x.Target.InflictionConfig.projection))
             {
                 x.Target.InflictionConfig.projection.ApplyModificationsAndTransformations(x as InflictionCharge);
             }
@@ -106,7 +106,7 @@ public class InflictionProjectionManager : BasicManager<InflictionProjectionMana
 
             AddProjectedInflictionsFromModuleStatusEffects();
             
-            // Unlike the targeted pass, this one skips inflictions that have no target or whose
+            // Like the targeted pass, this one skips inflictions that have no target or whose
             // target has no projection config.
             foreach (var x in ProjectedNonTargetedInflictions.Where(x => x is InflictionCharge && x.Target != null && x.Target.InflictionConfig.projection))
             {
