@@ -49,7 +49,7 @@ public abstract class Jack : Basic, IRepresentable, IInflictable, IHasChargeConf
     /// Supplies $JACKCOLOR$ to the localized name and description, taken from the effective Color,
     /// so mutations and viral wires are included.
     /// </summary>
-    public virtual Dictionary<string, string> GetDynamicStrings() => new Dictionary<string, string>().Append(new KeyValuePair<string, string>("$JACKCOLOR$", "ui-" + ExtensionMethods.CurrentColorString(colorConfig.Color).Localize())).ToDictionary(_ => _.Key, _ => _.Value);
+    public virtual Dictionary<string, string> GetDynamicStrings() => new Dictionary<string, string>().Append(new KeyValuePair<string, string>("$JACKCOLOR$", ("ui-" + ExtensionMethods.CurrentColorString(colorConfig.Color)).Localize())).ToDictionary(_ => _.Key, _ => _.Value);
 
     public UnityEvent DynamicPropertiesChanged => dynamicPropertiesChanged;
 
