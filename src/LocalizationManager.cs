@@ -97,8 +97,13 @@ public class LocalizationManager : BasicManager<LocalizationManager>
 
     public string GetLocalizedKeyword(string id)
     {
-        // Finding returns null for an unknown ID, so this line throws.
-        var result = keywords.Find(x => x.ID == id).GetContent(LanguageCode);
+        // Finding returns null for an unknown ID, so a readable message is returned instead.
+        var keyword = keywords.Find(x => x.ID == id);
+        if (keyword == null)
+        {
+            return "No localization keyword for " + id + " in lang " + LanguageCode;
+        }
+        var result = keyword.GetContent(LanguageCode);
         
         return result;
     }
