@@ -16,14 +16,14 @@ public class LocalizedDisplaySpecificityModuleType : LocalizedDisplaySpecificity
     
     public override string GrabLocalizedString()
     {
-        // Only the primary type name is lowercased before lookup.
+        // Type names are lowercased before lookup.
         string additional = Module.Configuration.PrimaryType.name.ToLower().Localize();
         if (Module.Configuration.AdditionalTypes.Count > 0)
         {
             additional += " – ";
             foreach (ModuleType type in Module.Configuration.AdditionalTypes)
             {
-                additional += type.name.Localize();
+                additional += type.name.ToLower().Localize();
                 // Compares with the last entry; a duplicate of the last type also skips its comma.
                 if (Module.Configuration.AdditionalTypes.Last() != type)
                 {
