@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class LocalizedDisplaySpecificityNewlyUnlockedCharacterName : LocalizedDisplaySpecificity
 {
-    public override bool IsVisible() => BasicManager<ProgressionManager>.instance.CurrentCycle.CurrentScore == 0;
+    public override bool IsVisible() => BasicManager<ProgressionManager>.instance.CurrentCycle && BasicManager<ProgressionManager>.instance.CurrentCycle.CurrentScore == 0;
 
     public override void Start()
     {
