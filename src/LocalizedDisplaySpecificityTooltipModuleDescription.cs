@@ -68,6 +68,7 @@ public class LocalizedDisplaySpecificityTooltipModuleDescription : LocalizedDisp
         Module.modificationConfig?.ModificationChanged.RemoveListener(_localizedDisplay.RefreshDisplayText);
         Module.ChargeConfig.ChargeValueChanged -= _localizedDisplay.RefreshDisplayText;
         Module.SocketPlacement?.ChangedRack.RemoveListener(OnRackChange);
+        Module.StatusEffectBucket.statusChanged.RemoveListener(_localizedDisplay.RefreshDisplayText);
         Module.SocketPlacement.Rack?.moduleCompositionChanged.RemoveListener(_localizedDisplay.RefreshDisplayText);
         if (Module is ModuleWithTimeline) { BasicManager<BattleManager>.instance.timeline.TimeChanged -= _localizedDisplay.RefreshDisplayText; }
     }
