@@ -130,8 +130,11 @@ public class LootGenerationOperation : BasicOperation
     {
         DataObjectModule pickedModuleData = PickModuleData(rarity, groupRestrictions, ignoreDropGroups);
 
-        // A failed pick returns null, so reading fileName here throws before the null can reach
-        // ModuleData.
+        // A failed pick returns null and is skipped, so no null reaches ModuleData.
+        if (pickedModuleData == null)
+        {
+            return;
+        }
         if (pickedModuleData.fileName != null)
         {
             _prohibitedModuleConfigurations.Add(ModuleFactory.instance.GetModuleConfiguration(pickedModuleData.fileName));
