@@ -43,9 +43,11 @@ public class LootSelectionSequence : BasicSequence
         
         if (BasicManager<InputManager>.IsInstanceValid && BasicManager<InputManager>.instance.IsUsingNavigation)
         {
-            // This reads the module in socket 0, so under navigation input at least one socket
-            // must hold a module, or this throws.
-            BasicManager<InputManager>.instance.GameInputController.ForceSelection(LootSelection.ModuleRack.Sockets[0].Module.RepresentationConfig.Selectable);
+            // The selection is forced onto the module in socket 0 only when socket 0 holds one.
+            if (LootSelection.ModuleRack.Sockets[0].Module != null)
+            {
+                BasicManager<InputManager>.instance.GameInputController.ForceSelection(LootSelection.ModuleRack.Sockets[0].Module.RepresentationConfig.Selectable);
+            }
             BasicManager<InputManager>.instance.GameInputController.ChangeState(GameInputController.State.Navigation);
         }
         
