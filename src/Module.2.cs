@@ -349,9 +349,9 @@ public class Module : Basic, IRepresentable, IHasChargeConfig,
 
         data.ModuleDurability = ModuleDurability.ToDataObject(new DataObjectModuleDurability()) as DataObjectModuleDurability;
 
-        // Effects that are part of the prefab are left out, since the prefab brings them back on
-        // load, where they are matched against the saved state.
-        foreach (StatusEffect statusEffect in StatusEffectBucket.StatusEffects.Where(x => !x.IsPartOfPrefab))
+        // Stackable effects that are part of the prefab are left out, since the prefab brings them
+        // back on load; other prefab effects are saved so load can match them against the saved state.
+        foreach (StatusEffect statusEffect in StatusEffectBucket.StatusEffects.Where(x => !x.IsPartOfPrefab || (x.StatusEffectConfig && !x.StatusEffectConfig.CanBeStacked)))
         {
             data.StatusEffects.Add(statusEffect.ToDataObject(new DataObjectStatusEffect()) as DataObjectStatusEffect);
         }
