@@ -49,10 +49,10 @@ public class ModulePhysicalRepresentation : RepresentationPhysical, IHasAnimator
         if (BasicManager<SequenceQueue>.instance.CurrentSequence is QueryModuleFiringConflict queryConflict && 
             !queryConflict.PossibleTargets.Contains(Module))
             return true;
-        // During a target query a module stays active only if it is querying and is also a
-        // possible target; failing either one mutes it.
+        // During a target query a module stays active if it is querying or is a possible target;
+        // failing both mutes it.
         if (BasicManager<SequenceQueue>.instance.CurrentSequence is QueryTarget && 
-            !(Module.IsQueryingForTarget() && Module.IsPossibleTargetOfTargetQuery()))
+            !(Module.IsQueryingForTarget() || Module.IsPossibleTargetOfTargetQuery()))
             return true;
         if (IsNotTradeableAtStore()) 
             return true;
@@ -294,6 +294,7 @@ public class ModulePhysicalRepresentation : RepresentationPhysical, IHasAnimator
             // Clearing pointerDrag stops the EventSystem from sending further drag events when no
             // reposition could start.
             eventData.pointerDrag = null;
+            return;
         }
         
         // Jack colliders are disabled during the drag so they do not intercept the drop.
