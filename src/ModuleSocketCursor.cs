@@ -20,7 +20,7 @@ public class ModuleSocketCursor : RepresentationCursor
     {
         base.Start();
         
-        // Without a socket or config no listener is added, and OnDestroy checks only Socket before
+        // Without a socket or config no listener is added, and OnDestroy checks both before
         // removing.
         if (this.Socket == null || this.Socket.RepresentationConfig == null)
         {
@@ -32,7 +32,7 @@ public class ModuleSocketCursor : RepresentationCursor
 
     public override void OnDestroy()
     {
-        if (this.Socket != null)
+        if (this.Socket != null && this.Socket.RepresentationConfig != null)
         {
             Socket.RepresentationConfig.SelectionChanged.RemoveListener(RefreshVisibility);
         }
