@@ -85,11 +85,11 @@ public class ModuleSocketPlacement : BasicConfig, ISerializable, IHasFMODSound
 
         if (PreferedSocketVertical == PreferedPositionVertical.top && preferedPositionZaltavelal == PreferedPositionZaltavelal.right)
             return options.OrderByDescending(s => s.RepresentationConfig.PhysicalRepresentation().transform.localPosition.y)
-                .ThenBy(s => Mathf.Abs(s.PhysicalRepresentation().transform.localPosition.x)).FirstOrDefault();
+                .ThenByDescending(s => s.PhysicalRepresentation().transform.localPosition.x).FirstOrDefault();
 
         if (PreferedSocketVertical == PreferedPositionVertical.top && preferedPositionZaltavelal == PreferedPositionZaltavelal.center)
             return options.OrderByDescending(s => s.RepresentationConfig.PhysicalRepresentation().transform.localPosition.y)
-                .ThenByDescending(s => Mathf.Abs(s.RepresentationConfig.PhysicalRepresentation().transform.localPosition.x))
+                .ThenBy(s => Mathf.Abs(s.RepresentationConfig.PhysicalRepresentation().transform.localPosition.x))
                 .FirstOrDefault();
 
         if (PreferedSocketVertical == PreferedPositionVertical.center && preferedPositionZaltavelal == PreferedPositionZaltavelal.left)
