@@ -96,7 +96,11 @@ public class PriorityScriptModuleStatusEffects : PriorityScriptModule
 	{
 		if (_module.StatusEffectBucket.HasStatusEffect("status-modulemalfunctioning") || _module.StatusEffectBucket.HasStatusEffect("status-moduleoverload"))
 		{
-			return firingSequence.modulesToFire.Select((ModuleFiringStruct x) => x.Module).Where((Module x) => !x.ModuleAbility.HasBegunActingThisTurn).Any((Module x) => x.Configuration.name == "module-toggleddurabilityenhancer");
+			if (_module.Configuration.name != "module-toggleddurabilityenhancer")
+			{
+				return firingSequence.modulesToFire.Select((ModuleFiringStruct x) => x.Module).Where((Module x) => !x.ModuleAbility.HasBegunActingThisTurn).Any((Module x) => x.Configuration.name == "module-toggleddurabilityenhancer");
+			}
+			return false;
 		}
 		return false;
 	}
