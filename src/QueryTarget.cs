@@ -119,12 +119,12 @@ public abstract class QueryTarget : QueryBasic
 
 	/// <summary>
 	/// Candidates flagged CannotBeTargeted are skipped, and the first wraps to the last. If the
-	/// source is not in the filtered list, IndexOf gives -1 and the index becomes -2.
+	/// source is not in the filtered list, the last candidate is returned.
 	/// </summary>
 	protected ITargetable GetPreviousPossibleTargetPhysicalSpace(ITargetable sourceTarget)
 	{
 		List<ITargetable> list = PossibleTargets.Where((ITargetable x) => !(x is IInflictable iInflictable) || !iInflictable.InflictionConfig.CannotBeTargeted).ToList();
-		if (sourceTarget == list.FirstOrDefault())
+		if (sourceTarget == list.FirstOrDefault() || !list.Contains(sourceTarget))
 		{
 			return list.LastOrDefault();
 		}
