@@ -193,7 +193,7 @@ public class QueryTargetCombatant : QueryTargetSingle
 	private ITargetable PreviousPossibleTargetTimelineSpace(ITargetable sourceTarget)
 	{
 		List<ITargetable> list = PossibleTargetsOrderedByPositionInTimeline.Where((ITargetable x) => x is IInflictable iInflictable && !iInflictable.InflictionConfig.CannotBeTargeted).ToList();
-		if (sourceTarget == list.First())
+		if (list.IndexOf(sourceTarget) <= 0)
 		{
 			return list.Last();
 		}
@@ -213,7 +213,7 @@ public class QueryTargetCombatant : QueryTargetSingle
 	private ITargetable PreviousPossibleTargetScreenSpace(ITargetable sourceTarget)
 	{
 		List<ITargetable> list = PossibleTargetsOrderedBySelectablePosition.Where((ITargetable x) => x is IInflictable iInflictable && !iInflictable.InflictionConfig.CannotBeTargeted).ToList();
-		if (sourceTarget == list.First())
+		if (list.IndexOf(sourceTarget) <= 0)
 		{
 			return list.Last();
 		}
