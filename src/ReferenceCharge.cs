@@ -30,8 +30,8 @@ public class ReferenceCharge : Basic, IChargeReference{
 
         if (nextReference is IChargeReference chargeReference) {
             sequence.LogLine(this.name + " returns " + nextReference.name, LogType.status);
-            // A duplicate is read so projecting never consumes the referenced charge.
-            return chargeReference.GetCharge(ChargeReferralMode.duplicate, sequence).GetValue();
+            // The projected charge is read so projecting never consumes the referenced charge.
+            return chargeReference.ProjectedCharge(instruction, sequence);
         }
         
         if (nextReference is IValueReference valueReference) {
