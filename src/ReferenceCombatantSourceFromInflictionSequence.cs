@@ -17,9 +17,15 @@ public class ReferenceCombatantSourceFromInflictionSequence : Basic, IObjectRefe
 
     public Basic GetProjectedReference(AbilityInstruction instruction, BasicSequence sequence)
     {
-        // Unlike GetReference, this has no null check and throws when the sequence cannot be
-        // resolved.
-        return InflictionSequence().Action.Combatant as Basic;
+        // Like GetReference, this returns null when the sequence cannot be resolved.
+        InflictionSequence inflictionSequence = InflictionSequence();
+        if (inflictionSequence == null)
+        {
+            UnityEngine.Debug.LogWarning("InflictionSequence is null");
+            return null;
+        }
+
+        return inflictionSequence.Action.Combatant as Basic;
     }
 
     public Basic GetReference(BasicSequence sequence)
