@@ -14,9 +14,12 @@ public class ReferenceJackColor : Basic
         if (color != null) return color.colorConfig.Color;
 
         if (jackReference as IObjectReference != null)
-            return ((jackReference as IObjectReference).GetReference(null) as Jack).colorConfig.Color;
+        {
+            var resolved = (jackReference as IObjectReference).GetReference(null) as Jack;
+            if (resolved != null) return resolved.colorConfig.Color;
+        }
 
-        // Only reached when jackReference is neither a Jack nor a reference.
+        // Reached when jackReference is neither a Jack nor a reference that resolves to a Jack.
         return JackColor.universal;
     }
 }
