@@ -27,8 +27,7 @@ public class ReferenceModuleWiredBeforeInputJack : Basic, IObjectReference
                 _target = (_target as IObjectReference).GetProjectedReference(instruction, sequence);
 
         var jack = _target as Jack;
-        // Assumes the jack has a wire; an unplugged jack throws instead of logging.
-        if (jack) return jack.pluggingConfig.Wire.Other(jack).Module;
+        if (jack && jack.pluggingConfig.Wire != null) return jack.pluggingConfig.Wire.Other(jack).Module;
         Debug.LogError("[ReferenceModuleFromJack] Illegal target type", this);
         return null;
     }
@@ -45,7 +44,7 @@ public class ReferenceModuleWiredBeforeInputJack : Basic, IObjectReference
                 _target = (_target as IObjectReference).GetReference(sequence);
 
         var jack = _target as Jack;
-        if (jack) return jack.pluggingConfig.Wire.Other(jack).Module;
+        if (jack && jack.pluggingConfig.Wire != null) return jack.pluggingConfig.Wire.Other(jack).Module;
         Debug.LogError("[ReferenceModuleFromJack] Illegal target type", this);
         return null;
     }
