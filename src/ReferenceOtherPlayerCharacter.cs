@@ -39,7 +39,7 @@ public class ReferenceOtherPlayerCharacter : Basic, IObjectReference
             (playerCharacterReference as IObjectReference)?.GetReference(sequence) as IHasSquad;
         if (_lastReferencedPlayerCharacter != null &&
             _lastReferencedPlayerCharacter.Squad == BasicManager<RunManager>.instance.currentRun.playerSquad)
-            return _lastReferencedPlayerCharacter.Squad.Characters().Where(x => x != null)
+            return _lastReferencedPlayerCharacter.Squad.Characters().Where(x => x is PlayerCharacter)
                 .Cast<IHasSquad>()
                 .FirstOrDefault(x => x != _lastReferencedPlayerCharacter) as Basic;
 
