@@ -109,12 +109,16 @@ public class Roll : ActionElementQueuedSubsequence, IHasValue, IChargeReference,
         DataObjectRoll dataObjectRoll = dataObject as DataObjectRoll;
 
         die.EstablishFromDataObject (dataObjectRoll.die);
-        modifier.EstablishFromDataObject (dataObjectRoll.modifier);
+        if (modifier) {
+            modifier.EstablishFromDataObject (dataObjectRoll.modifier);
+        }
     }
 
     public DataObject ToDataObject (DataObject dataObject) {
         (dataObject as DataObjectRoll).die = die.ToDataObject (new DataObjectValue ()) as DataObjectValue;
-        (dataObject as DataObjectRoll).modifier = modifier.ToDataObject (new DataObjectValue ()) as DataObjectValue;
+        if (modifier) {
+            (dataObject as DataObjectRoll).modifier = modifier.ToDataObject (new DataObjectValue ()) as DataObjectValue;
+        }
         return dataObject as DataObjectRoll;
     }
 
