@@ -26,7 +26,10 @@ public class RunGenerationOperation : BasicOperationCoroutine
         // even before the coroutine runs.
         _run.ScoreData.DifficultyConfiguration = difficultyConfiguration;
         _run.ScoreData.Character1 = PlayerCharacterSelectionManager.instance.GetPlayerCharacter(character1Data.code);
-        _run.ScoreData.Character2 = PlayerCharacterSelectionManager.instance.GetPlayerCharacter(character2Data.code);
+        if (character2Data != null)
+        {
+            _run.ScoreData.Character2 = PlayerCharacterSelectionManager.instance.GetPlayerCharacter(character2Data.code);
+        }
     }
 
     public override IEnumerator PerformAsCoroutine()
