@@ -17,9 +17,10 @@ public class RunTimer : MonoBehaviour
 
     public void Update()
     {
-        // Dividing by timeScale counts real time while the game is slowed; at timeScale zero the
-        // increment is not finite.
-        timeInSeconds += Time.deltaTime / Time.timeScale;
+        // Dividing by timeScale counts real time while the game is slowed; at timeScale zero
+        // nothing is added.
+        if (Time.timeScale > 0f)
+            timeInSeconds += Time.deltaTime / Time.timeScale;
     }
 
     protected void TickUp()
