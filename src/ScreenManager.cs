@@ -94,11 +94,14 @@ public class ScreenManager : BasicManager<ScreenManager>
         set
         {
             // Every known half is disabled first, then the one mapped by the mode is enabled, so
-            // exactly one half per side is active. The prologue halves are not reset here.
+            // exactly one half per side is active.
             _currentLayout = value;
 
             // TURN ALL LEFT SCREENS OF
             titleScreenLeft.enabled = false;
+            // The prologue halves come with the prologue scene: unset before it loads, gone after.
+            if (prologueScreenLeft)
+                prologueScreenLeft.enabled = false;
             characterSelectionLeft.enabled = false;
             storyScreen.enabled = false;
             modularScreen.enabled = false;
@@ -110,6 +113,8 @@ public class ScreenManager : BasicManager<ScreenManager>
 
             // TURN ALL RIGHT SCREENS OF
             titleScreenRight.enabled = false;
+            if (prologueScreenRight)
+                prologueScreenRight.enabled = false;
             characterSelectionRight.enabled = false;
             difficultySelectionRight.enabled = false;
             unlockScreen.enabled = false;
