@@ -14,12 +14,11 @@ public class SelectionScreenSelectorQuestIcon : UIElement
 
     public override bool IsVisible()
     {
-        // && binds before ||; the second branch reads CurrentScore, so with no cycle outside
-        // Unlocks mode the null cycle is dereferenced.
+        // Only shown in Unlocks mode; the null check guards the CurrentScore read.
         return BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.Unlocks &&
-               ConnectedGameCycle == null ||
+               (ConnectedGameCycle == null ||
                ConnectedGameCycle.CurrentScore == 0 &&
-               BasicManager<ProgressionManager>.instance.CurrentCycle == ConnectedGameCycle;
+               BasicManager<ProgressionManager>.instance.CurrentCycle == ConnectedGameCycle);
     }
 
     public override void Start()
