@@ -111,6 +111,7 @@ public class SettingsMenu : MonoBehaviour
         // in OnEnable, so the stored values are written back and Screen.fullScreen is applied.
         _fullScreenToggle.isOn = bool.Parse(PlayerPrefs.GetString(FullScreenPlayerPrefsKey, "true"));
         _colorBlindModeToggle.isOn = BasicManager<AccessibilityManager>.instance.IsColorBlindModeEnabled;
+        _fullControlToggle.isOn = bool.Parse(PlayerPrefs.GetString("fullControlMode", "false"));
         
         _twitchToggle.isOn = BasicManager<TwitchManager>.instance.IsIntegrationEnabled;
         _twitchChannelNameInputField.text = BasicManager<TwitchManager>.instance.ChannelName;
