@@ -61,7 +61,7 @@ public class SkillUICursor : UIElement, ISubordinateUI, IHasAnimator
 
     public override void OnDestroy()
     {
-        base.OnDisable();
+        base.OnDestroy();
         SuperordinateRepresentation.RepresentationConfig.SelectionChanged.RemoveListener(ExchangeValuesWithAnimator);
         if (BasicManager<BattleManager>.IsInstanceValid)
         {
