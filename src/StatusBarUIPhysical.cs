@@ -21,8 +21,8 @@ public class StatusBarUIPhysical : UIElement, ISubordinateUI
         && BasicManager<BattleManager>.instance.CurrentBattleSequence != null
         && BasicManager<BattleManager>.instance.CurrentBattleSequence.BattlePhase != BattlePhase.afterBattle)
         {
-            // Only buckets that also carry HP can be dead; others skip this check.
-            if (StatusEffectBucket is IHasHPConfig hasHP)
+            // Only holders that also carry HP can be dead; others skip this check.
+            if (IHasStatusEffects is IHasHPConfig hasHP)
             {
                 if (hasHP.HPConfig.IsDead)
                 {
@@ -41,7 +41,7 @@ public class StatusBarUIPhysical : UIElement, ISubordinateUI
         // Accesses the BattleManager instance unchecked, so it must exist at Start.
         BasicManager<BattleManager>.instance.BattleChanged.AddListener(RefreshVisibility);
         StatusEffectBucket.statusChanged.AddListener(RefreshVisibility);
-        if (StatusEffectBucket is IHasHPConfig hasHP)
+        if (IHasStatusEffects is IHasHPConfig hasHP)
         {
             // Death is a plain C# event, so it must be unsubscribed with -= in OnDestroy.
             hasHP.HPConfig.DeathStateChanged += RefreshVisibility;
@@ -56,7 +56,7 @@ public class StatusBarUIPhysical : UIElement, ISubordinateUI
         {
             BasicManager<BattleManager>.instance.BattleChanged.RemoveListener(RefreshVisibility);
         }
-        if (StatusEffectBucket is IHasHPConfig hasHP)
+        if (IHasStatusEffects is IHasHPConfig hasHP)
         {
             hasHP.HPConfig.DeathStateChanged -= RefreshVisibility;
         }
