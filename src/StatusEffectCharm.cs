@@ -16,12 +16,14 @@ public class StatusEffectCharm : BasicIcon, IRepresentation
     public StatusEffect StatusEffect => RepresentedObject as StatusEffect;
 
     /// <summary>
-    /// Subscribed in OnEnable but removed only in OnDestroy, so a disable and re-enable subscribes
-    /// the handlers twice.
+    /// Subscribed in OnEnable but removed only in OnDestroy; any earlier subscription is removed
+    /// first so a disable and re-enable keeps a single copy of each handler.
     /// </summary>
     protected override void OnEnable()
     {
         base.OnEnable();
+        StatusEffect.AttachmentChanged -= ManageCharmAttachment;
+        StatusEffect.AttachmentChanged -= RefreshVisibility;
         StatusEffect.AttachmentChanged += ManageCharmAttachment;
         StatusEffect.AttachmentChanged += RefreshVisibility;
     }
