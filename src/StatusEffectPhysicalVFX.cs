@@ -39,8 +39,9 @@ public class StatusEffectPhysicalVFX : BasicVisual, IRepresentation, IHasAnimato
     protected override void OnEnable()
     {
         base.OnEnable();
-        // Subscribed in OnEnable but removed only in OnDestroy, so repeated enables add the
-        // handler again.
+        // Subscribed in OnEnable but removed only in OnDestroy, so any earlier subscription is
+        // removed first to keep a single handler.
+        this.StatusEffect.AttachmentChanged -= OnAttachmentChanged;
         this.StatusEffect.AttachmentChanged += OnAttachmentChanged;
     }
 
