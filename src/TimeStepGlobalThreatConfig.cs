@@ -310,7 +310,7 @@ public class TimeStepGlobalThreatConfig : MonoBehaviour{
             .Where(otherTurn => otherTurn.Combatant is IHasModuleRack && (!(otherTurn.Combatant is IHasHPConfig hpfulTurnCombatant) || !hpfulTurnCombatant.HPConfig.IsDead))
                 .SelectMany(otherTurn => (otherTurn.Combatant as IHasModuleRack).ModuleRack.Modules)
             .Where(m => !respectWiring || m.RepresentationConfig.IsSelected || m.ModuleWiring.IsSufficientlyWiredForAnyAction() || m.inputJackConfig.Jacks.Any(j => j.RepresentationConfig.IsSelected))
-            .Where(m => m.Ability != null)
+            .Where(m => m.Ability != null && m.Ability.ActionBucket)
                 .SelectMany(m => m.Ability.ActionBucket.actions)
             .Where(action => action != null && !action.ignoreInTimelineProjection)
             .Any(action => action.globalRelevance.decelerateMonsters || action.globalRelevance.decelerateAllCombatants || action.globalRelevance.decelerateRivals);
