@@ -71,6 +71,7 @@ public class TimelineCombatantIconPortraitColor : IconSpecificity, ISubordinateU
         }
         if (Combatant is IHasStatusEffects)
             (Combatant as IHasStatusEffects).StatusEffectBucket.statusChanged.AddListener(RefreshColor);
+        RefreshColor();
     }
 
     /// <summary>

@@ -105,6 +105,7 @@ public class TurnUIIconPortraitColor : IconSpecificity, ISubordinateUI
             hasPowerConfig.PowerConfig.PowerInflictionChanged.AddListener(RefreshColor);
             hasPowerConfig.PowerConfig.PowerValueChanged.AddListener(RefreshColor);
         }
+        RefreshColor();
     }
 
     private void RefreshColor()
