@@ -19,6 +19,7 @@ public class TooltipSpecificityStatusEffectJacks : TooltipSpecificity
     /// </summary>
     protected void OnEnable()
     {
+        StatusEffect.AttachmentChanged -= AttachToEntityTooltip;
         StatusEffect.AttachmentChanged += AttachToEntityTooltip;
     }
 

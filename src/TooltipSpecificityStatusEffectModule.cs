@@ -15,6 +15,8 @@ public class TooltipSpecificityStatusEffectModule : TooltipSpecificity
 
     protected void OnEnable()
     {
+        // Removed only in OnDestroy, so an earlier subscription is dropped first.
+        StatusEffect.AttachmentChanged -= OnStatusEffectAttachmentChanged;
         StatusEffect.AttachmentChanged += OnStatusEffectAttachmentChanged; 
     }
 

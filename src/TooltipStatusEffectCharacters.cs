@@ -25,7 +25,9 @@ public class TooltipStatusEffectCharacters : UIElement, IRepresentation
         base.OnEnable();
         // Selection changes toggle visibility; attachment changes both toggle and move the
         // tooltip.
+        RepresentationConfig.SelectionChanged.RemoveListener(RefreshVisibility);
         RepresentationConfig.SelectionChanged.AddListener(RefreshVisibility);        
+        StatusEffect.AttachmentChanged -= OnStatusEffectAttachmentChanged;
         StatusEffect.AttachmentChanged += OnStatusEffectAttachmentChanged;        
     }
 
