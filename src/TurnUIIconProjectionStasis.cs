@@ -106,6 +106,7 @@ public class TurnUIIconProjectionStasis : IconSpecificity, ISubordinateUI
         if (BasicManager<BattleManager>.IsInstanceValid)
         {
             BasicManager<BattleManager>.instance.timeline.TimeChanged -= RefreshPosition;
+            BasicManager<BattleManager>.instance.timeline.TimeDirectionChanged.RemoveListener(RefreshPosition);
         }
     }
 }
