@@ -26,8 +26,9 @@ public class TutorialIconSlopperJacksonJoinInstructions1 : IconSpecificity
 		base.Start();
 		BasicManager<TutorialManager>.instance.tutorialChanged.AddListener(RefreshIcon);
 		BasicManager<TutorialManager>.instance.tutorialChanged.AddListener(RefreshColor);
-		// Only the sprite is set on start; the colour follows on the next tutorial change.
+		// Both the sprite and the colour are set on start.
 		RefreshIcon();
+		RefreshColor();
 	}
 
 	private void RefreshIcon()
