@@ -48,11 +48,11 @@ public class TutorialSequenceSpecificityBackpack : TutorialSequenceSpecificity
 		_selectableGroupBattle.IsSelectable = false;
 		BasicManager<RunManager>.instance.currentRun.backpack.DontShowBackpack = false;
 		// Locks the first input so the module can only be moved, not rewired.
-		if (_backpackModule.inputJackConfig.inputs.Count > 0)
+		if ((bool)_backpackModule && _backpackModule.inputJackConfig.inputs.Count > 0)
 		{
 			_backpackModule.inputJackConfig.inputs[0].lockConfig.IsHardLocked = true;
 		}
-		if (_backpackModule.RepresentationConfig.PhysicalRepresentation() is ModulePhysicalRepresentation modulePhysicalRepresentation)
+		if ((bool)_backpackModule && _backpackModule.RepresentationConfig.PhysicalRepresentation() is ModulePhysicalRepresentation modulePhysicalRepresentation)
 		{
 			modulePhysicalRepresentation.IsMouseOver = true;
 		}
