@@ -453,9 +453,10 @@ public class TutorialManager : BasicManager<TutorialManager> {
             yield return StartCoroutine(WaitRoutine(0.6f));
             InstantiateTutorialWindow(tutorialWindowChargeAccumulator);
         } else if (ShouldMakeChronocatAvailableTarget()) {
-            // Makes the chronocat targetable; if no enemy uses that config, FirstOrDefault yields
-            // null and the line throws. No flag is set.
-            BasicManager<BattleManager>.instance.CurrentBattle.EnemySquad.Enemies().FirstOrDefault(x => x.EnemyConfiguration == _chronocat).InflictionConfig.CannotBeTargeted = false;
+            // Makes the chronocat targetable, when an enemy uses that config. No flag is set.
+            Enemy chronocat = BasicManager<BattleManager>.instance.CurrentBattle.EnemySquad.Enemies().FirstOrDefault(x => x.EnemyConfiguration == _chronocat);
+            if (chronocat != null)
+                chronocat.InflictionConfig.CannotBeTargeted = false;
         } else if (ShouldOpenTutorialWindowBattleRating()) {
             hasOpenedWindowRating = true;
             yield return StartCoroutine(WaitRoutine(0.3f));

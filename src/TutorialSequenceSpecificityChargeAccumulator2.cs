@@ -46,19 +46,28 @@ public class TutorialSequenceSpecificityChargeAccumulator2 : TutorialSequenceSpe
         _selectableGroupBattle.IsSelectable = false;
 
         _sensor = BasicManager<RunManager>.instance.currentRun.playerSquad.Modules(true).FirstOrDefault(x => x.Configuration == _moduleConfigurationSensor);
-        _outputJackSensor = _sensor.outputJackConfig.outputs[0];
-        // Each wiring change re-evaluates the condition, so the step completes as soon as the
-        // player plugs the jack.
-        _outputJackSensor.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
+        if (_sensor)
+        {
+            _outputJackSensor = _sensor.outputJackConfig.outputs[0];
+            // Each wiring change re-evaluates the condition, so the step completes as soon as the
+            // player plugs the jack.
+            _outputJackSensor.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
+        }
 
         _accumulator = BasicManager<RunManager>.instance.currentRun.playerSquad.Modules(true).FirstOrDefault(x => x.Configuration == _moduleConfigurationAccumulator);
-        _inputJackAccumulator = _accumulator.inputJackConfig.inputs[0];
-        _inputJackAccumulator.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
+        if (_accumulator)
+        {
+            _inputJackAccumulator = _accumulator.inputJackConfig.inputs[0];
+            _inputJackAccumulator.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
+        }
 
-        // The overload effect is attached to the sensor after both jacks are subscribed; the
-        // sensor lookup must have found a module or this line throws.
-        StatusEffect moduleOverload = BasicManager<StatusEffectsFactory>.instance.InstantiateStatusEffect("status-moduleoverload");
-        _sensor.StatusEffectBucket.AttachStatusEffect(moduleOverload, false);
+        // The overload effect is attached to the sensor after both jacks are subscribed, when the
+        // sensor lookup found a module.
+        if (_sensor)
+        {
+            StatusEffect moduleOverload = BasicManager<StatusEffectsFactory>.instance.InstantiateStatusEffect("status-moduleoverload");
+            _sensor.StatusEffectBucket.AttachStatusEffect(moduleOverload, false);
+        }
 
         // Evaluated once up front so a board that is already wired counts as done without waiting
         // for a wiring event.
@@ -73,7 +82,9 @@ public class TutorialSequenceSpecificityChargeAccumulator2 : TutorialSequenceSpe
 
         // The enemy lookup can return null if no enemy in the squad uses the configured
         // configuration.
-        Chronocat.InflictionConfig.CannotBeTargeted = false;
+        Enemy chronocat = Chronocat;
+        if (chronocat != null)
+            chronocat.InflictionConfig.CannotBeTargeted = false;
     }
 
     /// <summary>

@@ -27,7 +27,9 @@ public class TutorialSequenceSpecificityDecelerate2 : TutorialSequenceSpecificit
         BasicManager<TutorialManager>.instance.PlayerCharacterJohnson.InflictionConfig.CannotBeTargeted = true;
         // The enemy lookup can return null if no enemy in the squad uses the configured
         // configuration.
-        Chronocat.InflictionConfig.CannotBeTargeted = true;
+        Enemy chronocat = Chronocat;
+        if (chronocat != null)
+            chronocat.InflictionConfig.CannotBeTargeted = true;
     }
     public override void OnCloseTutorialSequence()
     {

@@ -37,12 +37,18 @@ public class TutorialSequenceSpecificityDischargeAccumulator : TutorialSequenceS
         _selectableGroupBattle.IsSelectable = false;
 
         _generator = BasicManager<RunManager>.instance.currentRun.playerSquad.Modules(true).FirstOrDefault(x => x.Configuration == _moduleConfigurationGenerator);
-        _outputJackGenerator = _generator.outputJackConfig.outputs[0];
-        _outputJackGenerator.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
+        if (_generator)
+        {
+            _outputJackGenerator = _generator.outputJackConfig.outputs[0];
+            _outputJackGenerator.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
+        }
 
         _vault = BasicManager<RunManager>.instance.currentRun.playerSquad.Modules(true).FirstOrDefault(x => x.Configuration == _moduleConfigurationVault);
-        _inputJackVault = _vault.inputJackConfig.inputs[0];
-        _inputJackVault.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
+        if (_vault)
+        {
+            _inputJackVault = _vault.inputJackConfig.inputs[0];
+            _inputJackVault.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
+        }
 
         _accumulator = BasicManager<RunManager>.instance.currentRun.playerSquad.Modules(true).FirstOrDefault(x => x.Configuration == _moduleConfigurationAccumulator);
         _outputJackAccumulator = _accumulator.outputJackConfig.outputs[0];

@@ -44,10 +44,13 @@ public class TutorialSequenceSpecificityPlasma : TutorialSequenceSpecificity
         _outputJackSensor.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
 
         _plasmaConverter = BasicManager<RunManager>.instance.currentRun.playerSquad.Modules(true).FirstOrDefault(x => x.Configuration == _moduleConfigurationPlasmaConverter);
-        _inputJackPlasmaConverter = _plasmaConverter.inputJackConfig.inputs[0];
-        // Releases the hard lock set when the converter was looted, so the player can plug it.
-        _inputJackPlasmaConverter.lockConfig.IsHardLocked = false;
-        _inputJackPlasmaConverter.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
+        if (_plasmaConverter)
+        {
+            _inputJackPlasmaConverter = _plasmaConverter.inputJackConfig.inputs[0];
+            // Releases the hard lock set when the converter was looted, so the player can plug it.
+            _inputJackPlasmaConverter.lockConfig.IsHardLocked = false;
+            _inputJackPlasmaConverter.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
+        }
 
         _generator = BasicManager<RunManager>.instance.currentRun.playerSquad.Modules(true).FirstOrDefault(x => x.Configuration == _moduleConfigurationGenerator);
         _outputJackGenerator = _generator.outputJackConfig.outputs[0];

@@ -51,17 +51,17 @@ public class TutorialSequenceSpecificitySensors2 : TutorialSequenceSpecificity
         _selectableGroupBattle.IsSelectable = false;
 
         // Modules(true) is searched by configuration; a module absent from the squad leaves Find
-        // returning null, and the jack lookup on the next line would then throw.
+        // returning null, and its jacks are then skipped (the amplifier and blaster are required).
         _generator = BasicManager<RunManager>.instance.currentRun.playerSquad.Modules(true).Find(x => x.Configuration == _moduleConfigurationGenerator);
-        _outputJackGenerator = _generator.outputJackConfig.outputs[0];
+        if (_generator) _outputJackGenerator = _generator.outputJackConfig.outputs[0];
         _sensor = BasicManager<RunManager>.instance.currentRun.playerSquad.Modules(true).Find(x => x.Configuration == _moduleConfigurationSensor);
-        _outputJackSensor = _sensor.outputJackConfig.outputs[0];
+        if (_sensor) _outputJackSensor = _sensor.outputJackConfig.outputs[0];
         _potion = BasicManager<RunManager>.instance.currentRun.playerSquad.Modules(true).Find(x => x.Configuration == _moduleConfigurationPotion);
-        _inputJackPotion = _potion.inputJackConfig.inputs[0];
+        if (_potion) _inputJackPotion = _potion.inputJackConfig.inputs[0];
 
         // The potion input must be unlocked here, or the player could never plug the wire this
         // step waits for.
-        _inputJackPotion.lockConfig.IsHardLocked = false;
+        if (_potion) _inputJackPotion.lockConfig.IsHardLocked = false;
 
 
         _amplifier = BasicManager<RunManager>.instance.currentRun.playerSquad.Modules(true).Find(x => x.Configuration == _moduleConfigurationAmplifier);
@@ -72,9 +72,9 @@ public class TutorialSequenceSpecificitySensors2 : TutorialSequenceSpecificity
 
         // Every jack in the condition is subscribed so that plugging or unplugging any of them
         // re-evaluates the step.
-        _outputJackGenerator.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
-        _outputJackSensor.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
-        _inputJackPotion.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
+        if (_generator) _outputJackGenerator.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
+        if (_sensor) _outputJackSensor.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
+        if (_potion) _inputJackPotion.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
         _inputJackAmplifier.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
         _outputJackAmplifier.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
         _inputJackBlaster.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
