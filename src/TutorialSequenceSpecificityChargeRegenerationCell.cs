@@ -30,8 +30,11 @@ public class TutorialSequenceSpecificityChargeRegenerationCell : TutorialSequenc
         _selectableGroupBattle.IsSelectable = false;
 
         _regenerationVault = BasicManager<RunManager>.instance.currentRun.playerSquad.Modules(true).Find(x => x.Configuration == _moduleConfigurationRegenerationVault);
-        _inputJackRegenerationVault = _regenerationVault.inputJackConfig.inputs[0];
-        _inputJackRegenerationVault.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
+        if (_regenerationVault)
+        {
+            _inputJackRegenerationVault = _regenerationVault.inputJackConfig.inputs[0];
+            _inputJackRegenerationVault.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
+        }
 
         _generator = BasicManager<RunManager>.instance.currentRun.playerSquad.Modules(true).Find(x => x.Configuration == _moduleConfigurationGenerator);
         _outputJackGenerator = _generator.outputJackConfig.outputs[0];
@@ -64,12 +67,12 @@ public class TutorialSequenceSpecificityChargeRegenerationCell : TutorialSequenc
     {
         if(tutorialSequence.IsConditionFulfilled)
         {
-            _inputJackRegenerationVault.JackUI.Cursor.IsMarked = false;
+            if (_regenerationVault) _inputJackRegenerationVault.JackUI.Cursor.IsMarked = false;
             _outputJackGenerator.JackUI.Cursor.IsMarked = false;
         }
         else
         {
-            _inputJackRegenerationVault.JackUI.Cursor.IsMarked = true;
+            if (_regenerationVault) _inputJackRegenerationVault.JackUI.Cursor.IsMarked = true;
             _outputJackGenerator.JackUI.Cursor.IsMarked = true;
         }
     }
@@ -80,12 +83,12 @@ public class TutorialSequenceSpecificityChargeRegenerationCell : TutorialSequenc
         _selectableGroupBattle.IsSelectable = true;
 
         // Markers are cleared on close because the fulfilment listener may leave them set.
-        _inputJackRegenerationVault.JackUI.Cursor.IsMarked = false;
+        if (_regenerationVault) _inputJackRegenerationVault.JackUI.Cursor.IsMarked = false;
         _outputJackGenerator.JackUI.Cursor.IsMarked = false;
 
         // The wiring handlers are removed so later plugging no longer refreshes this closed
         // sequence.
-        _inputJackRegenerationVault.pluggingConfig.WiringChanged -= tutorialSequence.RefreshFulfilmentStatus;
+        if (_regenerationVault) _inputJackRegenerationVault.pluggingConfig.WiringChanged -= tutorialSequence.RefreshFulfilmentStatus;
         _outputJackGenerator.pluggingConfig.WiringChanged -= tutorialSequence.RefreshFulfilmentStatus;
     }
 }

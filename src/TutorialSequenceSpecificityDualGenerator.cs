@@ -13,7 +13,7 @@ public class TutorialSequenceSpecificityDualGenerator : TutorialSequenceSpecific
     Jack _outputJack2;
 
     /// <summary>
-    /// A missing dual generator counts as fulfilled, but the start method still dereferences it.
+    /// A missing dual generator counts as fulfilled.
     /// </summary>
     public override bool IsConditionFulfilled => !_dualGenerator || (_outputJack1.pluggingConfig.Wire && _outputJack2.pluggingConfig.Wire);
 
@@ -22,14 +22,17 @@ public class TutorialSequenceSpecificityDualGenerator : TutorialSequenceSpecific
         base.OnStartTutorialSequence();
 
         _dualGenerator = BasicManager<RunManager>.instance.currentRun.playerSquad.Modules(true).Find(x => x.Configuration == _moduleConfigurationDualGenerator);
-        _outputJack1 = _dualGenerator.outputJackConfig.outputs[0];
-        _outputJack2 = _dualGenerator.outputJackConfig.outputs[1];
+        if (_dualGenerator)
+        {
+            _outputJack1 = _dualGenerator.outputJackConfig.outputs[0];
+            _outputJack2 = _dualGenerator.outputJackConfig.outputs[1];
 
-        _outputJack1.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
-        _outputJack2.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
+            _outputJack1.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
+            _outputJack2.pluggingConfig.WiringChanged += tutorialSequence.RefreshFulfilmentStatus;
 
-        // Highlighting follows every fulfilment change.
-        tutorialSequence.fulfilmentStatusChanged.AddListener(RefreshJackMarking);
+            // Highlighting follows every fulfilment change.
+            tutorialSequence.fulfilmentStatusChanged.AddListener(RefreshJackMarking);
+        }
 
         // Evaluated once so the markers start in the right state.
         tutorialSequence.RefreshFulfilmentStatus();
@@ -51,6 +54,7 @@ public class TutorialSequenceSpecificityDualGenerator : TutorialSequenceSpecific
     public override void OnCloseTutorialSequence()
     {
         base.OnCloseTutorialSequence(); 
+        if (!_dualGenerator) return;
 
         // Markers are cleared on close so they do not outlive the step.
         _outputJack1.JackUI.Cursor.IsMarked = false;
