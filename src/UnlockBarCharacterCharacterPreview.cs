@@ -27,7 +27,7 @@ public class UnlockBarCharacterCharacterPreview : UIElement
 	{
 		if (BasicManager<ScopeManager>.instance.ModuleScope != 0)
 		{
-			if (BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.Unlocks && Character.IsLocked())
+			if (BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.Unlocks && Character.IsLocked() && CycleForUnlock != null)
 			{
 				if (CycleForUnlock.CurrentScore <= 0)
 				{
