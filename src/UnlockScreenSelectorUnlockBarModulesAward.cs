@@ -22,9 +22,14 @@ public class UnlockScreenSelectorUnlockBarModulesAward : IconSpecificity
         if ( BasicManager<ProgressionManager>.IsInstanceValid ){
             BasicManager<ProgressionManager>.instance.progressionChanged.AddListener(this.OnProgressionChanged);
         }
+        this._characterPreview.CharacterChanged += this.OnCharacterChanged;
 
         // Applies state immediately, since progression may have changed while disabled or no
         // manager exists.
+        this.OnProgressionChanged();
+    }
+
+    private void OnCharacterChanged(PlayerCharacterConfiguration character){
         this.OnProgressionChanged();
     }
 
@@ -50,5 +55,6 @@ public class UnlockScreenSelectorUnlockBarModulesAward : IconSpecificity
         if ( BasicManager<ProgressionManager>.IsInstanceValid ){
             BasicManager<ProgressionManager>.instance.progressionChanged.RemoveListener(this.OnProgressionChanged);
         }
+        this._characterPreview.CharacterChanged -= this.OnCharacterChanged;
     }
 }
