@@ -31,7 +31,7 @@ public class UnlockSliderModulesAbstract : UIElement
     public bool IsFullyUnlocked()
     {
         return (BasicManager<ScopeManager>.IsInstanceValid && BasicManager<ScopeManager>.instance.UnlockMode == UnlockMode.AllUnlocked) 
-               || ModuleUnlockController.IsFullyUnlocked();
+               || (ModuleUnlockController && ModuleUnlockController.IsFullyUnlocked());
     }
 
     /// <summary>

@@ -21,7 +21,7 @@ public class UnlockSliderModulesCharacterPreview : UnlockSliderModulesAbstract
 	}
 
 	/// <summary>
-	/// A missing preview makes Character null, and this property then throws.
+	/// A missing preview makes Character null, and this property then returns null.
 	/// </summary>
-	public override BasicModuleUnlockController ModuleUnlockController => Character.ModuleUnlockController;
+	public override BasicModuleUnlockController ModuleUnlockController => Character != null ? Character.ModuleUnlockController : null;
 }
