@@ -10,6 +10,8 @@ public class UnselectableInputField : MonoBehaviour
 
     private TMP_InputField _inputField;
 
+    private bool _actionDisabledByField;
+
     void Awake()
     {
         _inputField = GetComponent<TMP_InputField>();
@@ -25,17 +27,21 @@ public class UnselectableInputField : MonoBehaviour
     {
         _inputField.onSelect.RemoveListener(OnInputFieldSelected);
         _inputField.onDeselect.RemoveListener(OnInputFieldDeselected);
+        if (_actionDisabledByField)
+            OnInputFieldDeselected(_inputField.text);
     }
 
     private void OnInputFieldSelected(string text)
     {
         // The referenced action is off while the field has focus so that typed keys do not also
         // trigger it, and it comes back on deselect.
+        _actionDisabledByField = true;
         _inputActionReference.action.Disable();
     }
 
     private void OnInputFieldDeselected(string text)
     {
+        _actionDisabledByField = false;
         _inputActionReference.action.Enable();
     }
 }
