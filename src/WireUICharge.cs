@@ -173,7 +173,7 @@ public class WireUICharge : MonoBehaviour, ISubordinateUI
          var progress = timer / chargeDuration;
          var easedValue = GetEasedValue(progress, interpolation);
          
-         if (_wireUISpline.Spline.Evaluate(easedValue, out float3 position, out _, out var forward))
+         if (_wireUISpline.Spline.Evaluate(easedValue, out float3 position, out var forward, out _))
          {
             wireChargeObject.transform.position = position;
             wireChargeObject.transform.rotation = Quaternion.LookRotation(forward);
