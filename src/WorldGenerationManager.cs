@@ -8,8 +8,7 @@ public class WorldGenerationManager : BasicManager<WorldGenerationManager> {
         // Links each chapter's last level to the next chapter's camp entry; acts that are
         // forbidden or have one chapter get no links.
         if(act.lockConfig.IsForbidden is false && act.Chapters.Count > 1) {
-            // Bounded by chaptersPerAct, so Chapters must hold at least that many entries.
-            for (int i = 0; i < act.chaptersPerAct - 1; i++) {
+            for (int i = 0; i < act.Chapters.Count - 1; i++) {
                 ConnectLevels(act.Chapters[i].layoutController.LastLevel, act.Chapters[i + 1].layoutController.comingFromCamp);
             }
         }        

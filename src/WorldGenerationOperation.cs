@@ -23,9 +23,11 @@ public class WorldGenerationOperation : BasicOperationCoroutine
         {
             for (int i = 1; i <= act.chaptersPerAct; i++)
             {
-                // A failed pick returns null, and AddChapter then receives null.
+                // A failed pick returns null, and that chapter is skipped.
                 Chapter chapter = GenerateChapter(act, totalChapterID);
                 totalChapterID++;
+                if (chapter == null)
+                    continue;
                 act.AddChapter(chapter);
                 chapter.ContentGenerationOperation = new ChapterContentGenerationOperation(chapter);
                 yield return Game.instance.StartCoroutine(chapter.ContentGenerationOperation.PerformAsCoroutine());
