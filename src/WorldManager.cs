@@ -94,7 +94,8 @@ public class WorldManager : BasicManager<WorldManager>, ISerializable
         // The current act and level are set only after every act has taken its saved state, so
         // LevelChanged listeners see the restored data.
         CurrentAct = GetAct(worldData.currentAct);
-        CurrentLevel = GetLevel(new UniqueLevelID(worldData.currentLevelID));
+        var currentLevelID = new UniqueLevelID(worldData.currentLevelID);
+        CurrentLevel = GetAct(currentLevelID.actID) != null ? GetLevel(currentLevelID) : null;
         StartCoroutine(SceneManager.instance.RefreshScenes());
     }
 
