@@ -33,4 +33,20 @@ public class DataObjectTests
         Assert.Null(module.ModuleDurability);
         Assert.Empty(module.StatusEffects);
     }
+
+    [Fact]
+    public void Boon_SavedAndLoaded_KeepsItsCode()
+    {
+        ProgramHost.Setup();
+        var saved = new UnityEngine.GameObject("Boon").AddComponent<BoonJackColor>();
+        saved.Code = "boon-jackcolor";
+        saved.color = JackColor.red;
+        string xml = saved.ToDataObject().Serialize().OuterXml;
+
+        var loaded = new UnityEngine.GameObject("Boon").AddComponent<BoonJackColor>();
+        loaded.EstablishFromDataObject((DataObject)DataObject.DeserializeFromText(xml, typeof(DataObjectBoonJackColor)));
+
+        Assert.Equal("boon-jackcolor", loaded.Code);
+        Assert.Equal(JackColor.red, loaded.color);
+    }
 }
