@@ -82,4 +82,22 @@ public class BattleTests
         Assert.Equal(new[] { "Currently not in battle" }, lines);
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<Enemy>());
     }
+
+    [Fact]
+    public void BattleLevel_EnemyWithoutScalableValues_SquadIsStillGenerated()
+    {
+        Designer.RunDesign design = null;
+        Designer.NewScene(root =>
+        {
+            design = Designer.RunContent(root, new Type[] { null });
+            Designer.BattleParts(root);
+            Designer.EnemyAsset("enemy-fixed", 6, 2, 3, 1).EnemyScaling.scalableValuesExponential.Clear();
+            design.Chapters[0].enemySquadCompositions.Add(Designer.SquadComposition("enemy-fixed", 1, 2, 2, 2));
+            design.Chapters[1].enemySquadCompositions.Add(Designer.SquadComposition("enemy-fixed", 2, 2, 2, 2));
+        });
+        Run run = Designer.StartNewRun(design);
+        var battle = (LevelContentBattle)run.worldManager.CurrentChapter.layoutController.mainTrack.Levels[0].Content;
+
+        Assert.Equal("enemy-fixed", battle.EnemySquadData.enemies.Single().code);
+    }
 }
