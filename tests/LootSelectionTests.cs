@@ -67,6 +67,34 @@ public class LootSelectionTests
         Assert.Equal(2 + 3, run.economy.Plasma);
     }
 
+    [Fact]
+    public void ClassHoldingTooFewModules_GivesNoOptions_LootCanStillBeSkipped()
+    {
+        Designer.RunDesign design = null;
+        Designer.NewScene(root =>
+        {
+            design = Designer.RunContent(root);
+            Designer.HoldModule("module-a", new JackColor[0], new[] { JackColor.red }, ModuleDropSlot.source, ModuleDropSlot.passthrough, ModuleDropSlot.output);
+            Designer.WorldMessages(root);
+            Designer.LootSelectionPrefab(root, 3);
+            Designer.Treasure(root, 4, ModuleRarity.uncommon, "module-a");
+        });
+        Run run = Designer.StartNewRun(design);
+        run.economy.Plasma = 0;
+
+        var generation = new LootGenerationOperation(4, LootGrade.silver, 2);
+        generation.Perform();
+        Assert.Empty(generation.LootData.ModuleData);
+
+        var levelSequence = new GameObject("level sequence").AddComponent<LevelSequence>();
+        LootSelection selection = BasicManager<LootFactory>.instance.InstantiateLootSelection(generation.LootData, levelSequence, System.Tuple.Create(ScreenModeLeft.modular, ScreenModeRight.levelSelection));
+        levelSequence.StartCoroutine(selection.LootSequence.Resolve());
+        Designer.Step();
+        selection.Skip();
+        Designer.Step();
+        Assert.Equal(2, run.economy.Plasma);
+    }
+
     /// <summary>The loot of a silver rating in chapter 4, as the battle's loot config generates and sequences it.</summary>
     private static LootSelection Loot()
     {
