@@ -34,6 +34,24 @@ public class RunTests
     }
 
     [Fact]
+    public void StartButton_AnActChapterNoChapterSpawnsAs_IsLeftOut_AndTheRunBegins()
+    {
+        Designer.RunDesign design = Designer.NewRunScene();
+        design.RunPrefab.GetComponentInChildren<Act>(true).chaptersPerAct = 3; // no chapter spawns as chapter 3
+
+        Run run = null;
+        string log = Designer.Logged(() => run = Designer.StartNewRun(design));
+
+        Assert.DoesNotContain("Exception", log);
+        Assert.Equal(RunPhase.levelSelection, run.RunPhase);
+        Act act = run.worldManager.Acts.Single();
+        Assert.Equal(new[] { "chapter-one:1", "chapter-two:2" }, act.Chapters.Select(c => c.Code + ":" + c.ID));
+        ChapterLayoutController first = act.Chapters[0].layoutController;
+        Assert.Equal(new[] { first.mainTrack.Levels[0] }, first.comingFromCamp.NextLevels);
+        Assert.Equal(new[] { act.Chapters[1].layoutController.comingFromCamp }, first.LastLevel.NextLevels);
+    }
+
+    [Fact]
     public void ContinueButton_LoadsTheSavedRunWithItsLevelPlasmaAndDifficulty()
     {
         Run saved = Designer.StartNewRun(Designer.NewRunScene());
