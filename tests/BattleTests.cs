@@ -84,6 +84,39 @@ public class BattleTests
     }
 
     [Fact]
+    public void BattleLevel_StrikeWhoseActionHoldsAWound_ResolvesAndTheBattleIsWon()
+    {
+        Designer.RunDesign design = null;
+        Designer.NewScene(root =>
+        {
+            design = Designer.RunContent(root, character =>
+            {
+                Designer.Combatant(character, 10, character.PlayerCharacterConfiguration.name == "character-one" ? 2 : 9);
+                Designer.Wound(Designer.SpecialDamageAbility(character, "special-strike", 6, false), character.HPConfig);
+            }, new Type[] { null });
+            Designer.BattleParts(root);
+            Designer.BattleLoot(root, Module, Module);
+            Designer.EnemyAsset("enemy-brute", 6, 2, 3, 1);
+            design.Chapters[0].enemySquadCompositions.Add(Designer.SquadComposition("enemy-brute", 1, 2, 2, 2));
+            design.Chapters[1].enemySquadCompositions.Add(Designer.SquadComposition("enemy-brute", 2, 2, 2, 2));
+        });
+        Run run = Designer.StartNewRun(design);
+        Level level = run.worldManager.CurrentChapter.layoutController.mainTrack.Levels[0];
+        var battle = (LevelContentBattle)level.Content;
+        level.Click();
+        Designer.StepUntil(() => SequenceQueue.instance.CurrentSequence is QueryAbilitySequence);
+        Enemy enemy = battle.EnemySquad.Enemies().Single();
+        run.playerSquad.PlayerCharacters()[0].AbilityBucket().specialAbilities.Single().Click();
+        Designer.StepUntil(() => SequenceQueue.instance.CurrentSequence is QueryTargetCombatant query && query.PossibleTargets.Count == 3);
+        ((ActorRepresentationPhysical)enemy.RepresentationConfig.PhysicalRepresentation()).Click(new PointerEventData(EventSystem.current));
+        Designer.StepUntil(() => battle.BattleOutcome == BattleOutcome.won);
+
+        // The wound step ends, so the strike's action finishes and the battle goes on to its end.
+        Assert.True(enemy == null);
+        Assert.Equal(BattleOutcome.won, battle.BattleOutcome);
+    }
+
+    [Fact]
     public void BattleLevel_EnemyWithoutScalableValues_SquadIsStillGenerated()
     {
         Designer.RunDesign design = null;

@@ -667,6 +667,19 @@ public static class Designer
     }
 
     /// <summary>
+    /// A wound step at the end of the special ability's action, on the given HP, as the designer
+    /// sets it in the inspector (the action queues it without charge or duration).
+    /// </summary>
+    public static ActionElementWound Wound(SpecialAbility special, HPConfig hp)
+    {
+        Action action = special.Ability.ActionBucket.actions.Single();
+        ActionElementWound wound = action.gameObject.AddComponent<ActionElementWound>();
+        wound.hPConfig = hp;
+        action.ActionElements.Add(wound);
+        return wound;
+    }
+
+    /// <summary>
     /// An enemy whose one ability damages a rival: its configuration (worth the given power, not
     /// scaling further) and prefab held where EnemyFactory loads them.
     /// </summary>
