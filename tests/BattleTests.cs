@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using DavidFDev.DevConsole;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -132,5 +133,50 @@ public class BattleTests
         var battle = (LevelContentBattle)run.worldManager.CurrentChapter.layoutController.mainTrack.Levels[0].Content;
 
         Assert.Equal("enemy-fixed", battle.EnemySquadData.enemies.Single().code);
+    }
+
+    [Fact]
+    public void BattleLevel_RackFireWithAModuleWithoutAbility_GoesOnToTheNextModule()
+    {
+        Designer.RunDesign design = null;
+        ModuleConfiguration withoutAbility = null, withAbility = null;
+        Designer.NewScene(root =>
+        {
+            design = Designer.RunContent(root, character =>
+            {
+                Designer.Combatant(character, 10, character.PlayerCharacterConfiguration.name == "character-one" ? 2 : 9);
+                Designer.RackFire(character);
+            }, new Type[] { null });
+            Designer.BattleParts(root);
+            Designer.EnemyAsset("enemy-brute", 6, 2, 3, 1);
+            design.Chapters[0].enemySquadCompositions.Add(Designer.SquadComposition("enemy-brute", 1, 2, 2, 2));
+            design.Chapters[1].enemySquadCompositions.Add(Designer.SquadComposition("enemy-brute", 2, 2, 2, 2));
+            withoutAbility = Designer.FiredModule("module-without-ability", false);
+            withAbility = Designer.FiredModule("module-with-ability", true);
+        });
+        Run run = Designer.StartNewRun(design);
+        PlayerCharacter character = run.playerSquad.PlayerCharacters()[0];
+        run.worldManager.CurrentChapter.layoutController.mainTrack.Levels[0].Click();
+        Designer.StepUntil(() => SequenceQueue.instance.CurrentSequence is QueryAbilitySequence);
+        Module a = ModuleFactory.instance.InstantiateModule(withoutAbility, false);
+        Module b = ModuleFactory.instance.InstantiateModule(withAbility, false);
+        a.SocketPlacement.SetToSocket(character.ModuleRack.Sockets[0]);
+        b.SocketPlacement.SetToSocket(character.ModuleRack.Sockets[1]);
+        var fired = new List<Ability>();
+        HookManager.instance.afterAbility.AddListener(sequence => fired.Add(sequence.Ability));
+
+        character.AbilityBucket().specialAbilities.Single().Click();
+        // A firing loop that never yields would hang the run: the steps run aside, let go if stuck.
+        var steps = new Thread(() => Designer.StepUntil(() => fired.Contains(b.Ability)));
+        steps.Start();
+        bool finished = steps.Join(TimeSpan.FromSeconds(10));
+        if (!finished)
+        {
+            a.ModuleAbility.HasBegunActingThisTurn = true;
+            steps.Join();
+        }
+
+        Assert.True(finished, "the rack fire froze on the module without an ability");
+        Assert.Equal(new[] { b.Ability }, fired);
     }
 }

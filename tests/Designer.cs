@@ -702,6 +702,23 @@ public static class Designer
         return configuration;
     }
 
+    /// <summary>A special ability that fires the character's module rack, which is made anew with two sockets.</summary>
+    public static void RackFire(Character character)
+    {
+        ModuleRack rack = Rack("rack of two", 2, true, character, character.gameObject);
+        Set(character, "_moduleRack", rack);
+        SpecialAbilityModularRackFire special = Child<SpecialAbilityModularRackFire>(character.gameObject, "special-rackfire");
+        special.Code = "special-rackfire";
+        special.owner = character;
+        special.moduleRack = rack;
+        AbilityModularRackFire ability = special.gameObject.AddComponent<AbilityModularRackFire>();
+        Set(ability, "moduleRack", rack);
+        Set(ability, "_abilityCarrier", special);
+        Set(ability, "_actionBucket", Config<ActionBucket>(ability));
+        Set(special, "_ability", ability);
+        character.abilityConfig.specialAbilities.Add(special);
+    }
+
     /// <summary>
     /// An enemy squad composition for a chapter's battles: one enemy of the given code in a
     /// one-role pattern, with the rating windows (special, gold, silver) after the first player
@@ -757,6 +774,20 @@ public static class Designer
         Set(ability, "_actionBucket", Config<ActionBucket>(ability));
         Resources.Add("modules/configurations/" + name, configuration);
         Resources.Add("modules/prefabs/" + name, prefab.AsPrefab());
+        return configuration;
+    }
+
+    /// <summary>A module without jacks (see HoldModule) set to fire on a player character's rack; its ability left unassigned unless hasAbility.</summary>
+    public static ModuleConfiguration FiredModule(string name, bool hasAbility)
+    {
+        ModuleConfiguration configuration = HoldModule(name, new JackColor[0], new JackColor[0]);
+        Module module = Resources.Load<GameObject>("modules/prefabs/" + name).GetComponent<Module>();
+        ModulePhysicalRepresentation figure = Represent<ModulePhysicalRepresentation>(module);
+        figure.container = figure.transform;
+        ConditionModuleInPlayerCharacterRack onRack = module.gameObject.AddComponent<ConditionModuleInPlayerCharacterRack>();
+        onRack.moduleReference = module;
+        Get<List<Condition>>(module.ModuleAbility, "_conditionsForModuleToBeFired").Add(onRack);
+        module.ModuleAbility.Ability = hasAbility ? module.ModuleAbility.Ability : null;
         return configuration;
     }
 
