@@ -667,6 +667,19 @@ public static class Designer
     }
 
     /// <summary>
+    /// A wound step at the end of the special ability's action, on the given HP, as the designer
+    /// sets it in the inspector (the action queues it without charge or duration).
+    /// </summary>
+    public static ActionElementWound Wound(SpecialAbility special, HPConfig hp)
+    {
+        Action action = special.Ability.ActionBucket.actions.Single();
+        ActionElementWound wound = action.gameObject.AddComponent<ActionElementWound>();
+        wound.hPConfig = hp;
+        action.ActionElements.Add(wound);
+        return wound;
+    }
+
+    /// <summary>
     /// An enemy whose one ability damages a rival: its configuration (worth the given power, not
     /// scaling further) and prefab held where EnemyFactory loads them.
     /// </summary>
@@ -687,6 +700,23 @@ public static class Designer
         Resources.Add("enemies/configurations/" + code, configuration);
         Resources.Add("enemies/prefabs/" + code, prefab.AsPrefab());
         return configuration;
+    }
+
+    /// <summary>A special ability that fires the character's module rack, which is made anew with two sockets.</summary>
+    public static void RackFire(Character character)
+    {
+        ModuleRack rack = Rack("rack of two", 2, true, character, character.gameObject);
+        Set(character, "_moduleRack", rack);
+        SpecialAbilityModularRackFire special = Child<SpecialAbilityModularRackFire>(character.gameObject, "special-rackfire");
+        special.Code = "special-rackfire";
+        special.owner = character;
+        special.moduleRack = rack;
+        AbilityModularRackFire ability = special.gameObject.AddComponent<AbilityModularRackFire>();
+        Set(ability, "moduleRack", rack);
+        Set(ability, "_abilityCarrier", special);
+        Set(ability, "_actionBucket", Config<ActionBucket>(ability));
+        Set(special, "_ability", ability);
+        character.abilityConfig.specialAbilities.Add(special);
     }
 
     /// <summary>
@@ -744,6 +774,20 @@ public static class Designer
         Set(ability, "_actionBucket", Config<ActionBucket>(ability));
         Resources.Add("modules/configurations/" + name, configuration);
         Resources.Add("modules/prefabs/" + name, prefab.AsPrefab());
+        return configuration;
+    }
+
+    /// <summary>A module without jacks (see HoldModule) set to fire on a player character's rack; its ability left unassigned unless hasAbility.</summary>
+    public static ModuleConfiguration FiredModule(string name, bool hasAbility)
+    {
+        ModuleConfiguration configuration = HoldModule(name, new JackColor[0], new JackColor[0]);
+        Module module = Resources.Load<GameObject>("modules/prefabs/" + name).GetComponent<Module>();
+        ModulePhysicalRepresentation figure = Represent<ModulePhysicalRepresentation>(module);
+        figure.container = figure.transform;
+        ConditionModuleInPlayerCharacterRack onRack = module.gameObject.AddComponent<ConditionModuleInPlayerCharacterRack>();
+        onRack.moduleReference = module;
+        Get<List<Condition>>(module.ModuleAbility, "_conditionsForModuleToBeFired").Add(onRack);
+        module.ModuleAbility.Ability = hasAbility ? module.ModuleAbility.Ability : null;
         return configuration;
     }
 
