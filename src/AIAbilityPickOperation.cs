@@ -158,15 +158,15 @@ public class AIAbilityPickOperation : BasicOperation
             .Where(x=>!x.OnlyResolveOnTheFly)
             .ToList();
         
-        foreach (var taq in aoeTargetSources)
+        foreach (var aoeTargetSource in aoeTargetSources)
         {
-	        abilityInstruction.LogLine("Added Target Options for " + taq.name, LogType.status);
-	        var targets = taq.PossibleTargets(sequence, BattleManager.instance.CurrentBattleSequence).Distinct();
-	        foreach (var atq in targets)
+	        abilityInstruction.LogLine("Added Target Options for " + aoeTargetSource.name, LogType.status);
+	        var targets = aoeTargetSource.PossibleTargets(sequence, BattleManager.instance.CurrentBattleSequence).Distinct();
+	        foreach (var target in targets)
 	        {
-		        var newTQI = new TargetQueryInstruction(taq, atq);
+		        var newTQI = new TargetQueryInstruction(aoeTargetSource, target);
 		        abilityInstruction.TargetQueryInstructions.Add(newTQI);
-		        newTQI.LogLine("Added Target Option " + atq.Code, LogType.status);
+		        newTQI.LogLine("Added Target Option " + target.Code, LogType.status);
 	        }
         }
     }

@@ -9,8 +9,8 @@ public class ActionElementSequenceHookTrigger:ActionElementSequence
 	{
 		// Looks up the HookManager field named hookName by reflection and calls its Invoke with
 		// this sequence; hookName must match a public field exactly.
-		var test = BasicManager<HookManager>.instance.GetType().GetField(hookName);	
-		test.GetValue(BasicManager<HookManager>.instance).GetType().GetMethod("Invoke").Invoke(test.GetValue(BasicManager<HookManager>.instance), new object[]{this});
+		var hookField = BasicManager<HookManager>.instance.GetType().GetField(hookName);	
+		hookField.GetValue(BasicManager<HookManager>.instance).GetType().GetMethod("Invoke").Invoke(hookField.GetValue(BasicManager<HookManager>.instance), new object[]{this});
 		if (Timing().beforeResolution > 0)
 		{
 			yield return StartCoroutine(BasicManager<TimingManager>.instance.WaitForSeconds(Timing().beforeResolution));

@@ -66,8 +66,8 @@ public class BattleManager : BasicManager<BattleManager>, IHasFMODSound
     /// </summary>
     public void InstantiateInfoSequenceTurnOrderChanged(AbilitySequence abilitySequence)
     {
-        var tildeCheckSequenceGameObject = Instantiate(infoSequenceTurnOrderChangedPrefab, abilitySequence.transform);
-        var sequence = tildeCheckSequenceGameObject.GetComponent<InfoSequenceTurnOrderChanged>();
+        var infoSequenceGameObject = Instantiate(infoSequenceTurnOrderChangedPrefab, abilitySequence.transform);
+        var sequence = infoSequenceGameObject.GetComponent<InfoSequenceTurnOrderChanged>();
         sequence.SequenceTree = abilitySequence.SequenceTree;
         abilitySequence.AddSubSequence(sequence);
     }

@@ -31,18 +31,18 @@ public class ConditionPowerIsMax : Condition
 
       else
       {
-         PowerConfig tmp = GetReference(sequence) as PowerConfig;
+         PowerConfig referencedPowerConfig = GetReference(sequence) as PowerConfig;
          
-         if (tmp != null)
+         if (referencedPowerConfig != null)
          {
-            powerConfig = tmp;
+            powerConfig = referencedPowerConfig;
          }
          else
          {
-            IHasPowerConfig tmp2 = GetReference(sequence) as IHasPowerConfig;
-            if (tmp2 != null)
+            IHasPowerConfig referencedHolder = GetReference(sequence) as IHasPowerConfig;
+            if (referencedHolder != null)
             {
-               powerConfig = tmp2.PowerConfig;
+               powerConfig = referencedHolder.PowerConfig;
             }
             else
             {

@@ -27,17 +27,17 @@ public class ConditionPowerValue : Condition
       // only references are resolved.
       if (iHasPowerConfigSource)
       {
-         PowerConfig tmp = iHasPowerConfigSource as PowerConfig;
-         if (tmp != null)
+         PowerConfig referencedPowerConfig = iHasPowerConfigSource as PowerConfig;
+         if (referencedPowerConfig != null)
          {
-            powerConfig = tmp;
+            powerConfig = referencedPowerConfig;
          }
          else if (iHasPowerConfigSource is IObjectReference)
          {
-            IHasPowerConfig tmp2 =  GetReference(sequence) as IHasPowerConfig;
-            if (tmp2 != null)
+            IHasPowerConfig referencedHolder =  GetReference(sequence) as IHasPowerConfig;
+            if (referencedHolder != null)
             {
-               powerConfig = tmp2.PowerConfig;
+               powerConfig = referencedHolder.PowerConfig;
             }
             else
             {

@@ -71,11 +71,11 @@ public class LevelUIIcon : IconSpecificity
 		{
 			_icon.image.sprite = _spriteStore;
 		}
-		else if (Level.Content is LevelContentHappening hHEnd && (hHEnd.code == "happening-endofrun" || hHEnd.code == "happening-endofgame"))
+		else if (Level.Content is LevelContentHappening endHappening && (endHappening.code == "happening-endofrun" || endHappening.code == "happening-endofgame"))
 		{
 			_icon.image.sprite = _spriteCrown;
 		}
-		else if (Level.Content is LevelContentHappening hHEp && hHEp.code == "happening-epilogue")
+		else if (Level.Content is LevelContentHappening epilogueHappening && epilogueHappening.code == "happening-epilogue")
 		{
 			_icon.image.sprite = _spriteExplosion;
 		}

@@ -10,8 +10,8 @@ public class ReferenceJackColor : Basic
 
     public JackColor GetColor()
     {
-        var color = jackReference as Jack;
-        if (color != null) return color.colorConfig.Color;
+        var jack = jackReference as Jack;
+        if (jack != null) return jack.colorConfig.Color;
 
         if (jackReference as IObjectReference != null)
         {

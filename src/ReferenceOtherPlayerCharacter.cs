@@ -30,9 +30,9 @@ public class ReferenceOtherPlayerCharacter : Basic, IObjectReference
                 this);
             // Fallback picks from PlayerCharacter entries only, at random, so results can differ
             // between calls.
-            List<Character> vs = BasicManager<RunManager>.instance.currentRun.playerSquad.Characters().Where(x => x is PlayerCharacter).ToList();
+            List<Character> playerCharacters = BasicManager<RunManager>.instance.currentRun.playerSquad.Characters().Where(x => x is PlayerCharacter).ToList();
             
-            return vs.RandomElement();
+            return playerCharacters.RandomElement();
         }
 
         _lastReferencedPlayerCharacter =

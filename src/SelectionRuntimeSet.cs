@@ -110,7 +110,7 @@ public class SelectionRuntimeSet : RuntimeSet<Selectable>
     /// Every item is reset before the cameras render, and any camera that sees it sets it back to
     /// true; with several cameras the last one to see it sets ScreenBounds.
     /// </summary>
-    private void OnBeginFrameRendering(ScriptableRenderContext context, Camera[] arg2)
+    private void OnBeginFrameRendering(ScriptableRenderContext context, Camera[] cameras)
     {
         for (int i = 0; i < _items.Count; ++i)
         {
@@ -161,7 +161,7 @@ public class SelectionRuntimeSet : RuntimeSet<Selectable>
         }
     }
 
-    private void OnEndFrameRendering(ScriptableRenderContext context, Camera[] arg2)
+    private void OnEndFrameRendering(ScriptableRenderContext context, Camera[] cameras)
     {
         Updated?.Invoke();
     }

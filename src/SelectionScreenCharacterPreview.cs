@@ -65,8 +65,8 @@ public class SelectionScreenCharacterPreview : CharacterPreview, IPointerClickHa
 	{
 		if (Mathf.Abs(direction.x) > 0f)
 		{
-			int direction2 = ((direction.x < 0f) ? (-1) : 1);
-			CycleCharacters(direction2);
+			int cycleDirection = ((direction.x < 0f) ? (-1) : 1);
+			CycleCharacters(cycleDirection);
 			isConsumed = true;
 		}
 	}

@@ -207,9 +207,9 @@ public class Wire : Basic, IRepresentable, IInflictable, IHasChargeConfig,
         // more slowly. Two jacks at the same position give a length of 0 and a division by zero.
         var wireLength = Vector3.Distance(InputJack.RepresentationConfig.PhysicalRepresentation().transform.position,
             OutputJack.RepresentationConfig.PhysicalRepresentation().transform.position) / 8;
-        if (this.RepresentationConfig.PhysicalRepresentation() is IHasAnimator pr)
+        if (this.RepresentationConfig.PhysicalRepresentation() is IHasAnimator physicalRepresentation)
         {
-            pr.Animator.SetFloat("flashSpeed", 1/wireLength);
+            physicalRepresentation.Animator.SetFloat("flashSpeed", 1/wireLength);
         }
     }
 
