@@ -169,7 +169,7 @@ public class BattleTurn : BasicSequence
         }
         else if(Combatant is Module module)
         {
-            ModularScreen.instance.focusConfig.Focus(module as Module, true);
+            ModularScreen.instance.focusConfig.Focus(module, true);
         }
     }
 

@@ -122,7 +122,7 @@ public class ModuleDropOperation : BasicOperation
             {
                 // Lowering rarity while raising the class keeps the reward value roughly level
                 // while widening the pool.
-                _rarity = (ModuleRarity)_rarity - 1;
+                _rarity = _rarity - 1;
                 _treasureClass = TreasureManager.instance.GetTreasureClass(_treasureClass.Level + 1);
                 LogLine("Rarity reduced to " + _rarity.ToString() + " and treasure class raised to " + _treasureClass, LogType.error);
                 Debug.LogWarning("[ModuleDropOperation] Rarity reduced to " + _rarity.ToString() + " and treasure class raised to " + _treasureClass);

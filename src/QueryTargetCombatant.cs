@@ -130,11 +130,11 @@ public class QueryTargetCombatant : QueryTargetSingle
 	/// </summary>
 	protected override void PreselectTarget()
 	{
-		if ((bool)BasicManager<TutorialManager>.IsInstanceValid && BasicManager<TutorialManager>.instance.hasOpenedWindowRegenerationCell && !BasicManager<TutorialManager>.instance.hasOpenedWindowRating)
+		if (BasicManager<TutorialManager>.IsInstanceValid && BasicManager<TutorialManager>.instance.hasOpenedWindowRegenerationCell && !BasicManager<TutorialManager>.instance.hasOpenedWindowRating)
 		{
 			MarkedTarget = PossibleTargets.Cast<ICombatant>().FirstOrDefault((ICombatant x) => x.CombatantConfiguration.Name == "playercharacter-slopperjohnson") as ITargetable;
 		}
-		else if ((bool)BasicManager<TutorialManager>.IsInstanceValid && !BasicManager<TutorialManager>.instance.hasOpenedWindowRegenerationCell)
+		else if (BasicManager<TutorialManager>.IsInstanceValid && !BasicManager<TutorialManager>.instance.hasOpenedWindowRegenerationCell)
 		{
 			MarkedTarget = PossibleTargets.Cast<ICombatant>().FirstOrDefault((ICombatant x) => x.CombatantConfiguration.Name == "enemy-fox") as ITargetable;
 		}
