@@ -275,9 +275,7 @@ public class BattleTurnSystem : MonoBehaviour, ISerializable
 
     public DataObject ToDataObject(DataObject dataObject)
     {
-        var dataObjectTurnSystem = dataObject as DataObjectBattleTurnSystem;
-
-        return dataObjectTurnSystem;
+        return dataObject as DataObjectBattleTurnSystem;
 
     }
     #endregion

@@ -32,8 +32,7 @@ public class Chapter : Basic, IRepresentable, IHasName, ISerializable
     /// </summary>
     public int Difficulty(DifficultyConfiguration difficultyConfiguration)
     {
-        int difficulty = Mathf.RoundToInt(difficultyConfiguration.baseStartingDifficulty + difficultyConfiguration.baseDifficultyGrowthPerChapter * (ID - 1));
-        return difficulty;
+        return Mathf.RoundToInt(difficultyConfiguration.baseStartingDifficulty + difficultyConfiguration.baseDifficultyGrowthPerChapter * (ID - 1));
     }
 
     public bool IsComplete
