@@ -16,7 +16,7 @@ public class GameCycle : MonoBehaviour
     /// <summary>
     /// One successful run counts as 34 points, so 2.5 runs give RoundToInt(85) = 85.
     /// </summary>
-    public int ScoreToComplete { get { return CycleData.GetPointsToUnlock(34); } }
+    public int ScoreToComplete { get { return CycleData.GetPointsToUnlock(ProgressionManager.SuccessfulRunPointEquivalent); } }
     /// <summary>
     /// A cycle whose score target rounds to zero counts as complete at once.
     /// </summary>

@@ -9,5 +9,5 @@ public class ModuleUnlockRequirement
     /// 34 points per successful run, as in GameCycle; for example 0.5 runs give RoundToInt(17) =
     /// 17.
     /// </summary>
-    public int PointsToUnlock { get { return Mathf.RoundToInt((SuccessfulRunsToUnlock * 34)); } }
+    public int PointsToUnlock { get { return Mathf.RoundToInt((SuccessfulRunsToUnlock * ProgressionManager.SuccessfulRunPointEquivalent)); } }
 }

@@ -14,7 +14,7 @@ public class TimingManager : BasicManager<TimingManager>
         if (TutorialManager.IsInstanceValid)
         {
             // Stretches waits by 1/0.85 when a tutorial exists: 1 s becomes about 1.18 s.
-            baseDuration /= 0.85f;
+            baseDuration /= TutorialManager.SPEED_FACTOR;
         }
         yield return new WaitForSeconds(baseDuration);
     }
