@@ -1,105 +1,90 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Xml.Serialization;
 using UnityEngine;
-using UnityEngine.Serialization;
 
-/// <summary>
-/// Represents a specific encounter composition, containing
-/// various possibilities of enemy squad compositions, and
-/// settings for enemies. 
-/// </summary>
-[System.Serializable]
-public class DataObjectEnemySquadComposition : DataObject
+public class EnemySquad : Squad, ISerializable
 {
-    /// <summary>
-    /// Code used to identify this composition in error logs.
-    /// </summary>
-    [XmlAttribute("Code")]
-    public string code;
+    #region Enemy and Power
 
     /// <summary>
-    /// FormerlySerializedAs keeps values Unity saved under the old field name; it has no effect on
-    /// the XML element name.
+    /// totalPowerPoints stays fixed and remainingPowerPoints goes down during battle; both are
+    /// saved.
     /// </summary>
-    [XmlElement("RatingConditions", typeof(BattleRatingConditions))]
-    [FormerlySerializedAs( "gradingConditions" )]
-    public BattleRatingConditions ratingConditions;
+    public float totalPowerPoints; // is supposed to be fixed
+    public float remainingPowerPoints; // is supposed to be changed upon battle
+    public EnemySquadPhysicalPositionConfig positionConfig;
 
-    [XmlElement("PhysicalPositionData", typeof(PhysicalPositionData))]
-    public PhysicalPositionData physicalPositionData;
+    #endregion
 
     /// <summary>
-    /// Reads the scope from the ScopeManager singleton, so that instance must exist before this is
-    /// called. With no match on scope and chapter it logs an error and returns 0.
+    /// The cast throws if the squad holds a character that is not an Enemy.
     /// </summary>
-    public float GetSpawnChance(int chapterNumber)
+    public List<Enemy> Enemies()
     {
-        if ( !spawnChances.Any(x => x.scope == BasicManager<ScopeManager>.instance.ContentScope &&
-                                                           x.chapter == chapterNumber) )
-        {
-            Debug.LogError($"[{nameof(DataObjectEnemySquadComposition)}] EnemySquad {code} has no spawn chance for " +
-                           $"scope {BasicManager<ScopeManager>.instance.ContentScope} and chapter number {chapterNumber}");
-            return 0;
-        }
-
-        return spawnChances.First(x => x.scope == BasicManager<ScopeManager>.instance.ContentScope && x.chapter == chapterNumber).chance;
+        return Characters().Cast<Enemy>().ToList();
     }
 
-    [XmlArray("SpawnChances")]
-    [XmlArrayItem("SpawnChance", typeof(ChapterSpawnChance))]
-    public List<ChapterSpawnChance> spawnChances = new List<ChapterSpawnChance>();
+    public override void Start()
+    {
+        base.Start();
+        name = "Enemy Squad";
+    }
 
     /// <summary>
-    /// Patterns and enemy options are the choices a squad is built from.
+    /// Deactivates the squad instead of destroying it.
     /// </summary>
-    [XmlArray("Patterns")]
-    [XmlArrayItem("Pattern", typeof(SquadPattern))]
-    public List<SquadPattern> patterns = new List<SquadPattern>();
+    public void Delete()
+    {
+        gameObject.SetActive(false);
+    }
 
-    [XmlArray("Enemies")]
-    [XmlArrayItem("EnemyOption", typeof(EnemyOption))]
-    public List<EnemyOption> enemyOptions = new List<EnemyOption>();
-}
+    #region Serialization
 
-/// <summary>
-/// Represents an instance of an enemy squad.
-/// This squad can either be generated based on the level
-/// design, or through the pattern system.
-/// </summary>
-[System.Serializable]
-[XmlRoot("EnemySquad")]
-public class DataObjectEnemySquad : DataObject
-{
+    public void EstablishFromDataObject(DataObject dataObject)
+    {
+        DataObjectEnemySquad dataObjectEnemySquad = dataObject as DataObjectEnemySquad;
+
+        Code = dataObjectEnemySquad.code;
+
+        totalPowerPoints = dataObjectEnemySquad.totalPowerPoints;
+        remainingPowerPoints = dataObjectEnemySquad.remainingPowerPoints;
+
+        // Enemies are created in saved order and added to the squad.
+        foreach (DataObjectEnemy data in dataObjectEnemySquad.enemies)
+        {
+            Enemy enemy = BasicManager<EnemyFactory>.instance.InstantiateEnemy(data);
+            AddCharacter(enemy);
+        }
+
+        // Saved position data replaces the current one only when it is present and valid.
+        if (dataObjectEnemySquad.physicalPositionData != null && dataObjectEnemySquad.physicalPositionData.IsValid())
+        {
+            positionConfig.positionData = dataObjectEnemySquad.physicalPositionData;
+        }
+    }
+
+
     /// <summary>
-    /// A squad actually built for one battle, as opposed to a composition to build from.
+    /// Appends to enemies without clearing, so the target object must start with an empty list.
     /// </summary>
-    [XmlAttribute("Code")]
-    public string code;
+    public DataObject ToDataObject(DataObject dataObject)
+    {
+        DataObjectEnemySquad dataObjectEnemySquad = dataObject as DataObjectEnemySquad;
 
-    [XmlAttribute("Pattern")]
-    public string patternCode;
+        dataObjectEnemySquad.code = Code;
 
-    /// <summary>
-    /// Remaining power points count down from the total; both are floats, so fractional costs are
-    /// kept.
-    /// </summary>
-    [XmlAttribute("TotalPowerPoints")]
-    public float totalPowerPoints;
+        dataObjectEnemySquad.totalPowerPoints = totalPowerPoints;
+        dataObjectEnemySquad.remainingPowerPoints = remainingPowerPoints;
 
-    [XmlAttribute("RemainingPowerPoints")]
-    public float remainingPowerPoints;
+        foreach (Enemy enemy in Enemies())
+        {
+            dataObjectEnemySquad.enemies.Add(enemy.ToDataObject(new DataObjectEnemy()) as DataObjectEnemy);
+        }
 
-    [XmlAttribute("BattleRatingHandicap")]
-    public int battleRatingHandicap;
+        dataObjectEnemySquad.physicalPositionData = positionConfig.positionData;
 
-    [XmlElement("RatingConditions", typeof(BattleRatingConditions))]
-    public BattleRatingConditions ratingConditions;
+        return dataObjectEnemySquad;
+    }
 
-    [XmlElement("PhysicalPositionData", typeof(PhysicalPositionData))]
-    public PhysicalPositionData physicalPositionData;
-
-    [XmlArray("Enemies")]
-    [XmlArrayItem("Enemy", typeof(DataObjectEnemy))]
-    public List<DataObjectEnemy> enemies = new List<DataObjectEnemy>();
+    #endregion
 }

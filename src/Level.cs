@@ -1,192 +1,256 @@
-using System.Linq;
+using System;
+using System.Collections;
 using System.Collections.Generic;
-using System.Xml.Serialization;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 /// <summary>
-/// Represent an individual level.
-///
-/// A level contains the type of level and the payload data to specify the
-/// actual data.
+/// A map level. Its Content decides what happens on entry, and its Completion drives UI refresh and
+/// saving.
 /// </summary>
-[System.Serializable]
-public class DataObjectLevel : DataObject
+public class Level : Basic, IRepresentable, IHasFMODSound, IClickable, ISerializable
 {
-    /// <summary>
-    /// A level normally fills one content element (battle, happening, store or camp visit); the
-    /// others stay null.
-    /// </summary>
-    [XmlAttribute("ID")]
-    public int id;
-    
-    /// <summary>
-    /// Stored as an attribute holding the enum member name.
-    /// </summary>
-    [XmlAttribute("Completion")]
-    public LevelCompletionStatus completionStatus;
+    [SerializeField]
+    protected RepresentationConfig representationConfig;
 
-    [XmlElement("Battle")]
-    public DataObjectLevelContentBattle battle;
-
-    [XmlElement("Happening", typeof(DataObjectLevelContentHappening))]
-    public DataObjectLevelContentHappening happening;
-
-    [XmlElement("StoreModular", typeof(DataObjectLevelContentStoreModular))]
-    public DataObjectLevelContentStoreModular storeModular;
-
-    [XmlElement("CampVisit", typeof(DataObjectLevelContentCampVisit))]
-    public DataObjectLevelContentCampVisit campVisit;
-}
-
-/// <summary>
-///  Root abstract class of possible level content.
-/// </summary>
-[System.Serializable]
-[XmlRoot("LevelContent")]
-public class DataObjectLevelContent : DataObject
-{
-}
-
-// ************************************
-//  BATTLE
-// ************************************
-/// <summary>
-/// This represents the different battles within the game.
-/// </summary>
-[System.Serializable]
-[XmlRoot("Battle")]
-public class DataObjectLevelContentBattle : DataObjectLevelContent
-{
-    [XmlElement("EnemySquad")]
-    public DataObjectEnemySquad enemySquad;
-
-    [XmlElement("LootConfig")]
-    public DataObjectBattleLootConfig lootConfig;
-    
-    /// <summary>
-    /// Display and phasing flags default to false, so they are only set when the attribute is
-    /// present.
-    /// </summary>
-    [XmlAttribute("IsBossBattle")]
-    public bool isBossBattle;
-
-    [XmlAttribute("DontShowRating")]
-    public bool dontShowRating;
-    
-    [XmlAttribute("DontShowTimeline")]
-    public bool dontShowTimeline;
-
-    /// <summary>
-    /// Battle-wide counterpart of the combatant flag with the same name.
-    /// </summary>
-    [XmlAttribute("DontRandomizeInitialPhasing")]
-    public bool dontRandomizeInitialPhasing;
-
-    [XmlElement("BattleSequence")]
-    public DataObjectBattleSequence battleSequence;
-}
-
-/// <summary>
-/// This represents a visit to the camp within the game.
-/// </summary>
-[System.Serializable]
-[XmlRoot("CampVisit")]
-public class DataObjectLevelContentCampVisit : DataObjectLevelContent
-{
-}
-
-/// <summary>
-/// This represents a 'happening' within the game.
-/// </summary>
-[System.Serializable]
-[XmlRoot("Happening")]
-public class DataObjectLevelContentHappening : DataObjectLevelContent
-{
-    [XmlAttribute("Code")]
-    public string code;
-
-    /// <summary>
-    /// Same lookup as the chapter version, using the ScopeManager scope. With no match it logs and
-    /// returns 0; the log text says "Chapter" although it prints the happening code.
-    /// </summary>
-    public float GetSpawnChance(int chapterNumber)
+    [SerializeField]
+    private FMODSoundConfig soundConfig;
+    #region Getters Setters
+    public RepresentationConfig RepresentationConfig
     {
-        if ( !spawnChances.Any(x => x.scope == BasicManager<ScopeManager>.instance.ContentScope && x.chapter == chapterNumber) )
+        get { return representationConfig; }
+    }
+
+    public FMODSoundConfig SoundConfig
+    {
+        get { return soundConfig; }
+    }
+
+    public TimingLevel timingLevel;
+
+    public Chapter Chapter;
+
+    public ChapterTrack Track;
+
+    public ChapterTrackLevelSlotUI LevelSlot;
+
+    [SerializeField]
+    protected LevelContent _content;
+
+    [SerializeField]
+    protected LevelCompletionStatus _completion;
+
+    public LevelSequence levelSequence;
+
+    public List<Level> NextLevels = new List<Level>();
+
+    public event System.Action ContentChanged;
+    public LevelContent Content
+    {
+        get { return _content; }
+        set
         {
-            Debug.LogError($"[{nameof(DataObjectLevelContentHappening)}] Chapter {code} has no drop chance for scope {BasicManager<ScopeManager>.instance.ContentScope}");
-            return 0;
+            _content = value;
+
+            if (_content != null)
+            {
+                _content.Level = this;
+            }
+            // This fires even when the content is set to null, so listeners must accept an empty
+            // level.
+            ContentChanged?.Invoke();
+        }
+    }
+
+    public event System.Action CompletionChanged;
+
+    public LevelCompletionStatus Completion
+    {
+        get
+        {
+            return _completion;
+        }
+        set
+        {
+            _completion = value;
+            CompletionChanged?.Invoke();
+            // Every change, loading included, notifies the world manager as well as the level's
+            // own listeners.
+            BasicManager<WorldManager>.instance.LevelChanged.Invoke();
+        }
+    }
+
+    public bool IsComplete()
+    {
+        return Completion == LevelCompletionStatus.complete;
+    }
+
+    public LevelUI LevelUI
+    {
+        get { return RepresentationConfig.Representations.Find(x => x is LevelUI) as LevelUI; }
+    }
+
+    public UniqueLevelID GetUniqueLevelId()
+    {
+        return new UniqueLevelID(this);
+    }
+    #endregion Getters Setters
+
+    #region Entry
+    /// <summary>
+    /// Content must exist and the level must not be loading. After that any single rule is enough,
+    /// or cheat mode. The non-short-circuit | evaluates every rule.
+    /// </summary>
+    public bool CanBeEntered()
+    {
+        return this.Content != null
+            && Completion != LevelCompletionStatus.loading
+            && (BasicManager<CheatManager>.instance.CheatMode | IsUncompletedCurrentLevel()| IsNextOptionOfCompleteLevel() | IsPreviousOptionThatCanBeReEntered());
+    }
+
+    protected bool IsUncompletedCurrentLevel()
+    {
+        return BasicManager<WorldManager>.instance.CurrentLevel == this && !BasicManager<WorldManager>.instance.CurrentLevel.IsComplete();
+    }
+
+    protected bool IsNextOptionOfCompleteLevel()
+    {
+        // A level can be entered as the next step only when the current level is complete and
+        // lists it in NextLevels.
+        return BasicManager<WorldManager>.instance.CurrentLevel != null && !IsComplete() && BasicManager<WorldManager>.instance.CurrentLevel.IsComplete() && BasicManager<WorldManager>.instance.CurrentLevel.NextLevels.Contains(this);
+    }
+
+    protected bool IsPreviousOptionThatCanBeReEntered()
+    {
+        // A finished level can be entered again only if it is still the current level and its
+        // content allows re-entry.
+        return BasicManager<WorldManager>.instance.CurrentLevel == this && IsComplete() && this.Content.CanBeReentered;
+    }
+
+    public void SetToSlot(ChapterTrack track, ChapterTrackLevelSlotUI slot)
+    {
+        this.LevelSlot = slot;
+        this.Track = track;
+        // Keeps the level and its slot pointing at each other.
+        LevelSlot.level = this;
+    }
+    #endregion Entry
+    public void Click()
+    {
+        if (!CanBeEntered())
+        {
+            this.SoundConfig?.Play("error");
+            BasicManager<MessagingManager>.instance.CreateScreenMessage(BasicManager<ScreenManager>.instance.levelScreen, MessageType.error, this, "error-levelnotviable");
+            return;
+        }
+        StartCoroutine(Enter());
+    }
+    #region Completion
+    /// <summary>
+    /// Each call adds one score point and one stat, then saves. Calling it twice counts twice.
+    /// </summary>
+    public void Complete()
+    {
+        Completion = LevelCompletionStatus.complete;
+        BasicManager<RunManager>.instance.currentRun.ScoreData.ScorePointsFromLevels++;
+        BasicManager<StatsManager>.instance.LevelsCompleted.Increment(1);
+        this.SoundConfig.Play("complete");
+
+        BasicManager<SavegameManager>.instance.SaveRun();
+    }
+    #endregion Completion
+    public virtual IEnumerator Enter()
+    {
+        // Marked loading before the scene refresh, so CanBeEntered rejects clicks while the
+        // coroutine runs.
+        this.Completion = LevelCompletionStatus.loading;
+        BasicManager<WorldManager>.instance.CurrentLevel = this;
+
+        yield return StartCoroutine(BasicManager<SceneManager>.instance.RefreshScenes());
+
+        if (Content != null)
+        {
+            Content.Realize();
+        }
+        else
+        {
+            Debug.LogError("[Level] Level " + GetUniqueLevelId().ToString() + " has no content to realize", this);
+        }
+    }
+
+    #region DataTransportation
+    public override string ToString()
+    {
+        return Chapter.ToString() + ", " + ID.ToString();
+    }
+
+    public void EstablishFromDataObject(DataObject dataObject)
+    {
+        DataObjectLevel dataObjectLevel = dataObject as DataObjectLevel;
+
+        // An id of zero in the data keeps the existing ID.
+        if (dataObjectLevel.id != 0)
+        {
+            ID = dataObjectLevel.id;
         }
 
-        return spawnChances.First(x => x.scope == BasicManager<ScopeManager>.instance.ContentScope && x.chapter == chapterNumber).chance;
+        Completion = dataObjectLevel.completionStatus;
+
+        // Only one content kind is restored. The order of checks picks battle first when several
+        // are present.
+        if (dataObjectLevel.battle != null)
+        {
+            // Battle content comes from a prefab child object. The other kinds are added as
+            // components on the level itself.
+            GameObject battleContentObject = GameObject.Instantiate(BasicManager<BattleManager>.instance.battlePrefab);
+            battleContentObject.transform.SetParent(this.transform);
+            this.Content = battleContentObject.GetComponent<LevelContentBattle>();
+            this.Content.EstablishFromDataObject(dataObjectLevel.battle);
+        }
+        else if (dataObjectLevel.happening != null)
+        {
+            this.Content = this.gameObject.AddComponent<LevelContentHappening>();
+            Content.EstablishFromDataObject(dataObjectLevel.happening);
+        }
+
+        else if (dataObjectLevel.campVisit != null)
+        {
+            this.Content = this.gameObject.AddComponent<LevelContentCampVisit>();
+            Content.EstablishFromDataObject(dataObjectLevel.campVisit);
+        }
+        else if (dataObjectLevel.storeModular != null)
+        {
+            this.Content = this.gameObject.AddComponent<LevelContentStoreModular>();
+            Content.EstablishFromDataObject(dataObjectLevel.storeModular);
+        }
     }
 
-    [XmlArray("SpawnChances")]
-    [XmlArrayItem("SpawnChance", typeof(ChapterSpawnChance))]
-    public List<ChapterSpawnChance> spawnChances = new List<ChapterSpawnChance>();
-}
-
-// ************************************
-//  STORE
-// ************************************
-
-/// <summary>
-/// This represents a 'store' within the game.
-/// </summary>
-[System.Serializable]
-[XmlRoot("StoreModular")]
-public class DataObjectLevelContentStoreModular : DataObjectLevelContent
-{
     /// <summary>
-    /// Modules for sale at this store, in XML order.
+    /// dataObject must be a DataObjectLevel. With no content, only id and completion are written.
     /// </summary>
-    [XmlArray("Modules")]
-    [XmlArrayItem("Module", typeof(DataObjectModule))]
-    public List<DataObjectModule> moduleData = new List<DataObjectModule>();
-}
-
-// ************************************
-//  MODULE / INVENTORY DATA
-// ************************************
-
-/// <summary>
-///  This class holds the various module fileNames and indices used for battles to store
-///  the module data used by the loot system to grant rewards
-/// </summary>
-[System.Serializable]
-[XmlRoot("DataObjectLootSelection")]
-public class DataObjectLootSelection : DataObject
-{
-    /// <summary>
-    /// Grade and treasure class settings for one set of loot rewards.
-    /// </summary>
-    [XmlAttribute("Grade")]
-    public LootGrade grade;
-
-    [XmlAttribute("TreasureClass")]
-    public int TreasureClassID;
-
-    [XmlAttribute("TreasureClassBonus")]
-    public int TreasureClassIDBonus;
-
-    [XmlArray("Modules")]
-    [XmlArrayItem("Module", typeof(DataObjectModule))]
-    public List<DataObjectModule> ModuleData = new List<DataObjectModule>();
-
-    /// <summary>
-    /// XmlSerializer needs this parameterless constructor to create instances.
-    /// </summary>
-    public DataObjectLootSelection()
+    public DataObject ToDataObject(DataObject dataObject)
     {
-    }
+        DataObjectLevel dataObjectLevel = dataObject as DataObjectLevel;
+        dataObjectLevel.id = ID;
+        dataObjectLevel.completionStatus = Completion;
 
-    /// <summary>
-    /// Bonus defaults to 0, so new LootSelection(grade, 3) gets treasure class 3 with no bonus.
-    /// </summary>
-    public DataObjectLootSelection(LootGrade grade, int treasureClassID, int treasureClassIDBonus = 0)
-    {
-        this.grade = grade;
-        this.TreasureClassID = treasureClassID;
-        this.TreasureClassIDBonus = treasureClassIDBonus;
+        if (this.Content != null && this.Content is LevelContentBattle)
+        {
+            dataObjectLevel.battle = this.Content.ToDataObject(new DataObjectLevelContentBattle()) as DataObjectLevelContentBattle;
+        }
+        else if (this.Content != null && this.Content is LevelContentHappening)
+        {
+            dataObjectLevel.happening = this.Content.ToDataObject(new DataObjectLevelContentHappening()) as DataObjectLevelContentHappening;
+        }
+        else if (this.Content != null && this.Content is LevelContentStoreModular)
+        {
+            dataObjectLevel.storeModular = this.Content.ToDataObject(new DataObjectLevelContentStoreModular()) as DataObjectLevelContentStoreModular;
+        }
+        else if (this.Content != null && this.Content is LevelContentCampVisit)
+        {
+            dataObjectLevel.campVisit = this.Content.ToDataObject(new DataObjectLevelContentCampVisit()) as DataObjectLevelContentCampVisit;
+        }
+
+        return dataObjectLevel;
     }
+    #endregion DataTransportation
 }
