@@ -16,6 +16,24 @@ public class BattleTests
 {
     private const string Module = "module-effectorplasmaconverter-standard";
 
+    /// <summary>
+    /// The battle these tests play: each character with 10 HP, character one acting first, plus the
+    /// given parts; one brute in each chapter's battle.
+    /// </summary>
+    private static Designer.RunDesign BruteBattle(GameObject root, Action<PlayerCharacter> characterParts)
+    {
+        Designer.RunDesign design = Designer.RunContent(root, character =>
+        {
+            Designer.Combatant(character, 10, character.PlayerCharacterConfiguration.name == "character-one" ? 2 : 9);
+            characterParts(character);
+        }, new Type[] { null });
+        Designer.BattleParts(root);
+        Designer.EnemyAsset("enemy-brute", 6, 2, 3, 1);
+        design.Chapters[0].enemySquadCompositions.Add(Designer.SquadComposition("enemy-brute", 1, 2, 2, 2));
+        design.Chapters[1].enemySquadCompositions.Add(Designer.SquadComposition("enemy-brute", 2, 2, 2, 2));
+        return design;
+    }
+
     [Fact]
     public void BattleLevel_EnemyActsByAI_PlayerStrikesItDead_WonWithRatingAndLevelCompletes_ThenEnemyCommandIsRefused()
     {
@@ -23,16 +41,8 @@ public class BattleTests
         Designer.NewScene(root =>
         {
             // Character one's first turn comes at time 5, the enemy's at 4 and character two's at 12.
-            design = Designer.RunContent(root, character =>
-            {
-                Designer.Combatant(character, 10, character.PlayerCharacterConfiguration.name == "character-one" ? 2 : 9);
-                Designer.SpecialDamageAbility(character, "special-strike", 6, false);
-            }, new Type[] { null });
-            Designer.BattleParts(root);
+            design = BruteBattle(root, character => Designer.SpecialDamageAbility(character, "special-strike", 6, false));
             Designer.BattleLoot(root, Module, Module);
-            Designer.EnemyAsset("enemy-brute", 6, 2, 3, 1);
-            design.Chapters[0].enemySquadCompositions.Add(Designer.SquadComposition("enemy-brute", 1, 2, 2, 2));
-            design.Chapters[1].enemySquadCompositions.Add(Designer.SquadComposition("enemy-brute", 2, 2, 2, 2));
         });
         Run run = Designer.StartNewRun(design);
         Level level = run.worldManager.CurrentChapter.layoutController.mainTrack.Levels[0];
@@ -90,16 +100,8 @@ public class BattleTests
         Designer.RunDesign design = null;
         Designer.NewScene(root =>
         {
-            design = Designer.RunContent(root, character =>
-            {
-                Designer.Combatant(character, 10, character.PlayerCharacterConfiguration.name == "character-one" ? 2 : 9);
-                Designer.Wound(Designer.SpecialDamageAbility(character, "special-strike", 6, false), character.HPConfig);
-            }, new Type[] { null });
-            Designer.BattleParts(root);
+            design = BruteBattle(root, character => Designer.Wound(Designer.SpecialDamageAbility(character, "special-strike", 6, false), character.HPConfig));
             Designer.BattleLoot(root, Module, Module);
-            Designer.EnemyAsset("enemy-brute", 6, 2, 3, 1);
-            design.Chapters[0].enemySquadCompositions.Add(Designer.SquadComposition("enemy-brute", 1, 2, 2, 2));
-            design.Chapters[1].enemySquadCompositions.Add(Designer.SquadComposition("enemy-brute", 2, 2, 2, 2));
         });
         Run run = Designer.StartNewRun(design);
         Level level = run.worldManager.CurrentChapter.layoutController.mainTrack.Levels[0];
@@ -142,15 +144,7 @@ public class BattleTests
         ModuleConfiguration withoutAbility = null, withAbility = null;
         Designer.NewScene(root =>
         {
-            design = Designer.RunContent(root, character =>
-            {
-                Designer.Combatant(character, 10, character.PlayerCharacterConfiguration.name == "character-one" ? 2 : 9);
-                Designer.RackFire(character);
-            }, new Type[] { null });
-            Designer.BattleParts(root);
-            Designer.EnemyAsset("enemy-brute", 6, 2, 3, 1);
-            design.Chapters[0].enemySquadCompositions.Add(Designer.SquadComposition("enemy-brute", 1, 2, 2, 2));
-            design.Chapters[1].enemySquadCompositions.Add(Designer.SquadComposition("enemy-brute", 2, 2, 2, 2));
+            design = BruteBattle(root, Designer.RackFire);
             withoutAbility = Designer.FiredModule("module-without-ability", false);
             withAbility = Designer.FiredModule("module-with-ability", true);
         });
