@@ -321,6 +321,7 @@ public class ProgressionManager : BasicManager<ProgressionManager>, ISerializabl
 		else if (System.IO.File.Exists(ProgressionPathBinary))
 		{
 			BinaryFormatter bf = new BinaryFormatter();
+			bf.Binder = new DataObjectSerializationBinder();
 			FileStream fs = File.Open(ProgressionPathBinary, FileMode.Open);
 			DataObjectProgression dataObject = bf.Deserialize(fs) as DataObjectProgression;
 			fs.Close();
