@@ -17,8 +17,9 @@ public class ActionElementSequenceMaxHPSetter : ActionElementSequence
         hpConfig = ((targetReference as IObjectReference).GetReference(this) as Character).HPConfig;
         charge = (chargeReference as IChargeReference).GetCharge(ChargeReferralMode.scope, this);
 
-        // Unlike the raise effect, no refresh of the maximum follows this assignment.
+        // As in the raise effect, the refresh recomputes the effective maximum.
         hpConfig.baseMaxHP.Value = charge.GetValue();
+        hpConfig.RefreshMaxHP();
 
         yield return null;
     }
