@@ -256,8 +256,8 @@ public class GravitonChargeConfig : BasicConfig, IChargeReference, ISerializable
     }
 
 	/// <summary>
-	/// A 0 maxCharge in the data means "keep the current bound". The chargeValue branch expects a
-	/// Charge object to already exist.
+	/// A 0 maxCharge in the data means "keep the current bound". The chargeValue branch creates a
+	/// Charge object when there is none yet.
 	/// </summary>
 	public void EstablishFromDataObject(DataObject dataObject)
 	{
@@ -265,6 +265,7 @@ public class GravitonChargeConfig : BasicConfig, IChargeReference, ISerializable
 
 		if (chargeConfig.chargeValue != null)
 		{
+			if (!charge) AddCharge(Charge.Instantiate(null, 0));
 			charge.value.EstablishFromDataObject(chargeConfig.chargeValue);
 		}
 
