@@ -20,13 +20,13 @@ public class LootGenerationOperation : BasicOperation
     }
 
     /// <summary>
-    /// The none grade takes the special path and yields rare modules with drop groups ignored; any
-    /// grade not matched here, including special, is treated as bronze.
+    /// The special grade yields rare modules with drop groups ignored; any grade not matched here,
+    /// including none, is treated as bronze.
     /// </summary>
     public override void Perform()
     {
         LogLine("Performing loot generation operation for treasure class " + _treasureClassID + " and grade " + grade.ToString(), LogType.status);
-        if (grade == LootGrade.none)
+        if (grade == LootGrade.special)
         {
             GenerateLootDataSpecial();
         }

@@ -11,14 +11,14 @@ public class RunHandicap : ISerializable
     
     #region Handicap
     /// <summary>
-    /// No grade lowers the battle rating handicap by 3 and the storm handicap by 1; gold lowers the
+    /// Special lowers the battle rating handicap by 3 and the storm handicap by 1; gold lowers the
     /// rating by 1; silver raises it by 1; every other grade raises it by 3. Values have no bounds.
     /// </summary>
     public void AdjustHandicap(LootGrade battleResult)
     {
         switch (battleResult)
         {
-            case LootGrade.none:
+            case LootGrade.special:
                 BattleRatingHandicap -= 3;
                 StormHandicap -= 1;
                 break;
