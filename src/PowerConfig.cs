@@ -89,9 +89,9 @@ public class PowerConfig : BasicConfig, ISerializable
 	public void EstablishFromDataObject(DataObject dataObject)
 	{
 		DataObjectPowerConfig dataObjectPowerConfig = dataObject as DataObjectPowerConfig;
-		// Current power is restored before max power, so it is clamped against the old max value.
-		CurrentPower = dataObjectPowerConfig.currentPower;
+		// Max power is restored first, so current power is clamped against the saved max value.
 		MaxPower = dataObjectPowerConfig.maxPower;
+		CurrentPower = dataObjectPowerConfig.currentPower;
 	}
 
 	public DataObject ToDataObject(DataObject dataObject)
