@@ -61,11 +61,12 @@ public class Prologue : Basic, IRepresentable, IHasAnimator, IHasFMODSound
     }
 
     /// <summary>
-    /// Sets _hasEnded first so a later cancel cannot start a second ending. The tutorial starts
-    /// before the title and prologue scenes are unloaded.
+    /// Sets _hasEnded first so a later cancel or end state cannot start a second ending. The
+    /// tutorial starts before the title and prologue scenes are unloaded.
     /// </summary>
     public IEnumerator End()
     {
+        if (_hasEnded) yield break;
         _hasEnded = true;
 
         yield return BasicManager<Game>.instance.StartCoroutine(BasicManager<RunManager>.instance.NewTutorial());
