@@ -145,7 +145,7 @@ public abstract class Selectable : MonoBehaviour, ISelectable
         return selectable != null;
     }
 
-    private void Awake()
+    protected virtual void Awake()
     {
         // The config is kept only if it defines an event with the hover code, so IsSelected never
         // plays an event that is not there.

@@ -11,8 +11,9 @@ public class SelectableCollider : Selectable
 
     public override Bounds Bounds => _collider.bounds;
 
-    private void Awake()
+    protected override void Awake()
     {
+        base.Awake();
         _collider = GetComponent<Collider>();
         // Disabling in Awake stops OnEnable from running, so without a Collider the item never
         // joins the runtime set or reads Bounds.

@@ -11,8 +11,9 @@ public class SelectableRenderer : Selectable
 
     public override Bounds Bounds => _renderer.bounds;
 
-    private void Awake()
+    protected override void Awake()
     {
+        base.Awake();
         _renderer = GetComponent<Renderer>();
         // Disabling in Awake stops OnEnable from running, so without a Renderer the item never
         // joins the runtime set or reads Bounds.
