@@ -18,9 +18,9 @@ public class UIButtonSpecificityCharacterReviveButton : UIButtonSpecificity, ISu
 
 	public override bool IsInteractable()
 	{
-		if ((bool)HPConfig && (bool)BasicManager<WorldManager>.instance.CurrentChapter)
+		if ((bool)HPConfig && HPConfig.IsDead && (bool)BasicManager<WorldManager>.instance.CurrentChapter)
 		{
-			// Only the chapter's revive cost and the plasma balance gate the button.
+			// Only a dead unit can be revived, and only while plasma covers the chapter's revive cost.
 			return BasicManager<EconomyManager>.instance.HasSufficientPlasma(BasicManager<WorldManager>.instance.CurrentChapter.ReviveCost());
 		}
 		return false;
