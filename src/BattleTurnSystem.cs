@@ -222,8 +222,7 @@ public class BattleTurnSystem : MonoBehaviour, ISerializable
                     
             var individualPhasingOffset = Random.Range(naturalDisaster.CombatantConfiguration.CombatantSpecificPhasingMinimum, naturalDisaster.CombatantConfiguration.CombatantSpecificPhasingMaximum + 1);
                     
-            // The individual offset computed above is not added to a disaster's phasing.
-            var phasing = naturalDisaster.TurnSystem.InitialPhasing + randomInitializationBonus;
+            var phasing = naturalDisaster.TurnSystem.InitialPhasing + individualPhasingOffset + randomInitializationBonus;
                     
             CreateInitialTurn(naturalDisaster, phasing);
         }
