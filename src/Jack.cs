@@ -163,9 +163,8 @@ public abstract class Jack : Basic, IRepresentable, IInflictable, IHasChargeConf
     {
         var dataObjectJack = dataObject as DataObjectJack;
         dataObjectJack.id = ID;
-        // This saves the effective Color, so a temporary mutation or a viral partner's colour is
-        // written as this jack's colour.
-        dataObjectJack.Color = colorConfig.Color.ToString();
+        // The stored colour is saved, not a temporary mutation's or a viral partner's colour.
+        dataObjectJack.Color = colorConfig.ColorRaw.ToString();
 
         foreach(StatusEffect statusEffect in StatusEffectBucket.StatusEffects)
         {
