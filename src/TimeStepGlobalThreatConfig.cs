@@ -86,15 +86,16 @@ public class TimeStepGlobalThreatConfig : MonoBehaviour{
                 )
             ) return true;
 
-            // Unlike the damage check, the enemy-on-enemy deceleration test is not limited to
-            // targets outside the player squad.
+            // As in the damage check, the enemy-on-enemy deceleration test is limited to targets
+            // outside the player squad.
             return (
                 // Return if the target combatant is not in the Player squad and is about to be hit by a decelerating module
                 targetSquad.Squad != PlayerSquad
                 && IsEndangeredByDeceleratingMeleeModule(targetCombatant, respectRackWiring, otherUpcomingTurnsAbove, projectedInflictions)
             ) || (
                 // Return if the target combatant is about to be decelerated by another combatant
-                IsEnemyEndangeredByDeceleratingEnemy(targetCombatant, otherUpcomingTurnsAbove, projectedInflictions)
+                targetSquad.Squad != PlayerSquad
+                && IsEnemyEndangeredByDeceleratingEnemy(targetCombatant, otherUpcomingTurnsAbove, projectedInflictions)
             );
         }
 
