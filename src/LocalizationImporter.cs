@@ -42,6 +42,8 @@ public class LocalizationImporter : MonoBehaviour
         ImportKeywordStringSets(langCode);
 
         ImportLocalizationStringSetsFromXML(langCode);
+
+        if (_importAndOverrideFromCSV) OverrideLocalizationStringSetsWithCSV();
     }
 
     private void ImportKeywordStringSets(string langCode)
