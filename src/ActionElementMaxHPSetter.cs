@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Spawns the same setter step as the HP setter, fed with this block's target and charge.
+/// Spawns the max HP setter step, fed with this block's target and charge.
 /// </summary>
 public class ActionElementMaxHPSetter : ActionElementQueuedSubsequence
 {
@@ -12,7 +12,7 @@ public class ActionElementMaxHPSetter : ActionElementQueuedSubsequence
     {
         GameObject gameObject = new GameObject();
 
-        ActionElementSequenceHPSetter actionElement = gameObject.AddComponent<ActionElementSequenceHPSetter>();
+        ActionElementSequenceMaxHPSetter actionElement = gameObject.AddComponent<ActionElementSequenceMaxHPSetter>();
         actionElement.Source = this;
         actionElement.targetReference = targetReference;
         actionElement.chargeReference = chargeReference;
