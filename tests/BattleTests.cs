@@ -66,6 +66,7 @@ public class BattleTests
         Assert.Equal(BattleOutcome.won, battle.BattleOutcome);
         Assert.Equal(5, BattleManager.instance.timeline.CurrentTime);
         Assert.Equal(LootGrade.special, battle.rating.currentGrade);
+        Assert.Equal((-3, -1), (run.RunHandicap.BattleRatingHandicap, run.RunHandicap.StormHandicap));
         LootSelection loot = LootFactory.instance.currentLootSelection;
         Assert.Equal(LootGrade.special, loot.LootData.grade);
         loot.Skip();
@@ -117,6 +118,32 @@ public class BattleTests
         // The wound step ends, so the strike's action finishes and the battle goes on to its end.
         Assert.True(enemy == null);
         Assert.Equal(BattleOutcome.won, battle.BattleOutcome);
+    }
+
+    [Fact]
+    public void BattleLevel_StrikeWhoseActionSetsTheStrikersMaxHP_RaisesItsMaximum()
+    {
+        Designer.RunDesign design = null;
+        Designer.NewScene(root =>
+        {
+            design = BruteBattle(root, character => Designer.MaxHPSetter(Designer.SpecialDamageAbility(character, "special-strike", 6, false), character.HPConfig, 14));
+            Designer.BattleLoot(root, Module, Module);
+        });
+        Run run = Designer.StartNewRun(design);
+        Level level = run.worldManager.CurrentChapter.layoutController.mainTrack.Levels[0];
+        var battle = (LevelContentBattle)level.Content;
+        PlayerCharacter striker = run.playerSquad.PlayerCharacters()[0];
+        level.Click();
+        Designer.StepUntil(() => SequenceQueue.instance.CurrentSequence is QueryAbilitySequence);
+        Enemy enemy = battle.EnemySquad.Enemies().Single();
+        int hp = striker.HPConfig.CurrentHP;
+        striker.AbilityBucket().specialAbilities.Single().Click();
+        Designer.StepUntil(() => SequenceQueue.instance.CurrentSequence is QueryTargetCombatant query && query.PossibleTargets.Count == 3);
+        ((ActorRepresentationPhysical)enemy.RepresentationConfig.PhysicalRepresentation()).Click(new PointerEventData(EventSystem.current));
+        Designer.StepUntil(() => battle.BattleOutcome == BattleOutcome.won);
+
+        Assert.Equal(14, striker.HPConfig.maxHP);
+        Assert.Equal(hp, striker.HPConfig.CurrentHP);
     }
 
     [Fact]

@@ -680,6 +680,23 @@ public static class Designer
     }
 
     /// <summary>
+    /// A max HP setter step at the end of the special ability's action, setting the given HP's
+    /// maximum to the given value.
+    /// </summary>
+    public static void MaxHPSetter(SpecialAbility special, HPConfig hp, int maxHP)
+    {
+        Action action = special.Ability.ActionBucket.actions.Single();
+        ActionElementMaxHPSetter setter = action.gameObject.AddComponent<ActionElementMaxHPSetter>();
+        ReferenceConfigEntity target = action.gameObject.AddComponent<ReferenceConfigEntity>();
+        target.config = hp;
+        setter.targetReference = target;
+        ValueObject value = action.gameObject.AddComponent<ValueObject>();
+        Set(value, "value", maxHP);
+        setter.chargeReference = value;
+        action.ActionElements.Add(setter);
+    }
+
+    /// <summary>
     /// An enemy whose one ability damages a rival: its configuration (worth the given power, not
     /// scaling further) and prefab held where EnemyFactory loads them.
     /// </summary>
