@@ -95,6 +95,29 @@ public class LootSelectionTests
         Assert.Equal(2, run.economy.Plasma);
     }
 
+    [Fact]
+    public void SpecialLootOffersRareModulesOfTheClass()
+    {
+        Designer.RunDesign design = null;
+        Designer.NewScene(root =>
+        {
+            design = Designer.RunContent(root);
+            foreach (string module in Offered.Append("module-common"))
+            {
+                Designer.HoldModule(module, new JackColor[0], new[] { JackColor.red }, ModuleDropSlot.source);
+            }
+            Designer.Treasure(root, 4, ModuleRarity.rare, Offered);
+            Designer.Treasure(root, 4, ModuleRarity.common, "module-common");
+        });
+        Designer.StartNewRun(design);
+
+        var generation = new LootGenerationOperation(4, LootGrade.special, 2);
+        generation.Perform();
+
+        Assert.Equal(2, generation.LootData.ModuleData.Count);
+        Assert.All(generation.LootData.ModuleData, m => Assert.Equal(ModuleRarity.rare, m.TradingConfig.rarity));
+    }
+
     /// <summary>The loot of a silver rating in chapter 4, as the battle's loot config generates and sequences it.</summary>
     private static LootSelection Loot()
     {
