@@ -35,6 +35,19 @@ public class DataObjectTests
     }
 
     [Fact]
+    public void Module_WhosePrefabHoldsNoCharge_SavedAndLoaded_KeepsItsCharge()
+    {
+        Designer.NewScene(root => Designer.HoldModule("module-a", new JackColor[0], new JackColor[0]));
+        Module saved = ModuleFactory.instance.InstantiateModule("module-a");
+        saved.ChargeConfig.maxCharge = 5;
+        saved.ChargeConfig.AddCharge(Charge.Instantiate(null, 2));
+
+        Module loaded = ModuleFactory.instance.InstantiateModule((DataObjectModule)saved.ToDataObject(new DataObjectModule()));
+
+        Assert.Equal((2, 5), (loaded.ChargeConfig.CurrentChargeValue, loaded.ChargeConfig.maxCharge));
+    }
+
+    [Fact]
     public void Boon_SavedAndLoaded_KeepsItsCode()
     {
         ProgramHost.Setup();

@@ -759,7 +759,8 @@ public static class Designer
     /// <summary>
     /// A module as the designer makes one, held where ModuleFactory loads it (configuration under
     /// modules/configurations, prefab under modules/prefabs, by name): jacks of the given colours,
-    /// an ability without actions, sounds, and the drop slots it can be looted for.
+    /// an ability without actions, sounds, a charge config without a charge, a modification config,
+    /// and the drop slots it can be looted for.
     /// </summary>
     public static ModuleConfiguration HoldModule(string name, JackColor[] inputs, JackColor[] outputs, params ModuleDropSlot[] dropSlots)
     {
@@ -778,6 +779,8 @@ public static class Designer
         Set(module, "_statusEffectBucket", Config<StatusEffectBucket>(module));
         Set(module, "_moduleDurability", Config<ModuleDurability>(module));
         Set(module, "_moduleTrading", Config<ModuleTrading>(module));
+        module.modificationConfig = Config<ModuleModificationConfig>(module);
+        module.modificationConfig.modificationValue = prefab.AddComponent<ValueObject>();
         module.ModuleWiring = prefab.AddComponent<ModuleWiring>();
         Set(module.ModuleWiring, "_module", module);
         module.inputJackConfig = Config<ModuleInputJackConfig>(module);

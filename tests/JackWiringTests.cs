@@ -26,7 +26,7 @@ public class JackWiringTests
     }
 
     [Fact]
-    public void Wire_ViralOutputMakesTheInputViral_UniversalInputColoursTheWire()
+    public void Wire_ViralOutputMakesTheInputViralButItSavesItsOwnColour_UniversalInputColoursTheWire()
     {
         OutputJack output = MakeJack<OutputJack, JackPluggingConfigOutputJack>(JackColor.red);
         InputJack input = MakeJack<InputJack, JackPluggingConfigInputJack>(JackColor.red);
@@ -42,6 +42,7 @@ public class JackWiringTests
         Assert.Equal(JackColor.viral, input.colorConfig.Color);
         Assert.True(input.colorConfig.ColorMatch(JackColor.green));
         Assert.Equal(JackColor.viral, wire.GetCurrentColor());
+        Assert.Equal("red", ((DataObjectJack)input.ToDataObject(new DataObjectJack())).Color);
 
         output.colorConfig.Color = JackColor.red;
         Assert.Equal(JackColor.red, input.colorConfig.Color);

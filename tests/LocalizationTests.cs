@@ -7,7 +7,7 @@ using Xunit;
 public class LocalizationTests
 {
     [Fact]
-    public void LanguageSwitch_ShowsImportedText_CsvOverrideSkipsShortLine_ExportedFilesImportBackAlike()
+    public void LanguageSwitch_ShowsImportedText_CsvOverrideSkipsShortLineAndIsImportedWhenOn_ExportedFilesImportBackAlike()
     {
         Designer.NewScene(root =>
         {
@@ -32,6 +32,9 @@ public class LocalizationTests
         importer.OverrideLocalizationStringSetsWithCSV();
         Assert.False(manager.LocalizedStringSets["quit"].LocalizedStrings.ContainsKey("zh"));
         Assert.Equal("プレイ #heat", manager.LocalizedStringSets["play"].LocalizedStrings["jp"]);
+        Designer.Set(importer, "_importAndOverrideFromCSV", true);
+        manager.LanguageCode = "jp";
+        Assert.Equal("プレイ heat", play.display.text);
 
         string project = Path.Combine(Path.GetTempPath(), "program-project-" + Guid.NewGuid());
         string folder = Path.Combine(project, LocalizationExporter.EXPORT_PATH);
