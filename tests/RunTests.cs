@@ -73,20 +73,24 @@ public class RunTests
     }
 
     [Fact]
-    public void PrologueEnd_StartsTheTutorialRunFromItsResourceAndEntersItsLevel()
+    public void PrologueEnd_StartsTheTutorialRunFromItsResourceAndEntersItsLevel_OnceThoughTheEndStateFollowsACancel()
     {
         TextAsset tutorial = Designer.RunPlan(Designer.StartNewRun(Designer.NewRunScene()), "0.1.M.0");
         Designer.RestartRunScene();
         Resources.Add("tutorial", tutorial);
         // The prologue as its scene holds it, left asleep (its Start closes the title landscape);
-        // its animator's end state starts End on the game.
+        // a cancel starts End on the game, and a click while it runs brings the animator to its end state.
         var prologue = new GameObject("prologue");
         prologue.SetActive(false);
+        Animator animator = prologue.AddComponent<Animator>();
 
         Game.instance.StartCoroutine(prologue.AddComponent<Prologue>().End());
+        ScriptableObject.CreateInstance<PrologueEnded>().OnStateEnter(animator, default, 0);
         Designer.StepUntil(() => BasicManager<RunManager>.instance.currentRun?.RunPhase == RunPhase.happening);
 
-        Run run = BasicManager<RunManager>.instance.currentRun;
+        Designer.Step(5);
+        Run run = Assert.Single(Object.FindObjectsOfType<Run>());
+        Assert.Same(BasicManager<RunManager>.instance.currentRun, run);
         Assert.True(BasicManager<TutorialManager>.IsInstanceValid);
         Assert.Same(run.GetComponent<TutorialManager>(), BasicManager<TutorialManager>.instance);
         Assert.True(BasicManager<ProgressionManager>.instance.HasPlayedTutorial);
