@@ -147,6 +147,24 @@ public class BattleTests
     }
 
     [Fact]
+    public void BattleLevel_NaturalDisasterTakingPart_FirstTurnAddsItsCombatantSpecificOffset()
+    {
+        Designer.RunDesign design = null;
+        Designer.NewScene(root =>
+        {
+            design = BruteBattle(root, character => Designer.SpecialDamageAbility(character, "special-strike", 6, false));
+            Designer.NaturalDisaster(root, design.Chapters[0], "naturaldisaster-quake", 3, 4);
+        });
+        Run run = Designer.StartNewRun(design);
+        run.worldManager.CurrentChapter.layoutController.mainTrack.Levels[0].Click();
+        Designer.StepUntil(() => SequenceQueue.instance.CurrentSequence is QueryAbilitySequence);
+
+        // The disaster's first turn: constant 3, initial phasing 3 and its own offset 4, after character one's at 5.
+        Assert.Equal(5, BattleManager.instance.timeline.CurrentTime);
+        Assert.Equal(10, run.worldManager.CurrentChapter.naturalDisasters.Single().TurnSystem.UpcomingTurn.TimeData.Time());
+    }
+
+    [Fact]
     public void BattleLevel_EnemyWithoutScalableValues_SquadIsStillGenerated()
     {
         Designer.RunDesign design = null;

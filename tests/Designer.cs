@@ -548,11 +548,30 @@ public static class Designer
         dying.hPConfig = hp;
         hp.deathAction.ActionElements.Add(dying);
 
-        CombatantTurnSystem turnSystem = Part<CombatantTurnSystem>(character, "_turnSystem");
+        TurnSystem(character, Part<CombatantTurnSystem>(character, "_turnSystem"), representation, initialPhasing, typeof(CombatantTurnSystemSpecificity));
+
+        ActorRepresentationPhysical figure = Represent<ActorRepresentationPhysical>(character);
+        figure.worldMessageAnchor = Child<Transform>(figure.gameObject, "world message anchor");
+        figure.healthBar = Child<HealthBarPhysical>(figure.gameObject, "health bar");
+        Set(figure.healthBar, "_superordinateRepresentation", figure);
+        Set(figure.healthBar, "animator", figure.healthBar.gameObject.AddComponent<Animator>());
+        figure.healthBar.layoutGroup = Child<Transform>(figure.healthBar.gameObject, "bits");
+        GameObject bit = PrefabRoot("health bar bit");
+        Set(bit.AddComponent<HealthBarBit>(), "animator", bit.AddComponent<Animator>());
+        figure.healthBar.healthBarBitPrefab = bit.AsPrefab();
+    }
+
+    /// <summary>
+    /// A combatant's turn system on its prefab, with a specificity of the given type: initial phasing
+    /// without a random bonus, exhaustion, turn and turn graphics prefabs, projection and its
+    /// timeline row of 14 segments.
+    /// </summary>
+    private static void TurnSystem(Basic combatant, CombatantTurnSystem turnSystem, RepresentationConfig representation, int initialPhasing, Type specificity)
+    {
         turnSystem.InitialPhasing = initialPhasing;
         turnSystem.DontRandomizeInitialPhasing = true;
-        turnSystem.basicExhaustion = Config<ExhaustionConfig>(character);
-        turnSystem.specificity = prefab.AddComponent<CombatantTurnSystemSpecificity>();
+        turnSystem.basicExhaustion = Config<ExhaustionConfig>(combatant);
+        turnSystem.specificity = (CombatantTurnSystemSpecificity)combatant.gameObject.AddComponent(specificity);
         turnSystem.specificity.turnSystem = turnSystem;
         GameObject turn = PrefabRoot("turn");
         BattleTurn battleTurn = turn.AddComponent<BattleTurn>();
@@ -562,9 +581,9 @@ public static class Designer
         battleTurn.turnOrderConfig.battleTurn = battleTurn;
         turnSystem.turnPrefab = turn.AsPrefab();
         turnSystem.turnGraphicsPrefab = TurnGraphicsPrefab();
-        turnSystem.projectionConfig = prefab.AddComponent<CombatantTurnProjection>();
+        turnSystem.projectionConfig = combatant.gameObject.AddComponent<CombatantTurnProjection>();
         Set(turnSystem.projectionConfig, "_turnSystem", turnSystem);
-        TimelineCombatant row = Child<TimelineCombatant>(prefab, "timeline row");
+        TimelineCombatant row = Child<TimelineCombatant>(combatant.gameObject, "timeline row");
         Set(row, "representationConfig", representation);
         representation.Representations.Add(row);
         for (int i = 0; i < 14; i++)
@@ -578,16 +597,6 @@ public static class Designer
             row.segments.Add(segment);
         }
         Set(turnSystem, "timeline", row);
-
-        ActorRepresentationPhysical figure = Represent<ActorRepresentationPhysical>(character);
-        figure.worldMessageAnchor = Child<Transform>(figure.gameObject, "world message anchor");
-        figure.healthBar = Child<HealthBarPhysical>(figure.gameObject, "health bar");
-        Set(figure.healthBar, "_superordinateRepresentation", figure);
-        Set(figure.healthBar, "animator", figure.healthBar.gameObject.AddComponent<Animator>());
-        figure.healthBar.layoutGroup = Child<Transform>(figure.healthBar.gameObject, "bits");
-        GameObject bit = PrefabRoot("health bar bit");
-        Set(bit.AddComponent<HealthBarBit>(), "animator", bit.AddComponent<Animator>());
-        figure.healthBar.healthBarBitPrefab = bit.AsPrefab();
     }
 
     /// <summary>The stasis status effect that the timeline's turn icons look for.</summary>
@@ -717,6 +726,31 @@ public static class Designer
         Resources.Add("enemies/configurations/" + code, configuration);
         Resources.Add("enemies/prefabs/" + code, prefab.AsPrefab());
         return configuration;
+    }
+
+    /// <summary>
+    /// A natural disaster on the given chapter's prefab, in its naturalDisasters: its configuration
+    /// (combatant-specific phasing minimum and maximum both the given offset), representation, an
+    /// empty ability bucket and a turn system taking part from the start of combat (see TurnSystem).
+    /// </summary>
+    public static NaturalDisaster NaturalDisaster(GameObject root, ChapterConfig chapter, string code, int initialPhasing, int specificPhasing)
+    {
+        var configuration = ScriptableObject.CreateInstance<NaturalDisasterConfiguration>();
+        configuration.name = code;
+        configuration.CombatantSpecificPhasingMinimum = configuration.CombatantSpecificPhasingMaximum = specificPhasing;
+        GameObject prefab = PrefabRoot(code);
+        NaturalDisaster disaster = prefab.AddComponent<NaturalDisaster>();
+        disaster.Code = code;
+        Set(disaster, "_configuration", configuration);
+        Set(disaster, "representationConfig", Config<RepresentationConfig>(disaster));
+        Set(disaster, "skillConfig", Config<CombatantAbilityBucket>(disaster));
+        Set(disaster, "_turnSystem", Config<CombatantTurnSystem>(disaster));
+        TurnSystem(disaster, disaster.TurnSystem, disaster.RepresentationConfig, initialPhasing, typeof(CombatantTurnSystemSpecificityNaturalDisaster));
+        GameObject chapterPrefab = root.GetComponent<ChapterFactory>().chapterPrefabs.Find(x => x.GetComponent<Chapter>().Code == chapter.code);
+        prefab.transform.SetParent(chapterPrefab.transform, false);
+        chapterPrefab.GetComponent<Chapter>().naturalDisasters.Add(disaster);
+        prefab.AsPrefab();
+        return disaster;
     }
 
     /// <summary>A special ability that fires the character's module rack, which is made anew with two sockets.</summary>
