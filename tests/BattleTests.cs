@@ -218,4 +218,38 @@ public class BattleTests
         Assert.True(finished, "the rack fire froze on the module without an ability");
         Assert.Equal(new[] { b.Ability }, fired);
     }
+
+    [Fact]
+    public void BattleLevel_MonsterOnlyDeceleration_IsAThreatShownToTheEnemyButNotToACharacter()
+    {
+        static void SlowsMonsters(SpecialAbility special) => special.Ability.ActionBucket.actions.Single().globalRelevance.decelerateMonsters = true;
+        Designer.RunDesign design = null;
+        Designer.NewScene(root =>
+        {
+            // Character one is above the brute in the turn order and character two below it; the
+            // brute's strike and character two's slow decelerate monsters only.
+            design = BruteBattle(root, character =>
+            {
+                bool two = character.PlayerCharacterConfiguration.name == "character-two";
+                Designer.Set(character.TurnSystem, "initiative", two ? -1 : 1);
+                if (two) SlowsMonsters(Designer.SpecialDamageAbility(character, "special-slow", 1, true));
+            });
+            SlowsMonsters(Resources.Load<GameObject>("enemies/prefabs/enemy-brute").GetComponent<Enemy>().abilityConfig.specialAbilities.Single());
+        });
+        Run run = Designer.StartNewRun(design);
+        Level level = run.worldManager.CurrentChapter.layoutController.mainTrack.Levels[0];
+        List<PlayerCharacter> characters = run.playerSquad.PlayerCharacters();
+        level.Click();
+        Designer.StepUntil(() => SequenceQueue.instance.CurrentSequence is QueryAbilitySequence);
+        Enemy enemy = ((LevelContentBattle)level.Content).EnemySquad.Enemies().Single();
+        BattleTurn enemyTurn = enemy.TurnSystem.UpcomingTurn, twoTurn = characters[1].TurnSystem.UpcomingTurn;
+        Assert.Equal((5, 6, 12), (BattleManager.instance.timeline.CurrentTime, enemyTurn.TimeData.Time(true, true, null), twoTurn.TimeData.Time(true, true, null)));
+        Assert.Same(enemy.AbilityBucket().specialAbilities.Single().Ability, enemyTurn.AbilityProjection.ProjectedAbility);
+        Assert.Same(characters[1].AbilityBucket().specialAbilities.Single().Ability, twoTurn.AbilityProjection.ProjectedAbility);
+
+        // On the brute's time step (segment 1) character one's row shows no deceleration threat; on
+        // character two's (segment 7) the brute's row does.
+        Assert.False(((TimelineSegmentCombatant)characters[0].TurnSystem.Timeline.segments[1]).threatEvaluatorDeceleration.image.enabled);
+        Assert.True(((TimelineSegmentCombatant)enemy.TurnSystem.Timeline.segments[7]).threatEvaluatorDeceleration.image.enabled);
+    }
 }

@@ -417,8 +417,8 @@ public static class Designer
     /// The battle's parts as the main scene and the project hold them, played on the main root
     /// before it wakes: the battle screen's UI camera and canvas (message bar, timeline UI), the
     /// infliction marker and world message prefabs, the battle content prefab (turn system, rating,
-    /// loot config), the battle sequence prefab, the timeline with its time step prefab, and the
-    /// enemy squad prefab.
+    /// loot config), the battle sequence prefab, the timeline with its time step prefab and its 14
+    /// time steps (each with its global threat config), and the enemy squad prefab.
     /// </summary>
     public static void BattleParts(GameObject root)
     {
@@ -454,6 +454,15 @@ public static class Designer
         timeStep.AddComponent<BattleTimeStepSequence>();
         battleManager.timeline = Child<Timeline>(root, "timeline");
         battleManager.timeline.battleTimeStepSequencePrefab = timeStep.AsPrefab();
+        for (int i = 0; i < 14; i++)
+        {
+            TimeStep step = Child<TimeStep>(battleManager.timeline.gameObject, "time step " + i);
+            step.timeline = battleManager.timeline;
+            step.timeDifference = i;
+            step.globalThreatConfig = step.gameObject.AddComponent<TimeStepGlobalThreatConfig>();
+            step.globalThreatConfig.timeStep = step;
+            battleManager.timeline.timeSteps.Add(step);
+        }
         GameObject squad = PrefabRoot("enemy squad");
         squad.AddComponent<EnemySquad>();
         root.GetComponent<EnemyFactory>().enemySquadPrefab = squad.AsPrefab();
@@ -524,8 +533,8 @@ public static class Designer
     /// parts it already has are kept): representation, HP (the given maximum where it has none)
     /// with a death action, charge, infliction, status effects, AI, an ability bucket, a turn system
     /// (initial phasing, turn and turn graphics prefabs, projection, its timeline row of 14
-    /// segments) and its figure on the battle screen with a health bar. A module rack gets its
-    /// wiring config.
+    /// segments, whose deceleration threat icon shows the time step's global deceleration) and its
+    /// figure on the battle screen with a health bar. A module rack gets its wiring config.
     /// </summary>
     public static void Combatant(Character character, int maxHP, int initialPhasing)
     {
@@ -593,6 +602,11 @@ public static class Designer
             segment.timeDifference = i;
             segment.threatEvaluatorDamage = Child<BasicIcon>(segment.gameObject, "damage threat");
             segment.threatEvaluatorDeceleration = Child<BasicIcon>(segment.gameObject, "deceleration threat");
+            segment.threatEvaluatorDeceleration.image = segment.threatEvaluatorDeceleration.gameObject.AddComponent<UnityEngine.UI.Image>();
+            var deceleration = segment.threatEvaluatorDeceleration.gameObject.AddComponent<TimelineSegmentCombatantUIHasGlobalDeceleration>();
+            Set(deceleration, "_segment", segment);
+            Set(deceleration, "_icon", segment.threatEvaluatorDeceleration);
+            segment.threatEvaluatorDeceleration.Specificity = deceleration;
             segment.threatEvaluatorPlasmaDissipation = Child<BasicIcon>(segment.gameObject, "plasma threat");
             row.segments.Add(segment);
         }
