@@ -34,6 +34,26 @@ public class BattleTests
         return design;
     }
 
+    /// <summary>Clicks the run's first level, the brute battle, and steps until the player is asked for an ability.</summary>
+    private static LevelContentBattle EnterBattle(Run run)
+    {
+        Level level = run.worldManager.CurrentChapter.layoutController.mainTrack.Levels[0];
+        level.Click();
+        Designer.StepUntil(() => SequenceQueue.instance.CurrentSequence is QueryAbilitySequence);
+        return (LevelContentBattle)level.Content;
+    }
+
+    /// <summary>Character one's special strike clicked on the brute, as the player does; steps until the battle is won and gives the brute.</summary>
+    private static Enemy StrikeTheBrute(Run run, LevelContentBattle battle)
+    {
+        Enemy enemy = battle.EnemySquad.Enemies().Single();
+        run.playerSquad.PlayerCharacters()[0].AbilityBucket().specialAbilities.Single().Click();
+        Designer.StepUntil(() => SequenceQueue.instance.CurrentSequence is QueryTargetCombatant query && query.PossibleTargets.Count == 3);
+        ((ActorRepresentationPhysical)enemy.RepresentationConfig.PhysicalRepresentation()).Click(new PointerEventData(EventSystem.current));
+        Designer.StepUntil(() => battle.BattleOutcome == BattleOutcome.won);
+        return enemy;
+    }
+
     [Fact]
     public void BattleLevel_EnemyActsByAI_PlayerStrikesItDead_WonWithRatingAndLevelCompletes_ThenEnemyCommandIsRefused()
     {
@@ -105,15 +125,8 @@ public class BattleTests
             Designer.BattleLoot(root, Module, Module);
         });
         Run run = Designer.StartNewRun(design);
-        Level level = run.worldManager.CurrentChapter.layoutController.mainTrack.Levels[0];
-        var battle = (LevelContentBattle)level.Content;
-        level.Click();
-        Designer.StepUntil(() => SequenceQueue.instance.CurrentSequence is QueryAbilitySequence);
-        Enemy enemy = battle.EnemySquad.Enemies().Single();
-        run.playerSquad.PlayerCharacters()[0].AbilityBucket().specialAbilities.Single().Click();
-        Designer.StepUntil(() => SequenceQueue.instance.CurrentSequence is QueryTargetCombatant query && query.PossibleTargets.Count == 3);
-        ((ActorRepresentationPhysical)enemy.RepresentationConfig.PhysicalRepresentation()).Click(new PointerEventData(EventSystem.current));
-        Designer.StepUntil(() => battle.BattleOutcome == BattleOutcome.won);
+        LevelContentBattle battle = EnterBattle(run);
+        Enemy enemy = StrikeTheBrute(run, battle);
 
         // The wound step ends, so the strike's action finishes and the battle goes on to its end.
         Assert.True(enemy == null);
@@ -130,17 +143,10 @@ public class BattleTests
             Designer.BattleLoot(root, Module, Module);
         });
         Run run = Designer.StartNewRun(design);
-        Level level = run.worldManager.CurrentChapter.layoutController.mainTrack.Levels[0];
-        var battle = (LevelContentBattle)level.Content;
         PlayerCharacter striker = run.playerSquad.PlayerCharacters()[0];
-        level.Click();
-        Designer.StepUntil(() => SequenceQueue.instance.CurrentSequence is QueryAbilitySequence);
-        Enemy enemy = battle.EnemySquad.Enemies().Single();
+        LevelContentBattle battle = EnterBattle(run);
         int hp = striker.HPConfig.CurrentHP;
-        striker.AbilityBucket().specialAbilities.Single().Click();
-        Designer.StepUntil(() => SequenceQueue.instance.CurrentSequence is QueryTargetCombatant query && query.PossibleTargets.Count == 3);
-        ((ActorRepresentationPhysical)enemy.RepresentationConfig.PhysicalRepresentation()).Click(new PointerEventData(EventSystem.current));
-        Designer.StepUntil(() => battle.BattleOutcome == BattleOutcome.won);
+        StrikeTheBrute(run, battle);
 
         Assert.Equal(14, striker.HPConfig.maxHP);
         Assert.Equal(hp, striker.HPConfig.CurrentHP);
@@ -156,8 +162,7 @@ public class BattleTests
             Designer.NaturalDisaster(root, design.Chapters[0], "naturaldisaster-quake", 3, 4);
         });
         Run run = Designer.StartNewRun(design);
-        run.worldManager.CurrentChapter.layoutController.mainTrack.Levels[0].Click();
-        Designer.StepUntil(() => SequenceQueue.instance.CurrentSequence is QueryAbilitySequence);
+        EnterBattle(run);
 
         // The disaster's first turn: constant 3, initial phasing 3 and its own offset 4, after character one's at 5.
         Assert.Equal(5, BattleManager.instance.timeline.CurrentTime);
@@ -195,8 +200,7 @@ public class BattleTests
         });
         Run run = Designer.StartNewRun(design);
         PlayerCharacter character = run.playerSquad.PlayerCharacters()[0];
-        run.worldManager.CurrentChapter.layoutController.mainTrack.Levels[0].Click();
-        Designer.StepUntil(() => SequenceQueue.instance.CurrentSequence is QueryAbilitySequence);
+        EnterBattle(run);
         Module a = ModuleFactory.instance.InstantiateModule(withoutAbility, false);
         Module b = ModuleFactory.instance.InstantiateModule(withAbility, false);
         a.SocketPlacement.SetToSocket(character.ModuleRack.Sockets[0]);
@@ -237,11 +241,8 @@ public class BattleTests
             SlowsMonsters(Resources.Load<GameObject>("enemies/prefabs/enemy-brute").GetComponent<Enemy>().abilityConfig.specialAbilities.Single());
         });
         Run run = Designer.StartNewRun(design);
-        Level level = run.worldManager.CurrentChapter.layoutController.mainTrack.Levels[0];
         List<PlayerCharacter> characters = run.playerSquad.PlayerCharacters();
-        level.Click();
-        Designer.StepUntil(() => SequenceQueue.instance.CurrentSequence is QueryAbilitySequence);
-        Enemy enemy = ((LevelContentBattle)level.Content).EnemySquad.Enemies().Single();
+        Enemy enemy = EnterBattle(run).EnemySquad.Enemies().Single();
         BattleTurn enemyTurn = enemy.TurnSystem.UpcomingTurn, twoTurn = characters[1].TurnSystem.UpcomingTurn;
         Assert.Equal((5, 6, 12), (BattleManager.instance.timeline.CurrentTime, enemyTurn.TimeData.Time(true, true, null), twoTurn.TimeData.Time(true, true, null)));
         Assert.Same(enemy.AbilityBucket().specialAbilities.Single().Ability, enemyTurn.AbilityProjection.ProjectedAbility);
